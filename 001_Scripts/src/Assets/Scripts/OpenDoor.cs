@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class OpenDoor : MonoBehaviour {
+  public virtual void Start () {
+  }
+
+  public virtual void Update () {
+  }
+
+  public virtual void Main () {
+  }
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Switch1 : MonoBehaviour {
+	public Transform sw;
+	public float godown_y;
+	public int times;
+	Player psc;
+	public string savekey;
+	int init;
+	public bool shake;
+	public Switch1() {
+	godown_y=1;
+	times=1;
+	savekey=string.Empty;
+	}
+	
+	public void Start () {
+	
+	}
+	
+	public void LateUpdate () {
+	    bool w=true;
+	    float r;
+	    Vector3 s;
+	    int u;
+	    Vector3 v;
+		if (Time.timeSinceLevelLoad<0.1f) return;
+
+		if (init==0) {
+			if (savekey.Length>1 && M.GetVal(savekey)==1) sw.Translate(0, 0, (godown_y*-1));
+			init=1;
+			}
+
+		if (M.onobj==this.sw && M.mov==5 && times>0) {
+			if (shake==w) M.shake=20;
+			psc=(Player)M.player.GetComponent(typeof(Player));
+			r=M.player.position.y + 0.6f;
+			s=M.player.position;
+			s.y=r;
+			M.player.position=s;
+			M.mov=0; M.ani=0; M.dir=0;
+			psc.buttimer=0;
+			M.mot.movement.velocity.y=12;
+			M.mot.grounded=false;
+			M.mdist=0;
+			M.inputangle=-10000;
+			u=-100000;
+			v=M.point.position;
+			v.x=u;
+			M.point.position=v;
+			M.placedat=null;
+			psc.jumptoangle=M.mod.transform.rotation.eulerAngles.y;
+			psc.spd=0;
+			times-=1;
+			sw.Translate(0, 0, (godown_y*-1));
+			if (savekey.Length>1) M.SetVal(savekey, 1);
+			}
+		}
+	
+	public void Main () {
+	}
+	}

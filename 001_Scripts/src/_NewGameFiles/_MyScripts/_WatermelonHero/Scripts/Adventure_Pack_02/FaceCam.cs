@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class FaceCam : MonoBehaviour
+{
+	public void Start()
+	{
+		this.maincam = Camera.main;
+	}
+
+	public void Update()
+	{
+		base.transform.LookAt(this.maincam.transform);
+		base.transform.Rotate(90f, 0f, 0f);
+	}
+
+
+	public Camera maincam;
+}
