@@ -37,7 +37,7 @@ public class BossClown : MonoBehaviour {
 		M.RunTrigger("boss1");
 		}
 		
-		if (boss1==1) if (M.q.length<=0) {M.goplay=M.mmus7;boss1=2;}
+		if (boss1==1) if (M.PendingNames.length<=0) {M.goplay=M.mmus7;boss1=2;}
 		
 		
 		grnd=0;

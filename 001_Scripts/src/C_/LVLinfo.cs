@@ -70,7 +70,7 @@ public class LVLinfo : MonoBehaviour
 			}
 			docalc = 1;
 			M.lvltext = lvltext;
-			M.lvlshow = 5;
+			M.LevelShowTime = 5;
 			addme = "";
 			if(M.gotglide<=0)
 				if(glideinside==truth)

@@ -32,18 +32,18 @@ public class Bulletride : MonoBehaviour {
 			
 			didbull = 1;
 			
-			M.oo = GameObject.Find("bullet1").transform;
+			M.OtherObject = GameObject.Find("bullet1").transform;
 			
 			M.QAdd("wait",20,0,0,0,0,0,0,0);
 			M.QAdd("say",M.player,"Kittey","Plong.",0,0,0,0,0);
-			M.QAdd("say",M.oo,"Bullet","Lalala! I'm a bullet!!!",0,0,0,0,0);
+			M.QAdd("say",M.OtherObject,"Bullet","Lalala! I'm a bullet!!!",0,0,0,0,0);
 			M.QAdd("say",M.player,"Kittey","Gah! That voice! Shut up!!",0,0,0,0,0);
-			M.QAdd("say",M.oo,"Bullet","Nope. We're gonna take a ride now. Hahaha!",0,0,0,0,0);
+			M.QAdd("say",M.OtherObject,"Bullet","Nope. We're gonna take a ride now. Hahaha!",0,0,0,0,0);
 			M.QAdd("say",M.player,"Kittey","Grumble!!",0,0,0,0,0);
 			
 		}
 		
-		if (didbull>=1 && M.q.length<=0) {
+		if (didbull>=1 && M.PendingNames.length<=0) {
 			
 			if (transform.position.x<342) {
 				
@@ -71,7 +71,7 @@ public class Bulletride : MonoBehaviour {
 	
 	public void LateUpdate () {
 		
-		if (didbull>=1 && M.q.length<=0 && M.onobj==obj && M.mov==5 && spd<=1.7f) {
+		if (didbull>=1 && M.PendingNames.length<=0 && M.onobj==obj && M.mov==5 && spd<=1.7f) {
 			
 			spd = 2.2f;
 			

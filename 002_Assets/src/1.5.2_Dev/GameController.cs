@@ -24,19 +24,19 @@ public partial class GameController : UnityEngine.MonoBehaviour
         UnityEngine.Object.DontDestroyOnLoad(((UnityEngine.Component) (this)).gameObject);
         this.origres.x = UnityEngine.Screen.width;
         this.origres.y = UnityEngine.Screen.height;
-        GameController.SfxJumpClip = this.SoundJump;
+        GameController.sfxjump = this.SoundJump;
         GameController.sfxouch1 = this.fxouch1;
         GameController.sfxouch2 = this.fxouch2;
-        GameController.SfxWooshClip = this.SoundWoosh;
-        GameController.SfxBam1Clip = this.fxbam1;
-        GameController.SfxBam2Clip = this.fxbam2;
-        GameController.SfxBam3Clip = this.fxbam3;
+        GameController.sfxwoosh = this.SoundWoosh;
+        GameController.sfxbam1 = this.fxbam1;
+        GameController.sfxbam2 = this.fxbam2;
+        GameController.sfxbam3 = this.fxbam3;
         GameController.sfxboing1 = this.fxboing1;
         GameController.sfxboing2 = this.fxboing2;
         GameController.sfxbreak = this.fxbreak;
-        GameController.SfxGet1Clip = this.fxget1;
-        GameController.SfxGet2Clip = this.fxget2;
-        GameController.SfxWibble1Clip = this.SoundWibble1;
+        GameController.sfxget1 = this.fxget1;
+        GameController.sfxget2 = this.fxget2;
+        GameController.sfxwibb1 = this.SoundWibble1;
         GameController.sfxshot1 = this.fxshot1;
         GameController.sfxshot2 = this.fxshot2;
         if (GameController.musplay == null)
@@ -132,17 +132,17 @@ public partial class GameController : UnityEngine.MonoBehaviour
 
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha2) && GameController.focon != GameController.fatty)
             {
-                this.GoFatty();
+                GoFatty();
             }
 
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Alpha1) && GameController.focon != GameController.player)
             {
-                this.GoPlayer();
+                GoPlayer();
             }
 
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.F9))
             {
-                this.SaveGame();
+                SaveGame();
             }
 
             if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.F10))
@@ -212,13 +212,13 @@ public partial class GameController : UnityEngine.MonoBehaviour
             GameController.hcam = UnityEngine.GameObject.Find("HCam").camera;
             GameController.self = ((UnityEngine.Component) (this)).transform;
             GameController.player = UnityEngine.GameObject.Find("Player").transform;
-            GameController.ActorModel = ((UnityEngine.Component) ((GameController.player).FindChild("kitttani"))).transform;
+            GameController.mod = ((UnityEngine.Component) ((GameController.player).FindChild("kitttani"))).transform;
             GameController.point = UnityEngine.GameObject.Find("Pointy").transform;
-            GameController.CharacterMotor = (CharacterMotor) ((UnityEngine.Component) (GameController.player)).GetComponent(typeof(CharacterMotor));
+            GameController.mot = (CharacterMotor) ((UnityEngine.Component) (GameController.player)).GetComponent(typeof(CharacterMotor));
             GameController.focon = ((UnityEngine.Component) (GameController.player)).transform;
             GameController.fatty = UnityEngine.GameObject.Find("Fatty").transform;
             GameController.fattyrig = (UnityEngine.Rigidbody) UnityEngine.GameObject.Find("Fatty").GetComponent(typeof(UnityEngine.Rigidbody));
-            GameController.gravwas = GameController.CharacterMotor.movement.gravity;
+            GameController.gravwas = GameController.mot.movement.gravity;
             GameController.ParticleComponent = ((UnityEngine.Component) (GameController.player)).GetComponent("Player");
             GameController.psys1 = UnityEngine.GameObject.Find("Part1").particleSystem;
             GameController.psys2 = UnityEngine.GameObject.Find("Part2").particleSystem;
@@ -371,7 +371,7 @@ public partial class GameController : UnityEngine.MonoBehaviour
             return;
         }
 
-        if ((float) GameController.showtrigger > 0 && (float) GameController.block2 <= 0 && (float) GameController.block <= 0 && (float) GameController.IsMoving == 0 && (float) GameController.pause <= 1)
+        if ((float) GameController.showtrigger > 0 && (float) GameController.block2 <= 0 && (float) GameController.block <= 0 && (float) GameController.mov == 0 && (float) GameController.pause <= 1)
         {
             if (!((float) this.MouseX <= 660) && !((float) this.MouseYFlipped >= 130))
             {
@@ -410,7 +410,7 @@ public partial class GameController : UnityEngine.MonoBehaviour
             {
                 UnityEngine.Input.ResetInputAxes();
                 GameController.trigtapped = 0;
-                this.RunTrigger((string) GameController.trigger);
+                RunTrigger((string) GameController.trigger);
                 GameController.trigger = string.Empty;
             }
         }

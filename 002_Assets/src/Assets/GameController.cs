@@ -9,14 +9,14 @@ public partial class GameController : MonoBehaviour
 		if (pause >= 2) return;
 		if (debug == 1 && Input.GetKeyDown (KeyCode.F11)) SavePos ();
 		if (debug == 1 && Input.GetKeyDown (KeyCode.F5)) {
-			QAdd ("walk", player, ActorModel, 1.5f, - 5, 0, - 27, 0, 1);
+			QAdd ("walk", player, mod, 1.5f, - 5, 0, - 27, 0, 1);
 			QAdd ("wait", 30, 0, 0, 0, 0, 0, 0, 0);
-			QAdd ("aniloop", ActorModel, "ouch", 0.5f, 0.5f, 0, 0, 0, 0);
+			QAdd ("aniloop", mod, "ouch", 0.5f, 0.5f, 0, 0, 0, 0);
 			QAdd ("wait", 100, 0, 0, 0, 0, 0, 0, 0);
 			QAdd ("say", player.transform, "Kittey", "No way I am twitching out.", 0, 0, 0, 0, 0);
 			QAdd ("say", player.transform, "Kittey", "Halp!!", 0, 0, 0, 0, 0);
-			QAdd ("anistop", ActorModel, 0, 0, 0, 0, 0, 0, 0);
-			QAdd ("walk", player, ActorModel, 1.5f, - 8, 0, - 27, 0, 1);
+			QAdd ("anistop", mod, 0, 0, 0, 0, 0, 0, 0);
+			QAdd ("walk", player, mod, 1.5f, - 8, 0, - 27, 0, 1);
 			QAdd ("saybg", player.transform, "Kittey", "Sheesh... let's go.", 0, 0, 0, 0, 0);
 		}
 		if (action == "nothing" || action == String.Empty) TransitionTimer = 0;
@@ -40,9 +40,9 @@ public partial class GameController : MonoBehaviour
 			}
 			if (act != actmod) act.transform.rotation = be;
 			if (Vector2.Distance (new Vector2 (act.position.x, act.position.z), new Vector2 (apos.x, apos.z)) < 0.8f) {
-				if (IsMoving == 999) {
-					IsMoving = 0;
-					AnimState = 0;
+				if (mov == 999) {
+					mov = 0;
+					ani = 0;
 				}
 				action = "nothing";
 				act = null;
@@ -56,9 +56,9 @@ public partial class GameController : MonoBehaviour
 					action = "nothing";
 					act = null;
 					actmod = null;
-					if (IsMoving == 999) {
-						IsMoving = 0;
-						AnimState = 0;
+					if (mov == 999) {
+						mov = 0;
+						ani = 0;
 					}
 					block = 0;
 					if (f != null) f.inputMoveDirection = new Vector3 (0, 0, 0);
@@ -134,8 +134,8 @@ public partial class GameController : MonoBehaviour
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (act.transform == player.transform) {
-					IsMoving = 999;
-					AnimState = 0;
+					mov = 999;
+					ani = 0;
 				}
 				if (RuntimeServices.EqualityOperator (Queue8[0], 0)) {
 					block = 0;
@@ -154,8 +154,8 @@ public partial class GameController : MonoBehaviour
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (act.transform == player.transform) {
-					IsMoving = 999;
-					AnimState = 0;
+					mov = 999;
+					ani = 0;
 				}
 				block = 1;
 				QRem ();
@@ -168,8 +168,8 @@ public partial class GameController : MonoBehaviour
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				if (act.transform == player.transform) {
-					AnimState = 1000;
-					IsMoving = 999;
+					ani = 1000;
+					mov = 999;
 				}
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (RuntimeServices.EqualityOperator (Queue8[0], 0)) {
@@ -188,8 +188,8 @@ public partial class GameController : MonoBehaviour
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				if (act.transform == player.transform) {
-					AnimState = 1000;
-					IsMoving = 999;
+					ani = 1000;
+					mov = 999;
 				}
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (RuntimeServices.EqualityOperator (Queue8[0], 0)) {
@@ -207,8 +207,8 @@ public partial class GameController : MonoBehaviour
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				if (act.transform == player.transform) {
-					AnimState = 1000;
-					IsMoving = 999;
+					ani = 1000;
+					mov = 999;
 				}
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (RuntimeServices.EqualityOperator (Queue8[0], 0)) {
@@ -226,8 +226,8 @@ public partial class GameController : MonoBehaviour
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
 				if (act.transform == player.transform) {
-					AnimState = 1000;
-					IsMoving = 999;
+					ani = 1000;
+					mov = 999;
 				}
 				apos = new Vector3 (RuntimeServices.UnboxSingle (Queue4[0]), RuntimeServices.UnboxSingle (Queue5[0]), RuntimeServices.UnboxSingle (Queue6[0]));
 				if (RuntimeServices.EqualityOperator (Queue8[0], 0)) {
@@ -261,7 +261,7 @@ public partial class GameController : MonoBehaviour
 			}
 			if (l == 0 && RuntimeServices.EqualityOperator (PendingNames[0], "saybg")) {
 				l = 1;
-				SayInBackground (Queue1[0] as Transform, (string)RuntimeServices.Coerce (Queue2[0], typeof(string)), (string)RuntimeServices.Coerce (Queue3[0], typeof(string)));
+				SayBG (Queue1[0] as Transform, (string)RuntimeServices.Coerce (Queue2[0], typeof(string)), (string)RuntimeServices.Coerce (Queue3[0], typeof(string)));
 				QRem ();
 			}
 			if (l == 0 && RuntimeServices.EqualityOperator (PendingNames[0], "ccon")) {
@@ -405,17 +405,17 @@ public partial class GameController : MonoBehaviour
 			}
 			if (l == 0 && RuntimeServices.EqualityOperator (PendingNames[0], "stopplayer")) {
 				l = 1;
-				IsMoving = 0;
-				AnimState = 0;
+				mov = 0;
+				ani = 0;
 				dir = 0;
 				mdist = 0;
-				CharacterMotor.movement.velocity.x = 0;
-				CharacterMotor.movement.velocity.z = 0;
+				mot.movement.velocity.x = 0;
+				mot.movement.velocity.z = 0;
 				QRem ();
 			}
 			if (l == 0 && RuntimeServices.EqualityOperator (PendingNames[0], "effect")) {
 				l = 1;
-				PlayEffect (new Vector3 (RuntimeServices.UnboxSingle (Queue1[0]), RuntimeServices.UnboxSingle (Queue2[0]), RuntimeServices.UnboxSingle (Queue3[0])), Queue4[0] as string);
+				Eff (new Vector3 (RuntimeServices.UnboxSingle (Queue1[0]), RuntimeServices.UnboxSingle (Queue2[0]), RuntimeServices.UnboxSingle (Queue3[0])), Queue4[0] as string);
 				QRem ();
 			}
 			if (l == 0 && RuntimeServices.EqualityOperator (PendingNames[0], "monfront")) {
@@ -446,7 +446,7 @@ public partial class GameController : MonoBehaviour
 		}
 	}
 
-	public static int IsAnimating (Transform who)
+	public static int IsCAni (Transform who)
 	{
 		int Value = 0;
 		for (int i = 0; i < cani.length; i++) {
@@ -458,7 +458,7 @@ public partial class GameController : MonoBehaviour
 		return Value;
 	}
 
-	public static void SayInBackground (Transform who, string nam, string txt)
+	public static void SayBG (Transform who, string nam, string txt)
 	{
 		dtext = txt;
 		speakername = nam;
@@ -490,7 +490,7 @@ public partial class GameController : MonoBehaviour
 		}
 	}
 
-	public static void PlayEffect (Vector3 pos, string eff)
+	public static void Eff (Vector3 pos, string eff)
 	{
 		if (eff == "star1") {
 			psys1.startRotation = 3;

@@ -129,7 +129,7 @@ public partial class GameController : MonoBehaviour
         Queue8.RemoveAt(0);
     }
 
-    public static void QAdd(string q, object q1, object q2, object q3, object q4, object q5, object q6, object q7, object q8)
+    public static void QAdd(string q, object q1 = null, object q2 = null, object q3 = null, object q4 = null, object q5 = null, object q6 = null, object q7 = null, object q8 = null)
     {
         if (!RuntimeServices.ToBool(q1))
         {

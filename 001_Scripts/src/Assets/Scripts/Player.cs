@@ -212,7 +212,7 @@ public class Player : MonoBehaviour
         if (M.ouchtimer == 900)
         {
             M.hpis = 2;
-            M.hpmax = 2;
+            M.HitPointsMax = 2;
             M.ouchtimer = 0;
             M.blink = 0;
             Application.LoadLevel("title1");

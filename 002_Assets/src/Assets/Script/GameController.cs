@@ -4,7 +4,7 @@ using Object = UnityEngine.Object;
 
 public partial class GameController:MonoBehaviour
 {
-	public override void RunLVLs()
+	public void RunLVLs()
 	{
 		//-----
 		if( (pause>=2) ) { return; }
@@ -80,7 +80,7 @@ public partial class GameController:MonoBehaviour
 			{
 				if( (focon.position.x>30f) )
 				{
-					SayInBackground(focon,"Kittey","Not gonna leave the town tonight. I wanna go home!");
+					SayBG(focon,"Kittey","Not gonna leave the town tonight. I wanna go home!");
 					bgtimer = 10;
 				};	
 			};
@@ -113,7 +113,7 @@ public partial class GameController:MonoBehaviour
 						SetVal("intro1",2);
 						QAdd("wait",2,0,0,0,0,0,0,0);
 						QAdd("stopplayer",0,0,0,0,0,0,0,0);
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1,0,0,0);
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1,0,0,0);
 						QAdd("say",OtherObject,"Angus","Kittey!! Come down into the cellar! I have built a magnificient contraption!",0,0,0,0,0);
 						QAdd("say",player.transform,"Kittey","Dude!! Another experiment in my cellar?",0,0,0,0,0);
 						QAdd("say",OtherObject,"Angus","Hohoho...! Yes!",0,0,0,0,0);
@@ -141,8 +141,8 @@ public partial class GameController:MonoBehaviour
 						QAdd("wait",2,0,0,0,0,0,0,0);
 						QAdd("stopplayer",0,0,0,0,0,0,0,0);
 						//-----------------
-						QAdd("walk",player,ActorModel,1.8f,14,18,-44,0,1);
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1.5f,0,0,0);
+						QAdd("walk",player,mod,1.8f,14,18,-44,0,1);
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1.5f,0,0,0);
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1.5f,0,0,0);
 						QAdd("say",OtherObject,"Angus","Look at this awesomeness, Kittey!",0,0,0,0,0);
 						//-----------------
@@ -162,7 +162,7 @@ public partial class GameController:MonoBehaviour
 						QAdd("anistop",GameObject.Find("Angus").transform,0,0,0,0,0,0,0);
 						//-----------------
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1.5f,0,0,0);
-						QAdd("walk",player,ActorModel,1.8f,17.5f,18,-39,0,1);
+						QAdd("walk",player,mod,1.8f,17.5f,18,-39,0,1);
 						//-----------------
 						QAdd("say",OtherObject,"Angus","Huhuhehehey! Go inside, Kittey. Many a cake awaits you in there!",0,0,0,0,0);
 						QAdd("say",player.transform,"Kittey","Cake...? Hm...! Okey! Maybe.",0,0,0,0,0);
@@ -193,7 +193,7 @@ public partial class GameController:MonoBehaviour
 						OtherObject = GameObject.Find("kittymon").transform;
 						//-----
 						SetVal("cakemoon1",1);
-						QAdd("walk",player,ActorModel,1.2f,(float)(player.position.x+5),player.position.y,player.position.z,0,1);
+						QAdd("walk",player,mod,1.2f,(float)(player.position.x+5),player.position.y,player.position.z,0,1);
 						QAdd("wait",90,0,0,0,0,0,0,0);
 						QAdd("monfront",1,0,0,0,0,0,0,0);
 						QAdd("stopplayer",0,0,0,0,0,0,0,0);
@@ -292,7 +292,7 @@ public partial class GameController:MonoBehaviour
 					SetVal("fall1",1);
 					QAdd("say",player,"Kittey","Huh...",0,0,0,0,0);
 						QAdd("say",player,"Kittey","This looks like my bed! Yey!",0,0,0,0,0);
-					QAdd("turntoxy",ActorModel,100,100,100,0.8f,0,0,0);
+					QAdd("turntoxy",mod,100,100,100,0.8f,0,0,0);
 					QAdd("say",player,"Kittey","But it's not my bed, is it?",0,0,0,0,0);
 					QAdd("monfront",1,0,0,0,0,0,0,0);
 					QAdd("say",OtherObject,"Angus","Kittey!! Come back now. That big moon-ish being was entirely too scary!",0,0,0,0,0);
@@ -332,10 +332,10 @@ public partial class GameController:MonoBehaviour
 					SetVal("hub1",1);
 					QAdd("say",player,"Kittey","Wop.",0,0,0,0,0);
 					QAdd("wait",40,0,0,0,0,0,0,0);
-					QAdd("turntoxy",ActorModel,100,100,100,0.8f,0,0,0);
+					QAdd("turntoxy",mod,100,100,100,0.8f,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
 					QAdd("say",player,"Kittey","Hay guys!! Glad you came! I felt so alone...",0,0,0,0,0);
-					QAdd("turntoxy",ActorModel,-100,100,100,0.8f,0,0,0);
+					QAdd("turntoxy",mod,-100,100,100,0.8f,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
 					QAdd("say",OtherObject,"Angus","*brzzt*",0,0,0,0,0);
 					QAdd("say",player,"Kittey","Guys why did you get frozen!!",0,0,0,0,0);
@@ -382,14 +382,14 @@ public partial class GameController:MonoBehaviour
 					OtherObject = GameObject.Find("kittymon").transform;
 					//-----
 					SetVal("factscene1",1);
-					QAdd("walk",player,ActorModel,1.5f,(-23.5f),6.8f,(-106),0,1);
+					QAdd("walk",player,mod,1.5f,(-23.5f),6.8f,(-106),0,1);
 					QAdd("wait",90,0,0,0,0,0,0,0);
 					QAdd("say",player,"Kittey","Buah. I don't like factories.",0,0,0,0,0);
 					QAdd("wait",15,0,0,0,0,0,0,0);
 					
 					
 					
-					QAdd("turntoxy",ActorModel,100,100,100,0.8f,0,0,0);
+					QAdd("turntoxy",mod,100,100,100,0.8f,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
 					QAdd("monfront",1,0,0,0,0,0,0,0);
 					QAdd("say",player,"Kittey","Angus!!!",0,0,0,0,0);
@@ -559,12 +559,12 @@ public partial class GameController:MonoBehaviour
 				GoalTransformAlt3 = GoalTransform3.FindChild("elder1").transform;
 				//-----
 				QAdd("wait",5,0,0,0,0,0,0,0);
-				QAdd("walk",player,ActorModel,1.8f,1.23f,49.9f,(-12.25f),0,1);
+				QAdd("walk",player,mod,1.8f,1.23f,49.9f,(-12.25f),0,1);
 				QAdd("wait",40,0,0,0,0,0,0,0);
 				QAdd("say",player,"Kittey","Guys!! I did it! I defeated the evil cheeseface guy!",0,0,0,0,0);
 				QAdd("wait",20,0,0,0,0,0,0,0);
 				QAdd("say",player,"Kittey","And now I'm gonna use the power of the dreamstones to free you!",0,0,0,0,0);
-				QAdd("aniloop",ActorModel,"wave",0.2f,0.2f,0,0,0,0);
+				QAdd("aniloop",mod,"wave",0.2f,0.2f,0,0,0,0);
 				QAdd("wait",20,0,0,0,0,0,0,0);
 				QAdd("say",player,"Kittey","By the power of all the strange things I collected!!",0,0,0,0,0);
 				QAdd("wait",10,0,0,0,0,0,0,0);
@@ -640,10 +640,10 @@ public partial class GameController:MonoBehaviour
 					QAdd("say",player,"Kittey","What now?!",0,0,0,0,0);
 					QAdd("wait",5,0,0,0,0,0,0,0);
 				};
-				QAdd("anistop",ActorModel,0,0,0,0,0,0,0);
+				QAdd("anistop",mod,0,0,0,0,0,0,0);
 				QAdd("wait",20,0,0,0,0,0,0,0);
 				QAdd("wait",3,0,0,0,0,0,0,0);
-				QAdd("walk",player,ActorModel,1.8f,1.2f,49.8f,(-29),0,1);
+				QAdd("walk",player,mod,1.8f,1.2f,49.8f,(-29),0,1);
 				QAdd("wait",20,0,0,0,0,0,0,0);
 				QAdd("fadeout",0,0,0,0,0,0,0,0);
 				QAdd("wait",50,0,0,0,0,0,0,0);
@@ -653,9 +653,9 @@ public partial class GameController:MonoBehaviour
 			TextTimer += (15f*Time.deltaTime);
 			if( (TextTimer>1) )
 			{
-				if( (GoalTransform1.position.y>50) ) { if( (GoalTransform1.position.y<70) ) { PlayEffect(GoalTransform1.position,"star1"); } };
-				if( (GoalTransform2.position.y>50) ) { if( (GoalTransform2.position.y<70) ) { PlayEffect(GoalTransform2.position,"star1"); } };
-				if( (GoalTransform3.position.y>50) ) { if( (GoalTransform3.position.y<70) ) { PlayEffect(GoalTransform3.position,"star1"); } };
+				if( (GoalTransform1.position.y>50) ) { if( (GoalTransform1.position.y<70) ) { Eff(GoalTransform1.position,"star1"); } };
+				if( (GoalTransform2.position.y>50) ) { if( (GoalTransform2.position.y<70) ) { Eff(GoalTransform2.position,"star1"); } };
+				if( (GoalTransform3.position.y>50) ) { if( (GoalTransform3.position.y<70) ) { Eff(GoalTransform3.position,"star1"); } };
 				//-----
 				TextTimer = 0;
 			};
@@ -763,7 +763,7 @@ public partial class GameController:MonoBehaviour
 			{
 				if( (focon.position.x>30f) )
 				{
-					SayInBackground(focon,"Kittey","I'll explore Kitty Island some other time!");
+					SayBG(focon,"Kittey","I'll explore Kitty Island some other time!");
 					bgtimer = 10;
 				};	
 			};

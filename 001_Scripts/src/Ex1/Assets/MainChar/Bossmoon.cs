@@ -73,7 +73,7 @@ public class Bossmoon : MonoBehaviour
 			}
 		}
 		
-		if ( go == 1 && M.q.length <= 0 )
+		if ( go == 1 && M.PendingNames.length <= 0 )
 		{
 			M.goplay = M.mmus7;
 			go = 2;

@@ -13,14 +13,14 @@ public partial class GameController : MonoBehaviour
 						QAdd("wait",20);
 
 
-						QAdd("aniloop",ActorModel,"ouch",0.5f,0.5f);
+						QAdd("aniloop",mod,"ouch",0.5f,0.5f);
 						QAdd("wait", 40);
 
 						QAdd("say",player,"Kittey","No way I am twitching out.");
 
 						QAdd("wait", 10);
 
-						QAdd("anistop",ActorModel); // stop animation
+						QAdd("anistop",mod); // stop animation
 
 						QAdd("say",player,"Kittey","Phew....");
 
@@ -38,7 +38,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("ccpos",TempObject1.position.x-7,TempObject1.position.y+3,TempObject1.position.z-18);
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+3,TempObject1.position.z);
 
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("turntoxy",TempObject1,player.position.x,player.position.y,player.position.z,1);
 
@@ -66,7 +66,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("stopplayer");
 						QAdd("wait", 5);
 
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("turntoxy",TempObject1,player.position.x,player.position.y,player.position.z,1);
 
@@ -99,11 +99,11 @@ public partial class GameController : MonoBehaviour
 						QAdd("stopplayer");
 						QAdd("wait", 5);
 
-						QAdd("walk",player,ActorModel,1.8f,106.50f,13.4f,-4.3f,0,1);
-						QAdd("move",player,ActorModel,1.8f,106.50f,13.4f,-4.3f,0,1);
+						QAdd("walk",player,mod,1.8f,106.50f,13.4f,-4.3f,0,1);
+						QAdd("move",player,mod,1.8f,106.50f,13.4f,-4.3f,0,1);
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+7,TempObject1.position.z); // cam
 						QAdd("ccon");
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("wait", 5);
 						QAdd("say",TempObject1,"Mr. Moon","...hello...");
@@ -166,7 +166,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("stopplayer");
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+7,TempObject1.position.z); // cam
 						QAdd("ccon");
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("wait", 5);
 						QAdd("say",TempObject1,"Mr. Moon","Hey, little guy!");
@@ -207,7 +207,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("stopplayer");
 						QAdd("wait", 5);
 
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("wait", 5);
 						QAdd("say",TempObject1,"Weirdo","Hello...! I'm Wiggy Hattington the 3rd! I am a tourist.");
@@ -227,7 +227,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("wait", 5);
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+2,TempObject1.position.z); // cam
 						QAdd("ccon");
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("say",player,"Kittey","Hay elder! What'chu doing?");
 						QAdd("say",TempObject1,"Elder Kitty","Darkness is coming...");
@@ -251,7 +251,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("wait", 5);
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+2,TempObject1.position.z); // cam
 						QAdd("ccon");
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("say",player,"Kittey","Hay elder! You okay and stuff?");
 						QAdd("say",TempObject1,"Elder Kitty","No. I think being frozen gave me a cold.");
@@ -274,7 +274,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("wait", 5);
 						QAdd("cclookat",TempObject1.position.x,TempObject1.position.y+4.5f,TempObject1.position.z); // cam
 						QAdd("ccon");
-						QAdd("turntoxy",ActorModel,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
+						QAdd("turntoxy",mod,TempObject1.position.x,TempObject1.position.y,TempObject1.position.z,1); // time
 
 						QAdd("wait",25);
 						QAdd("say",player,"Kittey","Hee! Our very own moon!");
@@ -290,7 +290,7 @@ public partial class GameController : MonoBehaviour
 						OtherObject = GameObject.Find("Angus").transform; // angus
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 
 						QAdd("say",OtherObject,"Angus","There are cakes and candies behind this portal, Kittey...! Muhuhua!");
 
@@ -303,7 +303,7 @@ public partial class GameController : MonoBehaviour
 						OtherObject = GameObject.Find("Angus").transform; // angus
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 
 						if (outrolvl>=3) {
 							QAdd("say",OtherObject,"Angus","Kittey! You're back. Unfortunately, no scientific progress was made.");
@@ -333,7 +333,7 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 						QAdd("say",OtherObject,"Darling Kitty","So since your Kittey Hut burned down, how is it living in a NORMAL kitty house for once?");
@@ -353,7 +353,7 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 						QAdd("say",OtherObject,"Darling Kitty","Your whiskers... they will be mine! MINE!");
@@ -372,7 +372,7 @@ public partial class GameController : MonoBehaviour
 						if (GetVal("starguy1")==1) {
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 							QAdd("say",OtherObject,"Star Guy","You gotta do something about Mr. Moon, kitty dude. We don't like jerks like him around here.");
@@ -384,7 +384,7 @@ public partial class GameController : MonoBehaviour
 							SetVal("starguy1",1);
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",OtherObject,"Star Guy","Oh, hello! Another victim of Mr. Moon, eh?");
 							QAdd("say",player,"Kittey","He froze my friends!!");
@@ -416,17 +416,17 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("stopplayer");
 
-						QAdd("turntoxy",ActorModel,100,100,100,1); // time
+						QAdd("turntoxy",mod,100,100,100,1); // time
 
 						QAdd("wait",20);
 
 						QAdd("say",player,"Kittey","Oh...");
 
-						QAdd("aniloop",ActorModel,"wave",0.2f,0.2f); // animate
+						QAdd("aniloop",mod,"wave",0.2f,0.2f); // animate
 						QAdd("say",player,"Kittey","Waw! I remember something... this thingy I keep forgetting about.");
 
 						QAdd("say",player,"Kittey","I can make my fuzzy kitty butt really heavy and crush stuff!");
-						QAdd("anistop",ActorModel); // stop animation
+						QAdd("anistop",mod); // stop animation
 						QAdd("say",player,"Kittey","This move is especially useful when used on star blocks!");
 						if (platform=="mobile") QAdd("saybg",null,"Mystery Voice","Totally right!! Swipe down when Kittey is in the air to trigger the butt bash!");
 
@@ -438,17 +438,17 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("stopplayer");
 
-						QAdd("turntoxy",ActorModel,100,100,-900,1); // time
+						QAdd("turntoxy",mod,100,100,-900,1); // time
 
 						QAdd("wait",20);
 
 						QAdd("say",player,"Kittey","Hey...! What is this new, great idea I'm having?!");
 
-						QAdd("aniloop",ActorModel,"wave",0.2f,0.2f); // animate
+						QAdd("aniloop",mod,"wave",0.2f,0.2f); // animate
 						QAdd("say",player,"Kittey","I remember... I used to use my hat as a para-glider, didn't I!!");
 
 						QAdd("say",player,"Kittey","Can't hurt to give it a go again. Could be useful!");
-						QAdd("anistop",ActorModel); // stop animation
+						QAdd("anistop",mod); // stop animation
 						QAdd("say",player,"Kittey","I could totally get really far and stuff!");
 						if (platform=="mobile") QAdd("saybg",null,"Mystery Voice","Yeah, baby! Just keep touching the screen to glide after jumping! Easy!");
 						if (platform!="mobile") QAdd("saybg",null,"Mystery Voice","Yeah, baby! Just keep pressing the mouse button or the jump button to glide!");
@@ -459,17 +459,17 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("stopplayer");
 
-						QAdd("turntoxy",ActorModel,100,100,-900,1); // time
+						QAdd("turntoxy",mod,100,100,-900,1); // time
 
 						QAdd("wait",20);
 
 						QAdd("say",player,"Kittey","Oh yeah! This is the coolest move!!");
 
-						QAdd("aniloop",ActorModel,"wave",0.2f,0.2f); // animate
+						QAdd("aniloop",mod,"wave",0.2f,0.2f); // animate
 						QAdd("say",player,"Kittey","I can Kitty-Dash! It's super fast and highly destructive!");
 
 						QAdd("say",player,"Kittey","I always remember that one last... wonder why!");
-						QAdd("anistop",ActorModel); // stop animation
+						QAdd("anistop",mod); // stop animation
 						if (platform=="mobile") QAdd("saybg",null,"Mystery Voice","Yey! Swipe up to prepare the dash, then point where to go. Best to do it in midair!");
 						if (platform!="mobile") QAdd("saybg",null,"Mystery Voice","Swipe up or hit d/c/ctrl to dash! You can keep the button down for a bit to float!");
 					} // end getdash1
@@ -482,13 +482,13 @@ public partial class GameController : MonoBehaviour
 
 						QAdd("wait",60);
 
-						QAdd("turntoxy",ActorModel,100,100,1900,1);
+						QAdd("turntoxy",mod,100,100,1900,1);
 
 						QAdd("say",player,"Kittey","Whoa! A huge clown like you must be a lot of fun!!");
-						QAdd("aniloop",ActorModel,"wave",0.2f,0.2f); // animate
+						QAdd("aniloop",mod,"wave",0.2f,0.2f); // animate
 						QAdd("say",OtherObject,"Hell Clown","Give me all your dreamstones or I'll tickle you - to death!!");
 						QAdd("say",player,"Kittey","Tehee!");
-						QAdd("anistop",ActorModel); // stop animation
+						QAdd("anistop",mod); // stop animation
 						QAdd("say",player,"Kittey","Wait... you're not funny at all!");
 						QAdd("say",OtherObject,"Hell Clown","KILL KILL KILL!");
 
@@ -506,7 +506,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 							QAdd("say",OtherObject,"Moon Historian","Guess you can go see The Sad History of the Moon Man by yourself. Have fun or something.");
@@ -521,7 +521,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 							QAdd("say",OtherObject,"Moon Historian","Welcome to the Temple of The Tragic History of The Moon Man!");
@@ -542,7 +542,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 
 							QAdd("say",OtherObject,"Moon Historian","Welcome to the Temple of The Tragic History of The Moon Man!");
@@ -628,7 +628,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("cclookat",OtherObject.position.x,OtherObject.position.y+7,OtherObject.position.z); // cam
 						QAdd("ccon");
 						QAdd("wait",30);
-						QAdd("turntoxy",ActorModel,10,10,100000,1);
+						QAdd("turntoxy",mod,10,10,100000,1);
 
 						QAdd("say",OtherObject,"Mr. Moon","My minion has arrived.");
 						QAdd("turntoxy",OtherObject,10,10,-100000,1);
@@ -686,7 +686,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 							QAdd("say",OtherObject,"Magic Lady","Evening, kittycat!");
@@ -714,7 +714,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 							QAdd("say",OtherObject,"Magic Lady","Evening. I am Lala the Magic Lady!");
@@ -744,7 +744,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("ccon");
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 						QAdd("say",OtherObject,"Magic Lady","Well, this town is fun!");
@@ -765,7 +765,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("ccon");
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 						QAdd("say",OtherObject,"Star Guy","Kitty life is fascinating!");
@@ -786,7 +786,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("ccon");
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 						QAdd("say",OtherObject,"Moon Historian","Well, the moon's story certainly took a turn for the worse.");
@@ -807,7 +807,7 @@ public partial class GameController : MonoBehaviour
 						QAdd("ccon");
 						QAdd("wait",2);
 						QAdd("stopplayer");
-						QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+						QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 						QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1);
 
 						QAdd("say",OtherObject,"Heartguy!","Heartbro! Have heart! Be lovely!!");
@@ -834,7 +834,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",OtherObject,"Heartguy!","Heartbro! You're all loved up!");
 							QAdd("say",player,"Kittey","Yeah!! I feel great! Thanks for your help, Heartguy!");
@@ -854,7 +854,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",OtherObject,"Heartguy!","Dude!! My heart bro!! For 40 coins, I can love you up even more!");
 							QAdd("say",OtherObject,"Heartguy!","I AM HEARTGUY!");
@@ -879,7 +879,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",player,"Kittey","It is magic... of love!!");
 							QAdd("say",OtherObject,"Heartguy!","YESSS!! I took 40 of your coins just now.");
@@ -901,7 +901,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",OtherObject,"Heartguy!","LOVE!!! I give hearty love to people! I am Heartguy!");
 							QAdd("say",OtherObject,"Heartguy!","For a measly 20 coins, you shall have more hearty energetic love!!");
@@ -925,7 +925,7 @@ public partial class GameController : MonoBehaviour
 							QAdd("ccon");
 							QAdd("wait",2);
 							QAdd("stopplayer");
-							QAdd("turntoxy",ActorModel,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
+							QAdd("turntoxy",mod,OtherObject.position.x,OtherObject.position.y,OtherObject.position.z,1); // time
 							QAdd("turntoxy",OtherObject,player.position.x,player.position.y,player.position.z,1); // time
 							QAdd("say",player,"Kittey","WHOA!!! Did you just magic 20 coins out of my pocket?");
 							QAdd("say",OtherObject,"Heartguy!","YESSS!! And I gave you hearty energetic love for it.");
@@ -944,7 +944,7 @@ public partial class GameController : MonoBehaviour
 						SaveGame();
 						infotimer=60;
 						infotext="Game Saved!";
-						PlaySound(player,SfxGet1Clip);
+						PlaySound(player,sfxget1);
 
 					} // save1
 

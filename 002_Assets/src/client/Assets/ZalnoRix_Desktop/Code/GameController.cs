@@ -774,7 +774,7 @@ public partial class GameController : MonoBehaviour
 		
 		
 		///////////////HUD - MOBILE TRIGGER/////////
-		if (showtrigger > 0 && (block <= 0 && block2 <= 0 && IsMoving == 0)) GUI.DrawTexture(new Rect(658,6,130,130), triggery);	
+		if (showtrigger > 0 && (block <= 0 && block2 <= 0 && mov == 0)) GUI.DrawTexture(new Rect(658,6,130,130), triggery);	
 		///////////////HUD - MOBILE TRIGGER/////////
 
 		

@@ -1,0 +1,2 @@
+// Stand-in for Unity's standard image effect ContrastEnhance: a Behaviour with nothing but enabled.
+public class ContrastEnhance : UnityEngine.MonoBehaviour { }
