@@ -1,0 +1,60 @@
+global using M = GameController;
+// Runs the game as the example program hosts it: its levels and builder on the stand-in, frames on demand.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Host
+{
+    // A fresh game: GameController's statics at their starting values, no save, init loaded and run into its next level.
+    public static void Start(string level = null)
+    {
+        ResetStatics();
+        PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "kittey-" + Guid.NewGuid() + ".prefs");
+        Program.Setup();
+        Scene.Load("init");
+        Frames(2);
+        if (level != null) Load(level);
+    }
+
+    static Dictionary<FieldInfo, object> fresh;
+
+    // The scripts' static fields back at the values they had before the first game ran.
+    static void ResetStatics()
+    {
+        var fields = new List<FieldInfo>();
+        foreach (Type t in new[] { typeof(GameController), typeof(FattyKitty) })
+            fields.AddRange(t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
+        if (fresh == null)
+        {
+            fresh = new Dictionary<FieldInfo, object>();
+            foreach (FieldInfo f in fields) fresh[f] = Copy(f.GetValue(null));
+        }
+        foreach (FieldInfo f in fields) if (!f.IsLiteral) f.SetValue(null, Copy(fresh[f]));
+    }
+
+    static object Copy(object v)
+    {
+        if (v is UnityScript.Lang.Array) return new UnityScript.Lang.Array(((UnityScript.Lang.Array) v).ToArray());
+        if (v is Array) return ((Array) v).Clone();
+        return v;
+    }
+
+    public static void Load(string level)
+    {
+        Application.LoadLevel(level);
+        Frames(1);
+        Frames(30);
+    }
+
+    public static void Frames(int n) { for (int i = 0; i < n; i++) Scene.Frame(); }
+
+    public static void Tap(string name) { Input.Press(name); Scene.Frame(); Input.Release(name); }
+
+    public static GameController System { get { return GameObject.Find("System").GetComponent<GameController>(); } }
+}
