@@ -56,5 +56,21 @@ static class Host
 
     public static void Tap(string name) { Input.Press(name); Scene.Frame(); Input.Release(name); }
 
+    // A pointer press of n frames at a screen point (pixels, y up), then let go.
+    public static void Click(float x, float y, int frames = 1)
+    {
+        Input.mousePosition = new Vector3(x, y, 0);
+        Input.Press("mouse 0");
+        Frames(frames);
+        Input.Release("mouse 0");
+        Frames(1);
+    }
+
+    public static bool Drawn(string name)
+    {
+        foreach (Draw d in GUI.draws) if ((d.texture != null ? d.texture.name : d.text) == name) return true;
+        return false;
+    }
+
     public static GameController System { get { return GameObject.Find("System").GetComponent<GameController>(); } }
 }
