@@ -660,7 +660,7 @@ public class Player : MonoBehaviour
                 if (grnd == 0 && M.dir == 0 && !(disty < 0))
                     mod.rotation = Quaternion.Slerp(mod.rotation, rot, 2f * Time.deltaTime);
             }
-            if (M.block2 > 0 || M.block > 0)
+            if ((M.block2 > 0 || M.block > 0) && M.mov != 999)
             {
                 mov = new Vector3(0f, 0f, 0f);
                 mot.inputMoveDirection = mov;
