@@ -12,7 +12,10 @@ public static class Program
         "outro1", "outro2", "outro3" };
 
     // Objects a level's script finds by name, beyond the ones every level has.
-    static readonly string[][] Extras = { new[] { "town1", "elder1" } };
+    // "parent/child" makes the child under the parent.
+    static readonly string[][] Extras = { new[] { "town1", "elder1" }, new[] { "home1", "Angus", "Gate1" }, new[] { "cakemoon1", "Gate1" },
+        new[] { "moonworld1", "moonman", "Gate2" }, new[] { "outro1", "gk_frozen/gk1", "darling_frozen/darling1", "elder_frozen/elder1" },
+        new[] { "outro2", "elder1", "gk1", "Darling", "starguy1", "starguy2", "magiclady", "moonman" }, new[] { "outro3", "glasses1", "heartguy1" } };
 
     public static void Setup()
     {
@@ -78,7 +81,12 @@ public static class Program
         for (int i = 1; i <= 3; i++) Make("Part" + i, Vector3.zero, typeof(ParticleSystem), typeof(Renderer));
         foreach (string[] extra in Extras)
             if (extra[0] == level)
-                for (int i = 1; i < extra.Length; i++) Make(extra[i], new Vector3(-28, 1, 0), typeof(Animation));
+                for (int i = 1; i < extra.Length; i++)
+                {
+                    string[] names = extra[i].Split('/');
+                    GameObject go = Make(names[0], new Vector3(-28, 1, 0), typeof(Animation), typeof(Renderer));
+                    if (names.Length > 1) Child(go.transform, names[1], typeof(Animation), typeof(Renderer));
+                }
     }
 
     // The System object: the GameController with its inspector's assets as blank placeholders named after their fields.
