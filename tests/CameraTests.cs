@@ -58,7 +58,7 @@ public class MyCamTests
     }
 
     [Fact]
-    public void AnInstantZoneSnapsTheCameraThere()
+    public void AnInstantZoneSnapsTheCameraThereLookingBetweenTheFocusAndItsOtherFocus()
     {
         Kit.Start();
         GameObject zone = Program.Make("zone", new Vector3(0, 1, 0), typeof(BoxCollider), typeof(CamChange));
@@ -67,9 +67,10 @@ public class MyCamTests
         CamChange c = zone.GetComponent<CamChange>();
         c.campos = new Vector3(3, 4, -5);
         c.doinsta = 1;
+        c.alsofoc = Program.Make("friend", new Vector3(6, 2, 4)).transform;
         Host.Frames(2);
         Near(c.campos, Cam.position, 0.01f);
-        LooksAt(Kit.Body.position);
+        LooksAt(new Vector3(3, 1, 2));
     }
 
     [Fact]

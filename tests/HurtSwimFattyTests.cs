@@ -103,7 +103,7 @@ public class SwimTests
     {
         StartInWater();
         Kit.Click(new Vector3(400, 300, 0));
-        Host.Frames(1);
+        Host.Frames(2);
         Assert.Equal(6, Kit.Motor.movement.velocity.y, 0);
         Assert.Null(M.placedat);
     }
@@ -137,6 +137,21 @@ public class FattyTests
         Assert.Equal(at.y - 0.4f, Kit.Body.position.y, 3);
         Host.Frames(2);
         Assert.True(M.fatty.position.y < -999);
+    }
+
+    [Fact]
+    public void AxesRollFattyTheWayKeysAndKitteyGo()
+    {
+        Kit.Start();
+        M.GoFatty();
+        Host.Frames(30);
+        Input.SetAxis("Horizontal", 1);
+        Host.Frames(20);
+        Assert.True(Body.velocity.x > 5);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetAxis("Vertical", 1);
+        Host.Frames(40);
+        Assert.True(Body.velocity.z > 5);
     }
 
     [Fact]

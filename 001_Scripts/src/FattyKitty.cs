@@ -159,8 +159,8 @@ public class FattyKitty : MonoBehaviour
         
         float h = 0;
         float v = 0;
-        h = Input.GetAxis("Horizontal");
-        v = Input.GetAxis("Vertical");
+        h = -Input.GetAxis("Horizontal");
+        v = -Input.GetAxis("Vertical");
         
         if (Input.GetKey("left"))
         {
