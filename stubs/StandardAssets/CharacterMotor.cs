@@ -59,6 +59,6 @@ public class CharacterMotor : MonoBehaviour
             movement.velocity.y = 0;
             jumping.jumping = false;
         }
-        else grounded = false;
+        else { grounded = false; groundNormal = Vector3.zero; }
     }
 }

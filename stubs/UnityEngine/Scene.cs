@@ -100,6 +100,7 @@ namespace UnityEngine
         {
             foreach (Object o in toDestroy.ToArray())
             {
+                if (o.destroyed) continue;
                 GameObject go = o as GameObject;
                 if (go != null) DestroyTree(go);
                 else { o.destroyed = true; ((Component) o).gameObject.components.Remove((Component) o); }

@@ -1,0 +1,85 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Coins, dreamstones, boxes that spill them, and skill pickups, in a level built by the example host.
+public class PickupTests
+{
+    // A fresh game in the level with the job's objects added by its builder.
+    internal static void Level(string level, Action add)
+    {
+        Host.Start();
+        Scene.Register(level, () => { Program.Build(level); add(); });
+        Host.Load(level);
+    }
+
+    static GameObject Coin(string name, int id, Vector3 at)
+    {
+        GameObject c = Program.Make(name, at, typeof(GetCoin));
+        c.GetComponent<GetCoin>().id = id;
+        return c;
+    }
+
+    static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
+
+    [Fact]
+    public void CoinNearKitteyIsCountedOnceAndStaysTakenWhenTheLevelLoadsAgain()
+    {
+        Level("blockislands", () => { Coin("Coin", 5, new Vector3(4, 0.5f, 0)); Coin("Coin2", 5, new Vector3(4, 0.5f, 1)); });
+        Assert.Equal(0, M.GottenCoin(5));
+        KitteyTo(4, 0.5f);
+        Host.Frames(10);
+        Assert.Equal(1, M.GottenCoin(5));
+        Assert.Equal(1, M.lvlcoincount);
+        Assert.Equal(1, M.coincount);
+        Assert.Null(GameObject.Find("Coin"));
+        Assert.Contains(Host.System.fxget1, M.player.audio.played);
+
+        Host.Load("blockislands");
+        Assert.Null(GameObject.Find("Coin"));
+        Assert.Equal(1, M.coincount);
+    }
+
+    [Fact]
+    public void DreamstoneNearKitteyIsCountedOnceAndStaysTakenWhenTheLevelLoadsAgain()
+    {
+        Level("blockislands", () => Program.Make("Orb", new Vector3(-4, 0.5f, 0), typeof(GetOrb)).GetComponent<GetOrb>().id = 2);
+        Assert.Equal(0, M.orbcount);
+        KitteyTo(-4, 0);
+        Host.Frames(5);
+        Assert.Equal(1, M.GottenOrb(2));
+        Assert.Equal(1, M.orbcount);
+        Host.Frames(80);
+        Assert.Null(GameObject.Find("Orb"));
+
+        Host.Load("blockislands");
+        Assert.Null(GameObject.Find("Orb"));
+        Assert.Equal(1, M.lvlorbcount);
+    }
+
+    [Fact]
+    public void BoxBashedByKitteySpillsItsCoinTowardFlyto()
+    {
+        Level("blockislands", () =>
+        {
+            GameObject prefab = Scene.Prefab("Coin");
+            prefab.AddComponent<GetCoin>();
+            Boxes box = Program.Make("box", new Vector3(0, 0.5f, 0), typeof(BoxCollider), typeof(Boxes)).GetComponent<Boxes>();
+            box.contains = prefab.transform; box.id = 7; box.flyto = new Vector3(6, 1, 0);
+        });
+        M.gotbash = 1;
+        Host.Tap("Fire1");
+        Host.Frames(15);
+        Host.Tap("Fire2");
+        Host.Frames(40);
+        Assert.Null(GameObject.Find("box"));
+        Transform coin = GameObject.Find("Coin(Clone)").transform;
+        Assert.Equal(0, M.GottenCoin(7));
+        Host.Frames(90);
+        Assert.True(Vector3.Distance(coin.position, new Vector3(6, 1, 0)) <= 0.3f);
+        Assert.Equal(0, M.GottenCoin(7));
+        KitteyTo(6, 0);
+        Host.Frames(10);
+        Assert.Equal(1, M.GottenCoin(7));
+    }
+}
