@@ -82,4 +82,53 @@ public class PickupTests
         Host.Frames(10);
         Assert.Equal(1, M.GottenCoin(7));
     }
+
+    [Fact]
+    public void BombOnlyBoxWithstandsABashAndABlastBreaksItIntoItsDreamstone()
+    {
+        Level("blockislands", () =>
+        {
+            GameObject prefab = Scene.Prefab("Orb");
+            prefab.AddComponent<GetOrb>();
+            Boxes box = Program.Make("box", new Vector3(0, 0.5f, 0), typeof(BoxCollider), typeof(Boxes)).GetComponent<Boxes>();
+            box.contains = prefab.transform; box.id = 4; box.bombonly = true;
+        });
+        M.gotbash = 1;
+        Host.Tap("Fire1");
+        Host.Frames(15);
+        Host.Tap("Fire2");
+        Host.Frames(40);
+        Assert.NotNull(GameObject.Find("box"));
+
+        KitteyTo(-10, 0);
+        M.exppos = new Vector3(2, 0, 0);
+        M.exprange = 2;
+        M.exptimer = 5;
+        Host.Frames(2);
+        Assert.Null(GameObject.Find("box"));
+        Assert.Equal(4, GameObject.Find("Orb(Clone)").GetComponent<GetOrb>().id);
+    }
+
+    [Fact]
+    public void SkillPickupRunsItsTriggerOnceWhenNoTalkBlocksAndIsGoneWhenTheLevelLoadsAgain()
+    {
+        Level("blockislands", () =>
+        {
+            GetSkill skill = Program.Make("skill", new Vector3(5, 0.5f, 0), typeof(GetSkill)).GetComponent<GetSkill>();
+            skill.trigger = "getbash1"; skill.destrostring = "gotbashstone";
+        });
+        M.block = 1;
+        KitteyTo(5, 0);
+        Host.Frames(3);
+        Assert.Equal(0, M.gotbash);
+        M.block = 0;
+        Host.Frames(1);
+        Assert.Equal(1, M.gotbash);
+        Assert.Equal(1, M.GetVal("gotbashstone"));
+        Assert.Null(GameObject.Find("skill"));
+        Assert.True(M.PendingNames.length > 0);
+
+        Host.Load("blockislands");
+        Assert.Null(GameObject.Find("skill"));
+    }
 }
