@@ -6,6 +6,9 @@ public class NoticeTests
 {
     static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
 
+    // Whether the HUD drew this text or this picture in the last frame.
+    static bool Drawn(object what) { return GUI.draws.Exists(d => what is string ? d.text == (string) what : ReferenceEquals(d.texture, what)); }
+
     static LVLinfo Info(Texture2D picture)
     {
         LVLinfo info = Program.Make("info", new Vector3(10, 1, 0), typeof(Renderer), typeof(LVLinfo)).GetComponent<LVLinfo>();
@@ -31,7 +34,7 @@ public class NoticeTests
         Host.Frames(1);
         Assert.Equal("Dreamstones: 2/12 Coins: 2/18 !New move to find!", M.infotext);
         Assert.Same(picture, M.lvltext);
-        Assert.True(M.LevelShowTime > 0);
+        Assert.True(Drawn(picture));
 
         M.gotglide = 1;
         Host.Frames(1);
@@ -69,6 +72,7 @@ public class NoticeTests
         M.block = 0;
         Host.Frames(1);
         Assert.Equal("Guard Kitty needs the power of 25 dreamstones!", M.infotext);
+        Assert.True(Drawn(M.infotext));
     }
 
     [Fact]
@@ -91,5 +95,6 @@ public class NoticeTests
         Assert.Equal("Beware of the cheese!", M.dtext);
         Assert.Equal("Old Sign", M.speakername);
         Assert.Equal("sign", M.speaker.name);
+        Assert.True(Drawn("Old Sign") && Drawn("Beware of the cheese!"));
     }
 }
