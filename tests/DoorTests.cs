@@ -83,7 +83,7 @@ public class DoorTests
     }
 
     [Fact]
-    public void ExitLeavesToItsLevelAndKitteyWalksInFromTheGoalCube()
+    public void ExitLeavesToItsLevelAndKitteyStartsWalkingInFromTheGoalCube()
     {
         Host.Start();
         Scene.Register("blockislands", () =>
