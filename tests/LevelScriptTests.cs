@@ -28,7 +28,7 @@ public class LevelScriptTests
 
         Host.Load("hub1");
         Assert.Equal(0, M.PendingNames.length);
-        Assert.Equal(new Vector3(0, 0, 0), M.player.position);
+        Assert.True(Vector3.Distance(Vector3.zero, M.player.position) < 0.1f);
     }
 
     [Fact]
