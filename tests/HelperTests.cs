@@ -88,4 +88,90 @@ public class HelperTests
         Assert.Equal(4, ball.velocity.x, 3);
         Assert.True(ball.transform.position.x > at.x && ball.transform.position.y < at.y);
     }
+
+    [Fact]
+    public void FollowMonFloatsBehindKitteyWhenShownAndShrinksIntoHerWhenNot()
+    {
+        Host.Start("beach1");
+        M.mod.rotation = Quaternion.Euler(0, 90, 0);
+        Host.Frames(100);
+        Transform mon = M.kmon;
+        Assert.Equal(1, M.kittymon);
+        Assert.Equal(Vector3.one, mon.localScale);
+        Vector3 behind = M.player.position + M.mod.rotation * new Vector3(0, 1.7f, -1.5f);
+        Assert.True(Vector3.Distance(mon.position, behind) < 0.1f);
+        M.kittymon = 0;
+        Host.Frames(30);
+        Assert.Equal(Vector3.zero, mon.localScale);
+        Assert.True(Vector3.Distance(mon.position, M.player.position) < 0.1f);
+    }
+
+    [Fact]
+    public void MakeShadowPutsItsShadowOnTheGroundBelowButNotOnEnemies()
+    {
+        Host.Start("deb1");
+        Transform blob = Scene.Prefab("blob").transform;
+        MakeShadow bird = Add<MakeShadow>("bird", new Vector3(5, 10, 0));
+        bird.shadow = blob;
+        Host.Frames(2);
+        Transform shad = bird.transform.FindChild("blob(Clone)");
+        Assert.Equal(new Vector3(5, 0.1f, 0), shad.position);
+        GameObject dino = Program.Make("dino", new Vector3(5, 3, 0), typeof(BoxCollider));
+        dino.tag = "Enemy";
+        Host.Frames(1);
+        Assert.Equal(-10000, shad.position.y);
+        bird.transform.position = new Vector3(900, 10, 0);
+        Host.Frames(1);
+        Assert.Equal(-10000, shad.position.y);
+    }
+
+    [Fact]
+    public void WeirdScrollsItsTextureWithTheCamera()
+    {
+        Host.Start("deb1");
+        Weird sky = Add<Weird>("sky", new Vector3(0, 0, 50));
+        sky.gameObject.AddComponent<Renderer>();
+        Host.Frames(3);
+        Vector3 c = Camera.main.transform.position;
+        Vector2 off = sky.renderer.material.mainTextureOffset;
+        Assert.True(sky.pls > 0);
+        Assert.Equal((c.x + c.z) * 0.05f + sky.pls, off.x, 4);
+        Assert.Equal(c.y * 0.1f + sky.pls, off.y, 4);
+    }
+
+    [Fact]
+    public void DottyFliesAheadDroppingDotsThatSitOnTheGroundThenVanish()
+    {
+        Host.Start("deb1");
+        GameObject dot2 = Scene.Prefab("dot2");
+        dot2.AddComponent<Dotty2>();
+        GameObject dot = Scene.Prefab("dot");
+        dot.AddComponent<Dotty>().dot2 = dot2.transform;
+        Transform aim = ((GameObject) Object.Instantiate(dot, new Vector3(20, 3, 0), Quaternion.Euler(0, 90, 0))).transform;
+        Host.Frames(12);
+        Assert.True(aim.position.x > 23);
+        Dotty2[] drops = (Dotty2[]) Object.FindObjectsOfType(typeof(Dotty2));
+        Assert.NotEmpty(drops);
+        foreach (Dotty2 d in drops) Assert.Equal(0.5f, d.transform.position.y, 3);
+        Host.Frames(30);
+        Assert.True(aim == null);
+        Assert.Empty(Object.FindObjectsOfType(typeof(Dotty2)));
+    }
+
+    [Fact]
+    public void NPCStaysOnTheGroundAndSwitchesBetweenItsIdles()
+    {
+        Host.Start("deb1");
+        GameObject elder = Program.Make("elder", new Vector3(4, 0.8f, 4), typeof(Animation));
+        elder.tag = "NPC";
+        NPC npc = elder.AddComponent<NPC>();
+        npc.idle1 = "idle"; npc.idle2 = "wave"; npc.switchy = 1;
+        Host.Frames(40);
+        Assert.Equal(0.5f, elder.transform.position.y, 3);
+        Assert.Equal(0, elder.layer);
+        Assert.Equal("wave", elder.animation.playing);
+        Host.Frames(25);
+        Assert.Equal("idle", elder.animation.playing);
+        Assert.Equal(0.2f, elder.animation["idle"].speed);
+    }
 }
