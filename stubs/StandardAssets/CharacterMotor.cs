@@ -51,6 +51,7 @@ public class CharacterMotor : MonoBehaviour
         if (controller == null) return;
         Vector3 step = movement.velocity * dt;
         if (grounded && vy <= 0) step.y = -0.05f - movement.gravity * dt * dt;
+        groundNormal = Vector3.zero;
         controller.Move(step);
         if (controller.isGrounded)
         {
