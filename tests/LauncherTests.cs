@@ -127,4 +127,95 @@ public class LauncherTests
         Host.Frames(1);
         Assert.True(M.fattyrig.velocity.x > 2 && M.fattyrig.velocity.y > 5);
     }
+
+    [Fact]
+    public void PottyWarpsKitteyToItsGoalOnceUntilItsTimerRunsOut()
+    {
+        Host.Start("deb1");
+        Potty pot = Add<Potty>("pot", new Vector3(4, 0.78f, 0));
+        pot.goal = Program.Make("goal", new Vector3(20, 5, 0)).transform;
+        pot.goangle = 90;
+        pot.instcam = true;
+        Host.Frames(2);
+        int stars = M.psys1.emitted;
+        M.player.position = new Vector3(4, 0, 0.3f);
+        Host.Frames(1);
+        Assert.Equal(new Vector3(20, 6, 0), M.player.position);
+        Assert.Equal(15, M.mot.movement.velocity.y);
+        Assert.Equal(90, M.jangle);
+        Assert.Equal(-6, M.camchanged);
+        Assert.Equal(stars + 5, M.psys1.emitted);
+        Assert.Contains(Host.System.fxget2, M.player.audio.played);
+        Assert.Equal(new Vector3(4, 0.78f, 0), pot.transform.position);
+        M.player.position = new Vector3(4, 0, 0);
+        M.mot.movement.velocity = Vector3.zero;
+        Host.Frames(1);
+        Assert.Equal(4, M.player.position.x);
+        Host.Frames(30);
+        Assert.Equal(20, M.player.position.x);
+    }
+
+    [Fact]
+    public void FlyConeLiftsKitteyInTheAirInsideItUnlessSomethingIsAboveHer()
+    {
+        Host.Start("deb1");
+        FlyCone cone = Add<FlyCone>("cone", new Vector3(0, 0, 10), typeof(BoxCollider));
+        BoxCollider box = cone.GetComponent<BoxCollider>();
+        box.size = new Vector3(4, 20, 4); box.center = new Vector3(0, 10, 0); box.isTrigger = true;
+        M.player.position = new Vector3(0, 6, 10);
+        Host.Frames(30);
+        Assert.Equal(20, cone.height);
+        Assert.True(M.player.position.y > 6);
+        Assert.True(M.mot.movement.velocity.y > -4);
+        Block("roof", new Vector3(0, M.player.position.y + 1.8f, 10), new Vector3(4, 0.2f, 4));
+        float y = M.player.position.y;
+        Host.Frames(10);
+        Assert.True(M.player.position.y < y);
+    }
+
+    [Fact]
+    public void ClimbTakesKitteyUpTheLadderToItsTopAndFire1JumpsOff()
+    {
+        Host.Start("deb1");
+        Climb ladder = Add<Climb>("ladder", new Vector3(0, 0, 3));
+        ladder.height = 5;
+        M.player.position = new Vector3(0, 0, 2.5f);
+        Host.Frames(2);
+        Assert.Equal(2, M.mov);
+        Assert.Equal(2.2f, M.player.position.z, 2);
+        Assert.Equal(0, M.mot.movement.gravity);
+        Input.Press("up");
+        Host.Frames(10);
+        Assert.True(M.player.position.y > 0.5f);
+        Assert.Equal("climb", M.mod.animation.playing);
+        Host.Frames(60);
+        Input.Release("up");
+        Assert.InRange(M.player.position.y, 3.5f, 4.5f);
+        Host.Tap("Fire1");
+        Assert.Equal(0, M.mov);
+        Assert.Equal(12, M.mot.movement.velocity.y);
+        Assert.Equal(M.gravwas, M.mot.movement.gravity);
+        Assert.Contains(Host.System.SoundJump, M.player.audio.played);
+    }
+
+    [Fact]
+    public void HoldMeHangsKitteyOnItUntilFire1JumpsHerOff()
+    {
+        Host.Start("deb1");
+        HoldMe bar = Add<HoldMe>("bar", new Vector3(0, 3, 6));
+        bar.transform.rotation = Quaternion.Euler(0, 90, 0);
+        M.player.position = new Vector3(0, 2, 6.5f);
+        Host.Frames(5);
+        Assert.Equal(bar.transform, M.holding);
+        Assert.Equal(3, M.mov);
+        Assert.True(Vector3.Distance(M.player.position, new Vector3(-0.5f, 2.5f, 6)) < 0.01f);
+        Assert.Equal(90, M.mod.rotation.eulerAngles.y, 1);
+        Host.Tap("Fire1");
+        Assert.Null(M.holding);
+        Assert.Equal(0, M.mov);
+        Assert.Equal(16, M.mot.movement.velocity.y);
+        Host.Frames(10);
+        Assert.True(M.player.position.y > 4);
+        Assert.Null(M.holding);
+    }
 }
