@@ -218,4 +218,88 @@ public class LauncherTests
         Assert.True(M.player.position.y > 4);
         Assert.Null(M.holding);
     }
+
+    static MakeBlubb Bubbler(Vector3 pos)
+    {
+        MakeBlubb maker = Add<MakeBlubb>("bubbler", pos);
+        maker.blubb = Scene.Prefab("blubb").AddComponent<Blubberer>().transform;
+        maker.yy = 0.2f;
+        maker.btimer = 10;
+        return maker;
+    }
+
+    [Fact]
+    public void MakeBlubbBlowsBubblesThatGrowRiseAndPop()
+    {
+        Host.Start("deb1");
+        Bubbler(new Vector3(10, 1, 10));
+        Host.Frames(49);
+        Assert.Empty(Object.FindObjectsOfType(typeof(Blubberer)));
+        Host.Frames(2);
+        Blubberer b = (Blubberer) Object.FindObjectsOfType(typeof(Blubberer))[0];
+        Assert.Equal(new Vector3(0, 0.2f, 0), b.velo);
+        Host.Frames(25);
+        Assert.Equal(Vector3.one, b.transform.localScale);
+        Assert.True(b.transform.position.y > 1.2f);
+        int smacks = M.psys3.emitted;
+        Host.Frames(40);
+        Assert.True(b == null);
+        Assert.Equal(smacks + 1, M.psys3.emitted);
+    }
+
+    [Fact]
+    public void BlubbererCarriesKitteyUntilFire1JumpsHerOut()
+    {
+        Host.Start("deb1");
+        Bubbler(new Vector3(10, 1, 10));
+        Host.Frames(60);
+        Blubberer b = (Blubberer) Object.FindObjectsOfType(typeof(Blubberer))[0];
+        M.player.position = b.transform.position + new Vector3(0, -1, 0);
+        Host.Frames(5);
+        Assert.Equal(3, M.mov);
+        Assert.True(Vector3.Distance(M.player.position, b.transform.position + new Vector3(0, -0.6f, 0)) < 0.2f);
+        Host.Tap("Fire1");
+        Assert.Equal(0, M.mov);
+        Assert.Equal(16, M.mot.movement.velocity.y);
+        Host.Frames(10);
+        Assert.Equal(0, M.mov);
+    }
+
+    [Fact]
+    public void BulletrideTalksThenRollsOnFasterWhenBashedAndSaysBye()
+    {
+        Host.Start();
+        Scene.Register("bullet1", () =>
+        {
+            Program.Build("bullet1");
+            Transform seat = Block("seat", new Vector3(-20, 0.5f, 0), new Vector3(4, 1, 2)).transform;
+            seat.parent = Program.Make("bullet1", new Vector3(-20, 0.5f, 0), typeof(Bulletride)).transform;
+            seat.parent.GetComponent<Bulletride>().obj = seat;
+        });
+        Host.Load("bullet1");
+        Bulletride ride = GameObject.Find("bullet1").GetComponent<Bulletride>();
+        Assert.Equal(ride.transform, M.OtherObject);
+        Assert.Equal("Kittey", M.speakername);
+        Assert.Equal("Plong.", M.dtext);
+        Assert.Equal(-20, ride.transform.position.x);
+        while (M.PendingNames.length > 0) Host.Frames(10);
+        Assert.Equal("Grumble!!", M.dtext);
+        float x = ride.transform.position.x;
+        Host.Frames(10);
+        Assert.Equal(x + 0.5f, ride.transform.position.x, 3);
+        while (M.block > 0) Host.Frames(10);
+        M.gotbash = 1;
+        M.player.position = ride.obj.position + new Vector3(0, 3, 0);
+        Host.Frames(2);
+        Host.Tap("Fire2");
+        Host.Frames(30);
+        Assert.Equal("Owchies!!", M.dtext);
+        Assert.True(M.shake > 0);
+        x = ride.transform.position.x;
+        Host.Frames(10);
+        Assert.True(ride.transform.position.x - x > 0.9f);
+        ride.transform.position = new Vector3(313, 0.5f, 0);
+        Host.Frames(1);
+        Assert.Equal("Byebye!!", M.dtext);
+    }
 }
