@@ -288,9 +288,13 @@ public class LauncherTests
         Host.Frames(10);
         Assert.Equal(x + 0.5f, ride.transform.position.x, 3);
         while (M.block > 0) Host.Frames(10);
+        M.player.position = ride.obj.position + new Vector3(0, 0.5f, 0);
+        Host.Frames(5);
+        x = M.player.position.x;
+        Host.Frames(10);
+        Assert.Equal(x + 0.5f, M.player.position.x, 2);
         M.gotbash = 1;
-        M.player.position = ride.obj.position + new Vector3(0, 3, 0);
-        Host.Frames(2);
+        Host.Tap("Fire1");
         Host.Tap("Fire2");
         Host.Frames(30);
         Assert.Equal("Owchies!!", M.dtext);

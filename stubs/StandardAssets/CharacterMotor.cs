@@ -1,5 +1,5 @@
 // Stand-in for Unity's standard asset CharacterMotor: moves its CharacterController toward inputMoveDirection
-// within the ground or air acceleration, falls under gravity in the air, and lands.
+// within the ground or air acceleration, falls under gravity in the air, lands, and goes with the platform it stands on.
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -20,6 +20,13 @@ public class CharacterMotorSliding
     public bool enabled = true;
 }
 
+public class CharacterMotorMovingPlatform
+{
+    public bool enabled = true;
+    public Transform activePlatform;
+    public Vector3 activeLocalPoint, activeGlobalPoint;
+}
+
 public class CharacterMotor : MonoBehaviour
 {
     public bool canControl = true;
@@ -28,6 +35,7 @@ public class CharacterMotor : MonoBehaviour
     public CharacterMotorMovement movement = new CharacterMotorMovement();
     public CharacterMotorJumping jumping = new CharacterMotorJumping();
     public CharacterMotorSliding sliding = new CharacterMotorSliding();
+    public CharacterMotorMovingPlatform movingPlatform = new CharacterMotorMovingPlatform();
     public bool grounded;
     public Vector3 groundNormal;
 
@@ -49,6 +57,10 @@ public class CharacterMotor : MonoBehaviour
 
         CharacterController controller = GetComponent<CharacterController>();
         if (controller == null) return;
+        // Standing on a platform that moved since the last step: go with it.
+        CharacterMotorMovingPlatform mp = movingPlatform;
+        if (mp.enabled && grounded && mp.activePlatform != null && mp.activePlatform.TransformPoint(mp.activeLocalPoint) != mp.activeGlobalPoint)
+            controller.Move(mp.activePlatform.TransformPoint(mp.activeLocalPoint) - mp.activeGlobalPoint);
         Vector3 step = movement.velocity * dt;
         if (grounded && vy <= 0) step.y = -0.05f - movement.gravity * dt * dt;
         groundNormal = Vector3.zero;
@@ -61,5 +73,13 @@ public class CharacterMotor : MonoBehaviour
             jumping.jumping = false;
         }
         else grounded = false;
+        RaycastHit hit;
+        mp.activePlatform = null;
+        if (grounded && Physics.Raycast(controller.bounds.center, -Vector3.up, out hit, controller.bounds.extents.y + 0.1f))
+        {
+            mp.activePlatform = hit.transform;
+            mp.activeGlobalPoint = transform.position;
+            mp.activeLocalPoint = hit.transform.InverseTransformPoint(transform.position);
+        }
     }
 }
