@@ -35,8 +35,13 @@ public class HelperTests
         Assert.True(M.shake > 0);
         Assert.Contains(Host.System.fxbam2, M.player.audio.played);
         Assert.Equal(-2, island.position.y, 3);
-        Host.Frames(30);
-        Assert.True(island.position.y < -2.5f);
+        Host.Frames(20);
+        float y = island.position.y;
+        Host.Frames(10);
+        Assert.Equal(y - 0.3f, island.position.y, 3);
+        island.position = new Vector3(0, -149.5f, 0);
+        Host.Frames(5);
+        Assert.Equal(-149.5f, island.position.y);
     }
 
     [Fact]
@@ -156,6 +161,9 @@ public class HelperTests
         Host.Frames(30);
         Assert.True(aim == null);
         Assert.Empty(Object.FindObjectsOfType(typeof(Dotty2)));
+        Object.Instantiate(dot2, M.player.position + new Vector3(0, 5, 0), Quaternion.identity);
+        Host.Frames(2);
+        Assert.Empty(Object.FindObjectsOfType(typeof(Dotty2)));
     }
 
     [Fact]
@@ -173,5 +181,8 @@ public class HelperTests
         Host.Frames(25);
         Assert.Equal("idle", elder.animation.playing);
         Assert.Equal(0.2f, elder.animation["idle"].speed);
+        Host.Tap("Escape");
+        Host.Frames(1);
+        Assert.False(elder.animation.enabled);
     }
 }

@@ -129,6 +129,18 @@ public class LauncherTests
     }
 
     [Fact]
+    public void ShootyCanTurnFattyBackIntoKittey()
+    {
+        Host.Start("deb1");
+        Vase("vase").turnnormal = true;
+        M.GoFatty();
+        M.fatty.position = new Vector3(3, 2, 0);
+        Host.Frames(2);
+        Assert.Equal(M.player, M.focon);
+        Assert.Equal(500, M.mov);
+    }
+
+    [Fact]
     public void PottyWarpsKitteyToItsGoalOnceUntilItsTimerRunsOut()
     {
         Host.Start("deb1");
