@@ -83,7 +83,7 @@ public class DoorTests
     }
 
     [Fact]
-    public void ExitLeavesToItsLevelAndKitteyStartsWalkingInFromTheGoalCube()
+    public void ExitLeavesToItsLevelAndKitteyWalksInFromTheGoalCube()
     {
         Host.Start();
         Scene.Register("blockislands", () =>
@@ -113,5 +113,7 @@ public class DoorTests
         Assert.Equal("walk", M.action);
         Assert.Same(M.player, M.act);
         Assert.Equal(new Vector3(30, 0, 34), M.apos);
+        Host.Frames(60);
+        Assert.True(M.player.position.z > 31, M.player.position.ToString());
     }
 }
