@@ -60,7 +60,7 @@ public static class Program
         Transform mod2 = Child(kitttani, "mod2", typeof(Renderer));
         Transform hat = Child(kitttani, "hat", typeof(Renderer));
         Transform starry = Child(player.transform, "starry", typeof(Renderer));
-        player.AddComponent<CharacterController>(); player.AddComponent<CharacterMotor>(); player.AddComponent<AudioSource>();
+        player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0); player.AddComponent<CharacterMotor>(); player.AddComponent<AudioSource>();
         Player p = player.AddComponent<Player>();
         p.mod = kitttani; p.mod2 = mod2; p.hat = hat; p.starry = starry;
         GameObject shad = Scene.Prefab("shad");

@@ -1,5 +1,5 @@
 // Stand-in for Unity's standard asset CharacterMotor: moves its CharacterController toward inputMoveDirection
-// within the ground or air acceleration, falls under gravity in the air, and lands.
+// within the ground or air acceleration, falls under gravity in the air, and lands (its vertical velocity then the fall the landing step made).
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -51,12 +51,13 @@ public class CharacterMotor : MonoBehaviour
         if (controller == null) return;
         Vector3 step = movement.velocity * dt;
         if (grounded && vy <= 0) step.y = -0.05f - movement.gravity * dt * dt;
+        float was = transform.position.y;
         controller.Move(step);
         if (controller.isGrounded)
         {
             grounded = true;
             groundNormal = Vector3.up;
-            movement.velocity.y = 0;
+            movement.velocity.y = System.Math.Min(0f, (transform.position.y - was) / dt); // as Unity's motor: the fall the landing step really made
             jumping.jumping = false;
         }
         else grounded = false;
