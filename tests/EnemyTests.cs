@@ -8,7 +8,7 @@ static class Foe
     public static void Level(string level, Action make)
     {
         Host.Start();
-        Scene.Register(level, () => { Program.Build(level); make(); });
+        Scene.Register(level, () => { Program.Build(level); if (make != null) make(); });
         Host.Load(level);
     }
 
