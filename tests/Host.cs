@@ -17,6 +17,7 @@ static class Host
         ResetStatics();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "kittey-" + Guid.NewGuid() + ".prefs");
         Program.Setup();
+        UnityEngine.Random.seed = 1;
         Scene.Load("init");
         Frames(2);
         if (level != null) Load(level);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's standard asset CharacterMotor: moves its CharacterController toward inputMoveDirection
-// within the ground or air acceleration, falls under gravity in the air, lands, and goes with the platform it stands on.
+// within the ground or air acceleration, falls under gravity in the air, lands (its vertical velocity then the fall the landing
+// step made), and goes with the platform it stands on.
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -64,12 +65,13 @@ public class CharacterMotor : MonoBehaviour
         Vector3 step = movement.velocity * dt;
         if (grounded && vy <= 0) step.y = -0.05f - movement.gravity * dt * dt;
         groundNormal = Vector3.zero;
+        float was = transform.position.y;
         controller.Move(step);
         if (controller.isGrounded)
         {
             grounded = true;
             groundNormal = Vector3.up;
-            movement.velocity.y = 0;
+            movement.velocity.y = System.Math.Min(0f, (transform.position.y - was) / dt); // as Unity's motor: the fall the landing step really made
             jumping.jumping = false;
         }
         else grounded = false;
