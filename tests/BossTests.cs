@@ -6,7 +6,7 @@ public class BossTests
 {
     static void Clown()
     {
-        Foe.Level("volcano2", () =>
+        Host.Level("volcano2", () =>
         {
             GameObject floor = Program.Make("arena", new Vector3(64.5f, 38.5f, 29.5f), typeof(BoxCollider));
             floor.GetComponent<BoxCollider>().size = new Vector3(40, 1, 40);
@@ -44,9 +44,9 @@ public class BossTests
     public void ClownBattleStartsAfterItsTalkAndThreeDashesBeatIt()
     {
         Clown();
-        Assert.True(Foe.Until(() => M.PendingNames.length > 0, 5));
-        Assert.Equal("Hell Clown", Foe.Until(() => M.speakername == "Hell Clown", 600) ? M.speakername : "");
-        Assert.True(Foe.Until(() => M.PendingNames.length == 0, 1500));
+        Assert.True(Host.Until(() => M.PendingNames.length > 0, 5));
+        Assert.Equal("Hell Clown", Host.Until(() => M.speakername == "Hell Clown", 600) ? M.speakername : "");
+        Assert.True(Host.Until(() => M.PendingNames.length == 0, 1500));
         Host.Frames(1);
         Assert.Equal(M.mmus7, M.goplay);
 
@@ -66,7 +66,7 @@ public class BossTests
     public void ClownIsNotHurtWhileItWalksAndItsTalkRunsOnlyOnce()
     {
         Clown();
-        Foe.Until(() => M.PendingNames.length == 0 && M.goplay == M.mmus7, 2000);
+        Host.Until(() => M.PendingNames.length == 0 && M.goplay == M.mmus7, 2000);
         GameObject clown = GameObject.Find("mechaclown");
         Assert.Equal(0, DashAt(() => clown.transform.FindChild("hurthim"), clown.animation, () => false, 200));
         M.player.position = new Vector3(64.5f, 39, 18);
@@ -76,7 +76,7 @@ public class BossTests
 
     static void Moon(int debug)
     {
-        Foe.Level("lastboss", () =>
+        Host.Level("lastboss", () =>
         {
             GameObject arena = Program.Make("arena", new Vector3(480, -0.5f, 0), typeof(BoxCollider));
             arena.GetComponent<BoxCollider>().size = new Vector3(60, 1, 60);
@@ -100,7 +100,7 @@ public class BossTests
         M.debug = debug;
         M.hpis = 50;
         M.player.position = new Vector3(460, 0, 0);
-        Foe.Until(() => M.moonbattle == 1, 6000);
+        Host.Until(() => M.moonbattle == 1, 6000);
     }
 
     static string Hud()
@@ -123,9 +123,9 @@ public class BossTests
 
         DashAt(() => GameObject.Find("nose").transform, null, () => M.moonhp == 0, 3000);
         Assert.Equal(0, M.moonhp);
-        Assert.True(Foe.Until(() => M.dtext == "Nooo...! I have been beaten!", 200));
-        Assert.True(Foe.Until(() => M.fadeout == 1 && M.moonbattle == 0, 1000));
-        Assert.True(Foe.Until(() => Application.loadedLevelName == "outro1", 200));
+        Assert.True(Host.Until(() => M.dtext == "Nooo...! I have been beaten!", 200));
+        Assert.True(Host.Until(() => M.fadeout == 1 && M.moonbattle == 0, 1000));
+        Assert.True(Host.Until(() => Application.loadedLevelName == "outro1", 200));
     }
 
     [Fact]

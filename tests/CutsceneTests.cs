@@ -5,13 +5,6 @@ using Xunit;
 // Job 6: the cutscene queue (QAdd, ProcessActions) in a level built by the example host.
 public class CutsceneTests
 {
-    // Runs frames until the condition holds; false when it did not within max frames.
-    internal static bool Until(Func<bool> done, int max = 2000)
-    {
-        for (int i = 0; i < max; i++) { if (done()) return true; Host.Frames(1); }
-        return done();
-    }
-
     static float Angle(Vector3 a, Vector3 b) { return (float) (Math.Acos(Mathf.Clamp(Vector3.Dot(a.normalized, b.normalized), -1, 1)) * 180 / Math.PI); }
 
     static float Flat(Transform t, float x, float z) { return Vector2.Distance(new Vector2(t.position.x, t.position.z), new Vector2(x, z)); }
@@ -29,17 +22,17 @@ public class CutsceneTests
         Host.Frames(20);
         Assert.Equal("walk", M.action);
         Assert.Equal("", M.dtext);
-        Assert.True(Until(() => M.dtext == "Made it!", 400));
+        Assert.True(Host.Until(() => M.dtext == "Made it!", 400));
         Assert.True(Flat(M.player, 6, 2) < 0.8f);
         Assert.Same(M.player, M.speaker);
         Host.Frames(60);
         Assert.Equal(1, M.block);
         Assert.Equal(-1, M.GetVal("scene"));
 
-        Assert.True(Until(() => M.block <= 0, 200));
+        Assert.True(Host.Until(() => M.block <= 0, 200));
         Host.Frames(10);
         Assert.Equal(-1, M.GetVal("scene"));
-        Assert.True(Until(() => Application.loadedLevelName == "hub1", 40));
+        Assert.True(Host.Until(() => Application.loadedLevelName == "hub1", 40));
         Assert.Equal(1, M.GetVal("scene"));
         Assert.Equal(1f, M.enterlvl);
     }
@@ -56,7 +49,7 @@ public class CutsceneTests
 
         Host.Tap("mouse 0");
         Assert.Equal(5, M.dtimer);
-        Assert.True(Until(() => M.GetVal("after") == 1, 20));
+        Assert.True(Host.Until(() => M.GetVal("after") == 1, 20));
 
         M.QAdd("saybg", null, "Mystery Voice", "In the background.");
         M.QAdd("setval", "after", 2);
@@ -73,7 +66,7 @@ public class CutsceneTests
         Transform npc = Program.Make("npc", new Vector3(-5, 1, 0)).transform;
         M.QAdd("walk", npc, npc, 0, 5, 1, 0, 0, 1);
         M.QAdd("setval", "after", 1);
-        Assert.True(Until(() => M.GetVal("after") == 1, 120));
+        Assert.True(Host.Until(() => M.GetVal("after") == 1, 120));
         Assert.Equal(new Vector3(-5, 1, 0), npc.position);
     }
 
@@ -90,10 +83,10 @@ public class CutsceneTests
         M.QAdd("setval", "m", 2);
         Host.Frames(3);
         Assert.Equal(2, M.block);
-        Assert.True(Until(() => M.GetVal("m") == 1, 300));
+        Assert.True(Host.Until(() => M.GetVal("m") == 1, 300));
         Assert.True(Vector3.Distance(npc.position, new Vector3(-5, 4, 3)) < 0.2f);
         Assert.True(Mathf.Abs(Mathf.DeltaAngle(npc.eulerAngles.y, 90)) <= 1);
-        Assert.True(Until(() => M.GetVal("m") == 2, 300));
+        Assert.True(Host.Until(() => M.GetVal("m") == 2, 300));
         Assert.True(Vector3.Distance(npc.position, new Vector3(0, 4, 3)) < 0.3f);
         Assert.True(Quaternion.Angle(npc.rotation, Quaternion.identity) <= 1);
     }

@@ -4,8 +4,6 @@ using Xunit;
 // Doors that open, gates and exits that take Kittey to another level.
 public class DoorTests
 {
-    static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
-
     static Gate MakeGate(string name, Vector3 at, string goallvl, string goalgate)
     {
         GameObject g = Program.Make(name, at, typeof(BoxCollider));
@@ -21,7 +19,7 @@ public class DoorTests
     [Fact]
     public void DoorOpensNearKitteyOnlyWithEnoughDreamstonesAndClosesWhenSheLeaves()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             DoorOpen opener = Program.Make("doorway", new Vector3(0, 0, 10), typeof(DoorOpen)).GetComponent<DoorOpen>();
             opener.door = Program.Make("door", new Vector3(0, 0, 10)).transform;
@@ -29,7 +27,7 @@ public class DoorTests
         });
         Transform door = GameObject.Find("door").transform;
         Quaternion open = Quaternion.Euler(0, 0, 90);
-        KitteyTo(0, 6);
+        Host.KitteyTo(0, 6);
         Host.Frames(60);
         Assert.Equal(Quaternion.identity, door.rotation);
         Assert.Equal("This door needs 2 dreamstones to open!", M.infotext);
@@ -38,7 +36,7 @@ public class DoorTests
         Host.Frames(60);
         Assert.True(Quaternion.Angle(door.rotation, open) < 1);
 
-        KitteyTo(0, -10);
+        Host.KitteyTo(0, -10);
         Host.Frames(60);
         Assert.True(Quaternion.Angle(door.rotation, Quaternion.identity) < 1);
     }
@@ -50,7 +48,7 @@ public class DoorTests
         Scene.Register("blockislands", () => { Program.Build("blockislands"); MakeGate("Gate2", new Vector3(0, 1, 8), "volcano1", "Gate1"); });
         Scene.Register("volcano1", () => { Program.Build("volcano1"); MakeGate("Gate1", new Vector3(20, 1, 20), "blockislands", "Gate2"); });
         Host.Load("blockislands");
-        KitteyTo(0, 6);
+        Host.KitteyTo(0, 6);
         Host.Frames(40);
         Assert.Equal("blockislands", Application.loadedLevelName);
         Assert.Equal(1, M.fadeout);
@@ -67,11 +65,11 @@ public class DoorTests
     [Fact]
     public void GateWithAnOnkeyStaysShutAndDarkUntilTheKeyIsSet()
     {
-        PickupTests.Level("blockislands", () => MakeGate("Gate2", new Vector3(0, 1, 8), "volcano1", "Gate1").onkey = "gateopen");
+        Host.Level("blockislands", () => MakeGate("Gate2", new Vector3(0, 1, 8), "volcano1", "Gate1").onkey = "gateopen");
         Renderer weird = GameObject.Find("Weird").renderer;
         Host.Frames(50);
         Assert.False(weird.enabled);
-        KitteyTo(0, 7);
+        Host.KitteyTo(0, 7);
         Host.Frames(50);
         Assert.NotEqual(200, M.mov);
 
@@ -101,7 +99,7 @@ public class DoorTests
         });
         Host.Load("blockislands");
         Host.Frames(30);
-        KitteyTo(0, 9);
+        Host.KitteyTo(0, 9);
         Host.Frames(10);
         Assert.Equal(1, M.fadeout);
         Assert.Equal("blockislands", Application.loadedLevelName);

@@ -5,13 +5,6 @@ using Xunit;
 // The enemies' objects as their prefabs would carry them, in a level from the example's builder.
 static class Foe
 {
-    public static void Level(string level, Action make)
-    {
-        Host.Start();
-        Scene.Register(level, () => { Program.Build(level); if (make != null) make(); });
-        Host.Load(level);
-    }
-
     public static Transform Child(GameObject root, string name, Vector3 local, params Type[] types)
     {
         GameObject g = Program.Make(name, Vector3.zero, types);
@@ -48,12 +41,6 @@ static class Foe
         return b.transform;
     }
 
-    public static bool Until(Func<bool> done, int frames)
-    {
-        for (int i = 0; i < frames && !done(); i++) Scene.Frame();
-        return done();
-    }
-
     // Kittey in the middle of a dash (mov 6, buttimer past 100), at a spot.
     public static void Dashing(Vector3 at)
     {
@@ -68,19 +55,19 @@ public class EnemyTests
     [Fact]
     public void DinoWalksAtKitteyHurtsHerAndADashBeatsItIntoItsCoin()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             ENDino d = Foe.Walker<ENDino>("E_Dino1", new Vector3(0, 0, 5));
             d.contains = Foe.Pickup("Coin", typeof(GetCoin)); d.id = 4; d.flyto = new Vector3(0, 0.5f, -1);
         });
         GameObject dino = GameObject.Find("E_Dino1");
-        Assert.True(Foe.Until(() => M.hpis == 1, 400));
+        Assert.True(Host.Until(() => M.hpis == 1, 400));
         Assert.True(Vector3.Distance(dino.transform.position, M.player.position) < 1.5f);
 
         M.player.position = new Vector3(0, 0, -8);
-        Assert.True(Foe.Until(() => M.ouchtimer == 0 && M.mov == 0, 200));
+        Assert.True(Host.Until(() => M.ouchtimer == 0 && M.mov == 0, 200));
         Foe.Dashing(dino.transform.position + new Vector3(0, 0, -1));
-        Assert.True(Foe.Until(() => dino == null, 100));
+        Assert.True(Host.Until(() => dino == null, 100));
         GetCoin coin = GameObject.Find("Coin(Clone)").GetComponent<GetCoin>();
         Assert.Equal(4, coin.id);
         Assert.Equal(new Vector3(0, 0.5f, -1), coin.flyto);
@@ -89,7 +76,7 @@ public class EnemyTests
     [Fact]
     public void BigIsRolledOverByFattyAndDropsItsDreamstone()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             EN_Big b = Foe.Walker<EN_Big>("E_Big", new Vector3(0, 0, 4));
             b.contains = Foe.Pickup("Orb", typeof(GetOrb)); b.id = 2;
@@ -97,15 +84,15 @@ public class EnemyTests
         GameObject big = GameObject.Find("E_Big");
         M.GoFatty();
         M.fattyrig.velocity = new Vector3(0, 0, 6);
-        Assert.True(Foe.Until(() => big.GetComponent<EN_Big>().hpis < 0, 60));
-        Assert.True(Foe.Until(() => big == null, 150));
+        Assert.True(Host.Until(() => big.GetComponent<EN_Big>().hpis < 0, 60));
+        Assert.True(Host.Until(() => big == null, 150));
         Assert.Equal(2, GameObject.Find("Orb(Clone)").GetComponent<GetOrb>().id);
     }
 
     [Fact]
     public void JumpsyJumpsAtKitteyAndABlastEndsIt()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             ENJumpsy j = Foe.Walker<ENJumpsy>("E_Jumpsy", new Vector3(0, 0, 6));
             j.contains = Foe.Pickup("Coin", typeof(GetCoin)); j.id = 7;
@@ -113,8 +100,8 @@ public class EnemyTests
         GameObject jumpsy = GameObject.Find("E_Jumpsy");
         for (int jump = 0; jump < 2; jump++)
         {
-            Assert.True(Foe.Until(() => jumpsy.transform.position.y > 1, 200));
-            Assert.True(Foe.Until(() => jumpsy.GetComponent<ENJumpsy>().grnd == 1, 200));
+            Assert.True(Host.Until(() => jumpsy.transform.position.y > 1, 200));
+            Assert.True(Host.Until(() => jumpsy.GetComponent<ENJumpsy>().grnd == 1, 200));
         }
         Assert.True(jumpsy.transform.position.z < 5.5f);
 
@@ -127,22 +114,22 @@ public class EnemyTests
     [Fact]
     public void LandingOnADinoBouncesKitteyAndHurtsOnlyTheDino()
     {
-        Foe.Level("lunar1", () => Foe.Walker<ENDino>("E_Dino1", new Vector3(0, 0, 30)));
+        Host.Level("lunar1", () => Foe.Walker<ENDino>("E_Dino1", new Vector3(0, 0, 30)));
         GameObject dino = GameObject.Find("E_Dino1");
         M.player.position = dino.transform.position + new Vector3(0, 2.5f, 0);
-        Assert.True(Foe.Until(() => dino.GetComponent<ENDino>().mov == -1, 30));
+        Assert.True(Host.Until(() => dino.GetComponent<ENDino>().mov == -1, 30));
         Assert.Equal(1, dino.GetComponent<ENDino>().hpis);
         Assert.True(M.mot.movement.velocity.y > 5);
         Assert.Equal(2, M.hpis);
         // hurt but not beaten, it gets up and walks again
-        Assert.True(Foe.Until(() => dino.GetComponent<ENDino>().mov == 0, 100));
+        Assert.True(Host.Until(() => dino.GetComponent<ENDino>().mov == 0, 100));
         Assert.True(dino != null);
     }
 
     [Fact]
     public void EnemiesStandStillFarFromKitteyAndHurtNobodyWhilePaused()
     {
-        Foe.Level("lunar1", () => { Foe.Walker<ENDino>("far", new Vector3(0, 0, 80)); Foe.Walker<ENDino>("near", new Vector3(0, 0, 0.5f)); });
+        Host.Level("lunar1", () => { Foe.Walker<ENDino>("far", new Vector3(0, 0, 80)); Foe.Walker<ENDino>("near", new Vector3(0, 0, 0.5f)); });
         Assert.Equal(0f, GameObject.Find("far").GetComponent<ENDino>().xs);
         M.pause = 2;
         Host.Frames(20);
@@ -154,7 +141,7 @@ public class EnemyTests
     [Fact]
     public void JumpsyFallingBelowItsFloorVanishesAndABeatenEnemyWithoutAnIdDropsNothing()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             ENJumpsy j = Foe.Walker<ENJumpsy>("E_Jumpsy", new Vector3(0, 0, 40));
             j.ydie = 5;

@@ -6,10 +6,10 @@ public class HazardTests
     [Fact]
     public void CloseOuchHurtsKitteyAndFattyNearItButNotWhilePaused()
     {
-        Foe.Level("lunar1", () => { Program.Make("spikes", new Vector3(0, 0.6f, 0.5f), typeof(CloseOuch)); Program.Make("far", new Vector3(9, 0, 9), typeof(CloseOuch)); });
-        Assert.True(Foe.Until(() => M.hpis == 1, 5));
+        Host.Level("lunar1", () => { Program.Make("spikes", new Vector3(0, 0.6f, 0.5f), typeof(CloseOuch)); Program.Make("far", new Vector3(9, 0, 9), typeof(CloseOuch)); });
+        Assert.True(Host.Until(() => M.hpis == 1, 5));
 
-        Foe.Level("lunar1", null);
+        Host.Level("lunar1", null);
         M.GoFatty();
         M.player.position = new Vector3(0, 0, -20);
         Host.Frames(20);
@@ -18,20 +18,20 @@ public class HazardTests
         Host.Frames(3);
         Assert.Equal(2, M.hpis);
         M.pause = 0;
-        Assert.True(Foe.Until(() => M.hpis == 1, 5));
+        Assert.True(Host.Until(() => M.hpis == 1, 5));
     }
 
     [Fact]
     public void BoundshurtTakesAHeartOrAllOfThemWithInstakill()
     {
-        Foe.Level("lunar1", () => Program.Make("lava", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(Boundshurt)).collider.isTrigger = true);
+        Host.Level("lunar1", () => Program.Make("lava", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(Boundshurt)).collider.isTrigger = true);
         M.player.position = new Vector3(0, 0, 5);
-        Assert.True(Foe.Until(() => M.hpis == 1, 5));
+        Assert.True(Host.Until(() => M.hpis == 1, 5));
 
-        Foe.Level("lunar1", () => { GameObject pit = Program.Make("pit", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(Boundshurt)); pit.collider.isTrigger = true; pit.GetComponent<Boundshurt>().instakill = true; });
+        Host.Level("lunar1", () => { GameObject pit = Program.Make("pit", new Vector3(0, 0, 5), typeof(BoxCollider), typeof(Boundshurt)); pit.collider.isTrigger = true; pit.GetComponent<Boundshurt>().instakill = true; });
         M.player.position = new Vector3(0, 0, 5);
-        Assert.True(Foe.Until(() => M.hpis == 0 && M.ouchtimer > 500, 5));
-        Assert.True(Foe.Until(() => Application.loadedLevelName == "title1", 200));
+        Assert.True(Host.Until(() => M.hpis == 0 && M.ouchtimer > 500, 5));
+        Assert.True(Host.Until(() => Application.loadedLevelName == "title1", 200));
     }
 
     static Canonny Cannon(Transform ball)
@@ -46,16 +46,16 @@ public class HazardTests
     [Fact]
     public void CanonnyAimsAtKitteyAndShootsABongBallThatBouncesThenVanishes()
     {
-        Foe.Level("lunar1", () => Cannon(Foe.Ball("BongBall", typeof(BongyBall))));
+        Host.Level("lunar1", () => Cannon(Foe.Ball("BongBall", typeof(BongyBall))));
         M.player.position = new Vector3(3, 0, 7);
         Transform can = GameObject.Find("can").transform;
-        Assert.True(Foe.Until(() => GameObject.Find("BongBall(Clone)") != null, 300));
+        Assert.True(Host.Until(() => GameObject.Find("BongBall(Clone)") != null, 300));
         float toKittey = Quaternion.LookRotation(M.player.position - can.position).eulerAngles.y;
         Assert.True(Mathf.Abs(Mathf.DeltaAngle(can.eulerAngles.y, toKittey)) < 10);
         BongyBall ball = GameObject.Find("BongBall(Clone)").GetComponent<BongyBall>();
-        Assert.True(Foe.Until(() => ball.bouncetimes == 2, 100));
+        Assert.True(Host.Until(() => ball.bouncetimes == 2, 100));
         Assert.True(ball.rigidbody.velocity.y > 0);
-        Assert.True(Foe.Until(() => ball == null, 300));
+        Assert.True(Host.Until(() => ball == null, 300));
     }
 
     static BombyBall Bomb(GameObject bomb)
@@ -70,7 +70,7 @@ public class HazardTests
     [Fact]
     public void AKickLightsABombBallThatExplodesHurtingKitteyAndEnemiesNearIt()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             Bomb(Program.Make("BombBall", new Vector3(0, 0.5f, 3), typeof(Rigidbody), typeof(SphereCollider), typeof(AudioSource), typeof(BombyBall)));
             Foe.Walker<ENDino>("E_Dino1", new Vector3(20, 0, 30));
@@ -81,18 +81,18 @@ public class HazardTests
         Assert.False(b.lighted.renderer.enabled);
 
         Input.Press("up");
-        Assert.True(Foe.Until(() => b.gobomb, 60));
+        Assert.True(Host.Until(() => b.gobomb, 60));
         Input.Release("up");
         Host.Frames(1);
         Assert.True(b.lighted.renderer.enabled);
         Assert.True(b.rigidbody.velocity.z > 0);
-        Assert.True(Foe.Until(() => b.rigidbody.velocity.magnitude < 0.1f, 150));
+        Assert.True(Host.Until(() => b.rigidbody.velocity.magnitude < 0.1f, 150));
         M.player.position = b.transform.position + new Vector3(0, -0.5f, -4);
-        Assert.True(Foe.Until(() => M.exptimer > 0, 250));
+        Assert.True(Host.Until(() => M.exptimer > 0, 250));
         GameObject.Find("E_Dino1").transform.position = M.exppos + new Vector3(2, -0.5f, 4);
         Assert.Equal(6f, M.exprange);
         Assert.Equal(b.transform.position, M.exppos);
-        Assert.True(Foe.Until(() => M.hpis == 1, 3));
+        Assert.True(Host.Until(() => M.hpis == 1, 3));
         Assert.Null(GameObject.Find("BombBall"));
         Assert.Null(GameObject.Find("E_Dino1"));
     }
@@ -100,9 +100,9 @@ public class HazardTests
     [Fact]
     public void CanonnyShootsAnUnlitBombBallWithItsRangeAndTimer()
     {
-        Foe.Level("lunar1", () => { Transform bomb = Foe.Ball("BombBall", typeof(BombyBall)); Bomb(bomb.gameObject); Cannon(bomb).bombrange = 4; });
+        Host.Level("lunar1", () => { Transform bomb = Foe.Ball("BombBall", typeof(BombyBall)); Bomb(bomb.gameObject); Cannon(bomb).bombrange = 4; });
         M.player.position = new Vector3(3, 0, 7);
-        Assert.True(Foe.Until(() => GameObject.Find("BombBall(Clone)") != null, 300));
+        Assert.True(Host.Until(() => GameObject.Find("BombBall(Clone)") != null, 300));
         BombyBall b = GameObject.Find("BombBall(Clone)").GetComponent<BombyBall>();
         Assert.Equal(4f, b.range);
         Assert.Equal(5, b.t2);
@@ -112,7 +112,7 @@ public class HazardTests
     [Fact]
     public void FallBallShakesFallsBouncesFollowsKitteyAndVanishes()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             Transform f = Foe.Ball("FallBall", typeof(FallBall));
             FallBall fb = ((Transform) Object.Instantiate(f, new Vector3(0, 4, 8), Quaternion.identity)).GetComponent<FallBall>();
@@ -125,18 +125,18 @@ public class HazardTests
         Host.Frames(10);
         Assert.NotEqual(new Vector3(0, 4, 8), ball.position);
         Assert.True(ball.rigidbody.isKinematic);
-        Assert.True(Foe.Until(() => !ball.rigidbody.isKinematic, 50));
-        Assert.True(Foe.Until(() => ball.position.y < 0.6f, 60));
-        Assert.True(Foe.Until(() => ball.rigidbody.velocity.y > 4, 20));
+        Assert.True(Host.Until(() => !ball.rigidbody.isKinematic, 50));
+        Assert.True(Host.Until(() => ball.position.y < 0.6f, 60));
+        Assert.True(Host.Until(() => ball.rigidbody.velocity.y > 4, 20));
         Assert.True(ball.position.z < 7.5f);
-        Assert.True(Foe.Until(() => !ball.renderer.enabled, 250));
-        Assert.True(Foe.Until(() => ball == null, 60));
+        Assert.True(Host.Until(() => !ball.renderer.enabled, 250));
+        Assert.True(Host.Until(() => ball == null, 60));
     }
 
     [Fact]
     public void SkullShotsGrowFlyAtKitteyHurtHerAndVanish()
     {
-        Foe.Level("lunar1", () =>
+        Host.Level("lunar1", () =>
         {
             GameObject shot = Scene.Prefab("Shoot");
             shot.layer = 2; shot.AddComponent<SphereCollider>(); shot.AddComponent<ShootForw>();
@@ -145,13 +145,13 @@ public class HazardTests
             SkullShooter s = skull.AddComponent<SkullShooter>();
             s.starter = Foe.Child(skull, "starter", Vector3.zero); s.shootme = shot.transform; s.desttimer = 15;
         });
-        Assert.True(Foe.Until(() => GameObject.Find("Shoot(Clone)") != null, 50));
+        Assert.True(Host.Until(() => GameObject.Find("Shoot(Clone)") != null, 50));
         Transform shot1 = GameObject.Find("Shoot(Clone)").transform;
         Host.Frames(3);
         Assert.True(shot1.localScale.x < 0.5f);
-        Assert.True(Foe.Until(() => shot1.localScale.x == 1, 80));
-        Assert.True(Foe.Until(() => M.hpis == 1, 100));
+        Assert.True(Host.Until(() => shot1.localScale.x == 1, 80));
+        Assert.True(Host.Until(() => M.hpis == 1, 100));
         Assert.True(shot1.position.z < 2);
-        Assert.True(Foe.Until(() => shot1 == null, 150));
+        Assert.True(Host.Until(() => shot1 == null, 150));
     }
 }

@@ -4,15 +4,13 @@ using Xunit;
 // Jobs 47-51 and 60-63, 65: objects that turn, sink, fall, follow, pause, shadow, scroll, aim dots and NPCs.
 public class HelperTests
 {
-    static T Add<T>(string name, Vector3 pos) where T : Component { return (T) Program.Make(name, pos, typeof(T)).GetComponent(typeof(T)); }
-
     [Fact]
     public void RotTurnsEachPhysicsStepOrByTimeAndHoldsWhilePaused()
     {
         Host.Start("deb1");
-        Rot wheel = Add<Rot>("wheel", new Vector3(3, 1, 0));
+        Rot wheel = Host.Add<Rot>("wheel", new Vector3(3, 1, 0));
         wheel.rot = new Vector3(0, 2, 0);
-        Rot slow = Add<Rot>("slow", new Vector3(6, 1, 0));
+        Rot slow = Host.Add<Rot>("slow", new Vector3(6, 1, 0));
         slow.rot = new Vector3(0, 2, 0);
         slow.usefixed = false;
         Host.Frames(10);
@@ -27,9 +25,7 @@ public class HelperTests
     [Fact]
     public void SinkingIslandShakesThenSinks()
     {
-        Host.Start();
-        Scene.Register("sinking1", () => { Program.Build("sinking1"); Program.Make("island", new Vector3(0, -2, 0), typeof(Sinking)); });
-        Host.Load("sinking1");
+        Host.Level("sinking1", () => { Program.Make("island", new Vector3(0, -2, 0), typeof(Sinking)); });
         Transform island = GameObject.Find("island").transform;
         Host.Frames(75);
         Assert.True(M.shake > 0);
@@ -48,7 +44,7 @@ public class HelperTests
     public void SlowFallShakesOnlyUnderKitteyThenFalls()
     {
         Host.Start("deb1");
-        SlowFall plank = Add<SlowFall>("plank", new Vector3(10, 2, 0));
+        SlowFall plank = Host.Add<SlowFall>("plank", new Vector3(10, 2, 0));
         plank.gameObject.AddComponent<BoxCollider>().size = new Vector3(4, 1, 4);
         plank.fallstart = 3;
         Host.Frames(40);
@@ -67,7 +63,7 @@ public class HelperTests
     {
         Host.Start("deb1");
         Transform boat = Program.Make("boat", new Vector3(2, 0, 2)).transform;
-        RelPosTo flag = Add<RelPosTo>("flag", new Vector3(2, 3, 1));
+        RelPosTo flag = Host.Add<RelPosTo>("flag", new Vector3(2, 3, 1));
         flag.par = boat;
         Host.Frames(1);
         boat.position = new Vector3(10, 1, -4);
@@ -79,7 +75,7 @@ public class HelperTests
     public void PausePhysFreezesABodyWhilePausedAndGivesItsSpeedBack()
     {
         Host.Start("deb1");
-        Rigidbody ball = Add<Rigidbody>("ball", new Vector3(0, 30, 5));
+        Rigidbody ball = Host.Add<Rigidbody>("ball", new Vector3(0, 30, 5));
         ball.gameObject.AddComponent<PausePhys>();
         ball.velocity = new Vector3(4, 0, 0);
         Host.Frames(5);
@@ -116,7 +112,7 @@ public class HelperTests
     {
         Host.Start("deb1");
         Transform blob = Scene.Prefab("blob").transform;
-        MakeShadow bird = Add<MakeShadow>("bird", new Vector3(5, 10, 0));
+        MakeShadow bird = Host.Add<MakeShadow>("bird", new Vector3(5, 10, 0));
         bird.shadow = blob;
         Host.Frames(2);
         Transform shad = bird.transform.FindChild("blob(Clone)");
@@ -134,7 +130,7 @@ public class HelperTests
     public void WeirdScrollsItsTextureWithTheCamera()
     {
         Host.Start("deb1");
-        Weird sky = Add<Weird>("sky", new Vector3(0, 0, 50));
+        Weird sky = Host.Add<Weird>("sky", new Vector3(0, 0, 50));
         sky.gameObject.AddComponent<Renderer>();
         Host.Frames(3);
         Vector3 c = Camera.main.transform.position;

@@ -53,6 +53,29 @@ static class Host
         Frames(30);
     }
 
+    // A fresh game in the level, its builder adding the job's objects after the example's own.
+    public static void Level(string level, Action add)
+    {
+        Start();
+        Scene.Register(level, () => { Program.Build(level); if (add != null) add(); });
+        Load(level);
+    }
+
+    // Runs frames until the condition holds; false when it did not within max frames.
+    public static bool Until(Func<bool> done, int max = 2000)
+    {
+        for (int i = 0; i < max; i++) { if (done()) return true; Frames(1); }
+        return done();
+    }
+
+    // An object with T added after the other components.
+    public static T Add<T>(string name, Vector3 pos, params Type[] more) where T : Component
+    {
+        return (T) Program.Make(name, pos, more).AddComponent(typeof(T));
+    }
+
+    public static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
+
     public static void Frames(int n) { for (int i = 0; i < n; i++) Scene.Frame(); }
 
     public static void Tap(string name) { Input.Press(name); Scene.Frame(); Input.Release(name); }

@@ -115,10 +115,8 @@ public class WaterTests
     [Fact]
     public void InWaterTellsPointsInsideWaterSpheresAndBoxes()
     {
-        Host.Start();
-        Scene.Register("beach1", () =>
+        Host.Level("beach1", () =>
         {
-            Program.Build("beach1");
             GameObject pool = Program.Make("pool", new Vector3(10, 0, 0), typeof(BoxCollider));
             pool.tag = "Water";
             pool.transform.localScale = new Vector3(4, 2, 4);
@@ -126,7 +124,6 @@ public class WaterTests
             bubble.tag = "Water";
             bubble.transform.localScale = new Vector3(6, 6, 6);
         });
-        Host.Load("beach1");
         Assert.Equal(1, M.InWater(new Vector3(11, 0.5f, -1)));
         Assert.Equal(1, M.InWater(new Vector3(-10, 7.5f, 0)));
         Assert.Equal(0, M.InWater(new Vector3(-10, 8.5f, 0)));

@@ -68,16 +68,13 @@ public class SwimTests
 {
     static void StartInWater()
     {
-        Host.Start();
-        Scene.Register("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
-            Program.Build("blockislands");
             BoxCollider water = Program.Make("Water", new Vector3(0, 1, 0), typeof(BoxCollider)).GetComponent<BoxCollider>();
             water.tag = "Water";
             water.isTrigger = true;
             water.size = new Vector3(20, 4, 20);
         });
-        Host.Load("blockislands");
     }
 
     [Fact]

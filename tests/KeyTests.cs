@@ -4,12 +4,10 @@ using Xunit;
 // Things that story values (keys) set or show: switches, hidden objects, places that set a key, the moon's ring and story.
 public class KeyTests
 {
-    static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
-
     [Fact]
     public void SwitchPressedByABashBouncesKitteyAndStaysDownByItsSavekey()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             Switch1 sw = Program.Make("switchbase", new Vector3(0, 0, 0), typeof(Switch1)).GetComponent<Switch1>();
             sw.sw = Program.Make("button", new Vector3(0, 0.5f, 0), typeof(BoxCollider)).transform;
@@ -35,7 +33,7 @@ public class KeyTests
     [Fact]
     public void KeyedObjectIsShownOnlyWhenItsKeyWasSetBeforeTheLevelLoaded()
     {
-        PickupTests.Level("blockislands", () => Program.Make("bridge", Vector3.zero, typeof(Renderer), typeof(VisibleIfKey)).GetComponent<VisibleIfKey>().key = "bridge1");
+        Host.Level("blockislands", () => Program.Make("bridge", Vector3.zero, typeof(Renderer), typeof(VisibleIfKey)).GetComponent<VisibleIfKey>().key = "bridge1");
         Assert.False(GameObject.Find("bridge").renderer.enabled);
         M.SetVal("bridge1", 1);
         Host.Frames(5);
@@ -47,15 +45,15 @@ public class KeyTests
     [Fact]
     public void PlacePastItsBoundSetsItsKeyOnce()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             PosSetKeyOn place = Program.Make("place", Vector3.zero, typeof(PosSetKeyOn)).GetComponent<PosSetKeyOn>();
             place.key = "pastbridge"; place.xmax = 10;
         });
-        KitteyTo(5, 0);
+        Host.KitteyTo(5, 0);
         Host.Frames(2);
         Assert.Equal(-1, M.GetVal("pastbridge"));
-        KitteyTo(12, 0);
+        Host.KitteyTo(12, 0);
         Host.Frames(2);
         Assert.Equal(1, M.GetVal("pastbridge"));
         M.SetVal("pastbridge", 0);
@@ -66,7 +64,7 @@ public class KeyTests
     [Fact]
     public void MoonRingComesDownOnlyAfterBothMoonChallenges()
     {
-        PickupTests.Level("blockislands", () => Program.Make("ring", new Vector3(5, 2, 5), typeof(RingAppear)));
+        Host.Level("blockislands", () => Program.Make("ring", new Vector3(5, 2, 5), typeof(RingAppear)));
         Assert.Equal(new Vector3(5, 72, 5), GameObject.Find("ring").transform.position);
         M.SetVal("moonchallenge1", 1);
         Host.Load("blockislands");
@@ -82,7 +80,7 @@ public class KeyTests
     [Fact]
     public void MoonTellsTheStoryPartOfWhereKitteyIs()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             MoonStory moon = Program.Make("moon", new Vector3(0, 30, 0), typeof(Animation), typeof(MoonStory)).GetComponent<MoonStory>();
             moon.fr1 = Program.Make("fr1", new Vector3(100, 10, 0)).transform;
@@ -95,7 +93,7 @@ public class KeyTests
         Assert.Equal("story1", moon.animation.playing);
         Assert.Equal(0.2f, moon.animation["story1"].speed);
 
-        KitteyTo(200, 0);
+        Host.KitteyTo(200, 0);
         Host.Frames(5);
         Assert.Equal("stopped", moon.animation.playing);
         Host.Frames(150);

@@ -4,12 +4,6 @@ using Xunit;
 // Jobs 52-59 and 64: bounce pads, balloons, launch and warp vases, updrafts, ladders, handles, bubbles and the bullet ride.
 public class LauncherTests
 {
-    static T Add<T>(string name, Vector3 pos, params System.Type[] more) where T : Component
-    {
-        GameObject go = Program.Make(name, pos, more);
-        return (T) go.AddComponent(typeof(T));
-    }
-
     static BoxCollider Block(string name, Vector3 pos, Vector3 size)
     {
         BoxCollider box = Program.Make(name, pos, typeof(BoxCollider)).GetComponent<BoxCollider>();
@@ -21,7 +15,7 @@ public class LauncherTests
     public void JumpOnBouncesKitteyStandingOnItAndDips()
     {
         Host.Start("deb1");
-        JumpOn pad = Add<JumpOn>("pad", new Vector3(6, 0.25f, 0), typeof(BoxCollider));
+        JumpOn pad = Host.Add<JumpOn>("pad", new Vector3(6, 0.25f, 0), typeof(BoxCollider));
         pad.GetComponent<BoxCollider>().size = new Vector3(2, 0.5f, 2);
         Host.Frames(5);
         Assert.Equal(0, pad.donk);
@@ -41,7 +35,7 @@ public class LauncherTests
     public void JumpaloonHoldsKitteyThenThrowsHerHigh()
     {
         Host.Start("deb1");
-        Jumpaloon loon = Add<Jumpaloon>("loon", new Vector3(-6, 1, 0), typeof(Animation));
+        Jumpaloon loon = Host.Add<Jumpaloon>("loon", new Vector3(-6, 1, 0), typeof(Animation));
         Host.Frames(5);
         M.player.position = new Vector3(-6, 0, 0.5f);
         Host.Frames(10);
@@ -58,7 +52,7 @@ public class LauncherTests
     public void JumpaloonBouncesFatty()
     {
         Host.Start("deb1");
-        Add<Jumpaloon>("loon", new Vector3(-6, 1, 0), typeof(Animation));
+        Host.Add<Jumpaloon>("loon", new Vector3(-6, 1, 0), typeof(Animation));
         M.GoFatty();
         M.fatty.position = new Vector3(-6, 1.5f, 0);
         Host.Frames(2);
@@ -68,7 +62,7 @@ public class LauncherTests
 
     static Shooty Vase(string name)
     {
-        Shooty vase = Add<Shooty>(name, new Vector3(3, 1.5f, 0));
+        Shooty vase = Host.Add<Shooty>(name, new Vector3(3, 1.5f, 0));
         vase.main = Program.Make("aim", new Vector3(3, 2, 0)).transform;
         vase.main.rotation = Quaternion.Euler(-60, 90, 0);
         GameObject dot = Scene.Prefab("dot");
@@ -144,7 +138,7 @@ public class LauncherTests
     public void PottyWarpsKitteyToItsGoalOnceUntilItsTimerRunsOut()
     {
         Host.Start("deb1");
-        Potty pot = Add<Potty>("pot", new Vector3(4, 0.78f, 0));
+        Potty pot = Host.Add<Potty>("pot", new Vector3(4, 0.78f, 0));
         pot.goal = Program.Make("goal", new Vector3(20, 5, 0)).transform;
         pot.goangle = 90;
         pot.instcam = true;
@@ -171,7 +165,7 @@ public class LauncherTests
     public void FlyConeLiftsKitteyInTheAirInsideItUnlessSomethingIsAboveHer()
     {
         Host.Start("deb1");
-        FlyCone cone = Add<FlyCone>("cone", new Vector3(0, 0, 10), typeof(BoxCollider));
+        FlyCone cone = Host.Add<FlyCone>("cone", new Vector3(0, 0, 10), typeof(BoxCollider));
         BoxCollider box = cone.GetComponent<BoxCollider>();
         box.size = new Vector3(4, 20, 4); box.center = new Vector3(0, 10, 0); box.isTrigger = true;
         M.player.position = new Vector3(0, 6, 10);
@@ -189,7 +183,7 @@ public class LauncherTests
     public void ClimbTakesKitteyUpTheLadderToItsTopAndFire1JumpsOff()
     {
         Host.Start("deb1");
-        Climb ladder = Add<Climb>("ladder", new Vector3(0, 0, 3));
+        Climb ladder = Host.Add<Climb>("ladder", new Vector3(0, 0, 3));
         ladder.height = 5;
         M.player.position = new Vector3(0, 0, 2.5f);
         Host.Frames(2);
@@ -214,7 +208,7 @@ public class LauncherTests
     public void HoldMeHangsKitteyOnItUntilFire1JumpsHerOff()
     {
         Host.Start("deb1");
-        HoldMe bar = Add<HoldMe>("bar", new Vector3(0, 3, 6));
+        HoldMe bar = Host.Add<HoldMe>("bar", new Vector3(0, 3, 6));
         bar.transform.rotation = Quaternion.Euler(0, 90, 0);
         M.player.position = new Vector3(0, 2, 6.5f);
         Host.Frames(5);
@@ -233,7 +227,7 @@ public class LauncherTests
 
     static MakeBlubb Bubbler(Vector3 pos)
     {
-        MakeBlubb maker = Add<MakeBlubb>("bubbler", pos);
+        MakeBlubb maker = Host.Add<MakeBlubb>("bubbler", pos);
         maker.blubb = Scene.Prefab("blubb").AddComponent<Blubberer>().transform;
         maker.yy = 0.2f;
         maker.btimer = 10;
@@ -280,15 +274,12 @@ public class LauncherTests
     [Fact]
     public void BulletrideTalksThenRollsOnFasterWhenBashedAndSaysBye()
     {
-        Host.Start();
-        Scene.Register("bullet1", () =>
+        Host.Level("bullet1", () =>
         {
-            Program.Build("bullet1");
             Transform seat = Block("seat", new Vector3(-20, 0.5f, 0), new Vector3(4, 1, 2)).transform;
             seat.parent = Program.Make("bullet1", new Vector3(-20, 0.5f, 0), typeof(Bulletride)).transform;
             seat.parent.GetComponent<Bulletride>().obj = seat;
         });
-        Host.Load("bullet1");
         Bulletride ride = GameObject.Find("bullet1").GetComponent<Bulletride>();
         Assert.Equal(ride.transform, M.OtherObject);
         Assert.Equal("Kittey", M.speakername);

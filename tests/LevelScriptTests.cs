@@ -8,7 +8,7 @@ public class LevelScriptTests
     // Plays the queued scene to its end, tapping through its lines.
     static bool PlayThrough(int max = 4000)
     {
-        return CutsceneTests.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return M.PendingNames.length == 0 && M.block <= 0 && M.block2 <= 0; }, max);
+        return Host.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return M.PendingNames.length == 0 && M.block <= 0 && M.block2 <= 0; }, max);
     }
 
     static string[] Hidden(params string[] names) { return names.Where(n => GameObject.Find(n).transform.position.y < -1000).ToArray(); }
@@ -22,7 +22,7 @@ public class LevelScriptTests
         Assert.Equal(8, M.maxcoins[8]);
         Assert.Equal(4, M.maxdiams[8]);
         Assert.Equal(1, M.GetVal("hub1"));
-        Assert.True(CutsceneTests.Until(() => M.dtext == "Wop.", 200));
+        Assert.True(Host.Until(() => M.dtext == "Wop.", 200));
         Assert.True(PlayThrough());
         Assert.Equal("Anyone?", M.dtext);
 
@@ -38,7 +38,7 @@ public class LevelScriptTests
         Assert.Equal(1, M.GetVal("intro1"));
         Assert.Same(Host.System.Music10, M.goplay);
         Assert.Equal(1, M.cutcam);
-        Assert.True(CutsceneTests.Until(() => M.dtext == "Once upon a time, there was a town.", 200));
+        Assert.True(Host.Until(() => M.dtext == "Once upon a time, there was a town.", 200));
         Assert.Null(M.speaker);
         Assert.True(PlayThrough());
         Assert.Equal(0, M.cutcam);
@@ -76,7 +76,7 @@ public class LevelScriptTests
         M.player.position = new Vector3(-11, 1, 0);
         Host.Frames(2);
         Assert.Equal(2, M.GetVal("intro1"));
-        Assert.True(CutsceneTests.Until(() => M.speakername == "Angus", 200));
+        Assert.True(Host.Until(() => M.speakername == "Angus", 200));
         Assert.True(PlayThrough());
         Assert.Equal("stopped", GameObject.Find("Angus").animation.playing);
 
@@ -102,7 +102,7 @@ public class LevelScriptTests
         Scene.Register("cakemoon1", () => { Program.Build("cakemoon1"); GameObject.Find("Gate1").transform.position = new Vector3(2, 1, 0); });
         Host.Load("cakemoon1");
         Assert.Equal(1, M.GetVal("cakemoon1"));
-        Assert.True(CutsceneTests.Until(() => M.speakername == "Angus", 600));
+        Assert.True(Host.Until(() => M.speakername == "Angus", 600));
         Assert.Same(GameObject.Find("kittymon").transform, M.speaker);
         Assert.Equal(1, M.monfront);
         Assert.True(M.player.position.x > 4.2f);
@@ -161,8 +161,8 @@ public class LevelScriptTests
             Assert.Equal(c[1], M.PendingNames.Count(n => (string) n == "hide"));
         }
         Transform frozen = GameObject.Find("elder_frozen").transform;
-        Assert.True(CutsceneTests.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return !frozen.renderer.enabled; }, 6000));
-        Assert.True(CutsceneTests.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return Application.loadedLevelName == "outro2"; }, 6000));
+        Assert.True(Host.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return !frozen.renderer.enabled; }, 6000));
+        Assert.True(Host.Until(() => { if (M.dtimer > 5) Host.Tap("mouse 0"); return Application.loadedLevelName == "outro2"; }, 6000));
         Host.Frames(5);
         Assert.Empty(Hidden("elder1", "gk1", "Darling", "starguy1", "starguy2", "magiclady", "moonman"));
         Assert.Contains("I did it! Everyone's back! Let's check on them.", M.Queue3);

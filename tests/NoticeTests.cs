@@ -4,8 +4,6 @@ using Xunit;
 // What the level says near its objects: the level doors' totals, the friends to free, the signs.
 public class NoticeTests
 {
-    static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
-
     // Whether the HUD drew this text or this picture in the last frame.
     static bool Drawn(object what) { return GUI.draws.Exists(d => what is string ? d.text == (string) what : ReferenceEquals(d.texture, what)); }
 
@@ -30,7 +28,7 @@ public class NoticeTests
         Assert.False(GameObject.Find("info").renderer.enabled);
         Assert.Equal("", M.infotext);
 
-        KitteyTo(8, 0);
+        Host.KitteyTo(8, 0);
         Host.Frames(1);
         Assert.Equal("Dreamstones: 2/12 Coins: 2/18 !New move to find!", M.infotext);
         Assert.Same(picture, M.lvltext);
@@ -48,14 +46,14 @@ public class NoticeTests
         Scene.Register("blockislands", () => { Program.Build("blockislands"); Info(null); });
         Host.Load("volcano1");
         Host.Load("blockislands");
-        KitteyTo(8, 0);
+        Host.KitteyTo(8, 0);
         Host.Frames(1);
         Assert.Equal("Dreanstones: 0/8 Coins: 0/14 (???) !New move to find!", M.infotext);
 
         GameObject.Find("info").GetComponent<LVLinfo>().lvl1 = 12;
-        KitteyTo(-8, 0);
+        Host.KitteyTo(-8, 0);
         Host.Frames(1);
-        KitteyTo(8, 0);
+        Host.KitteyTo(8, 0);
         Host.Frames(1);
         Assert.Equal("(???) !New move to find!", M.infotext);
     }
@@ -63,9 +61,9 @@ public class NoticeTests
     [Fact]
     public void FriendToFreeTellsHowManyDreamstonesItNeedsWhileNothingElseIsSaid()
     {
-        PickupTests.Level("blockislands", () => Program.Make("guard", new Vector3(10, 0, 0), typeof(FreeMeFor)));
+        Host.Level("blockislands", () => Program.Make("guard", new Vector3(10, 0, 0), typeof(FreeMeFor)));
         Assert.Equal("", M.infotext);
-        KitteyTo(5, 0);
+        Host.KitteyTo(5, 0);
         M.block = 1;
         Host.Frames(1);
         Assert.Equal("", M.infotext);
@@ -78,14 +76,14 @@ public class NoticeTests
     [Fact]
     public void SignSaysItsTextToKitteyFacingItsLooker()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             Sign sign = Program.Make("sign", new Vector3(0, 1, 5), typeof(Sign)).GetComponent<Sign>();
             sign.looker = Program.Make("looker", new Vector3(0, 0, 4)).transform;
             sign.title = "Old Sign"; sign.signtext = "Beware of the cheese!";
         });
         Assert.Equal("", M.dtext);
-        KitteyTo(0, 3);
+        Host.KitteyTo(0, 3);
         M.mod.rotation = Quaternion.Euler(0, 180, 0);
         Host.Frames(1);
         Assert.Equal("", M.dtext);

@@ -5,14 +5,6 @@ using Xunit;
 // Coins, dreamstones, boxes that spill them, and skill pickups, in a level built by the example host.
 public class PickupTests
 {
-    // A fresh game in the level with the job's objects added by its builder.
-    internal static void Level(string level, Action add)
-    {
-        Host.Start();
-        Scene.Register(level, () => { Program.Build(level); add(); });
-        Host.Load(level);
-    }
-
     static GameObject Coin(string name, int id, Vector3 at)
     {
         GameObject c = Program.Make(name, at, typeof(GetCoin));
@@ -20,14 +12,12 @@ public class PickupTests
         return c;
     }
 
-    static void KitteyTo(float x, float z) { M.player.position = new Vector3(x, 0, z); }
-
     [Fact]
     public void CoinNearKitteyIsCountedOnceAndStaysTakenWhenTheLevelLoadsAgain()
     {
-        Level("blockislands", () => { Coin("Coin", 5, new Vector3(4, 0.5f, 0)); Coin("Coin2", 5, new Vector3(4, 0.5f, 1)); });
+        Host.Level("blockislands", () => { Coin("Coin", 5, new Vector3(4, 0.5f, 0)); Coin("Coin2", 5, new Vector3(4, 0.5f, 1)); });
         Assert.Equal(0, M.GottenCoin(5));
-        KitteyTo(4, 0.5f);
+        Host.KitteyTo(4, 0.5f);
         Host.Frames(10);
         Assert.Equal(1, M.GottenCoin(5));
         Assert.Equal(1, M.lvlcoincount);
@@ -43,9 +33,9 @@ public class PickupTests
     [Fact]
     public void DreamstoneNearKitteyIsCountedOnceAndStaysTakenWhenTheLevelLoadsAgain()
     {
-        Level("blockislands", () => Program.Make("Orb", new Vector3(-4, 0.5f, 0), typeof(GetOrb)).GetComponent<GetOrb>().id = 2);
+        Host.Level("blockislands", () => Program.Make("Orb", new Vector3(-4, 0.5f, 0), typeof(GetOrb)).GetComponent<GetOrb>().id = 2);
         Assert.Equal(0, M.orbcount);
-        KitteyTo(-4, 0);
+        Host.KitteyTo(-4, 0);
         Host.Frames(5);
         Assert.Equal(1, M.GottenOrb(2));
         Assert.Equal(1, M.orbcount);
@@ -60,7 +50,7 @@ public class PickupTests
     [Fact]
     public void BoxBashedByKitteySpillsItsCoinTowardFlyto()
     {
-        Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             GameObject prefab = Scene.Prefab("Coin");
             prefab.AddComponent<GetCoin>();
@@ -78,7 +68,7 @@ public class PickupTests
         Host.Frames(90);
         Assert.True(Vector3.Distance(coin.position, new Vector3(6, 1, 0)) <= 0.3f);
         Assert.Equal(0, M.GottenCoin(7));
-        KitteyTo(6, 0);
+        Host.KitteyTo(6, 0);
         Host.Frames(10);
         Assert.Equal(1, M.GottenCoin(7));
     }
@@ -86,7 +76,7 @@ public class PickupTests
     [Fact]
     public void BombOnlyBoxWithstandsABashAndABlastBreaksItIntoItsDreamstone()
     {
-        Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             GameObject prefab = Scene.Prefab("Orb");
             prefab.AddComponent<GetOrb>();
@@ -100,7 +90,7 @@ public class PickupTests
         Host.Frames(40);
         Assert.NotNull(GameObject.Find("box"));
 
-        KitteyTo(-10, 0);
+        Host.KitteyTo(-10, 0);
         M.exppos = new Vector3(2, 0, 0);
         M.exprange = 2;
         M.exptimer = 5;
@@ -112,13 +102,13 @@ public class PickupTests
     [Fact]
     public void SkillPickupRunsItsTriggerOnceWhenNoTalkBlocksAndIsGoneWhenTheLevelLoadsAgain()
     {
-        Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             GetSkill skill = Program.Make("skill", new Vector3(5, 0.5f, 0), typeof(GetSkill)).GetComponent<GetSkill>();
             skill.trigger = "getbash1"; skill.destrostring = "gotbashstone";
         });
         M.block = 1;
-        KitteyTo(5, 0);
+        Host.KitteyTo(5, 0);
         Host.Frames(3);
         Assert.Equal(0, M.gotbash);
         M.block = 0;

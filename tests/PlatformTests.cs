@@ -14,7 +14,7 @@ public class PlatformTests
     [Fact]
     public void PlatformGoesToItsOffsetAndComesBack()
     {
-        PickupTests.Level("blockislands", () => Program.Make("platform", new Vector3(0, 3, 10), typeof(BackForth)).GetComponent<BackForth>().p2 = new Vector3(6, 0, 0));
+        Host.Level("blockislands", () => Program.Make("platform", new Vector3(0, 3, 10), typeof(BackForth)).GetComponent<BackForth>().p2 = new Vector3(6, 0, 0));
         Transform platform = GameObject.Find("platform").transform;
         Assert.True(Reaches(platform, new Vector3(6, 3, 10), 300));
         Host.Frames(20);
@@ -26,7 +26,7 @@ public class PlatformTests
     [Fact]
     public void PlatformBetweenTwoFixedPointsGoesToTheFirstOneFirst()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             BackForth bf = Program.Make("platform", new Vector3(0, 3, 10), typeof(BackForth)).GetComponent<BackForth>();
             bf.p1objpos = false; bf.p2isoffset = false; bf.p1 = new Vector3(-5, 3, 10); bf.p2 = new Vector3(5, 3, 10);
@@ -40,7 +40,7 @@ public class PlatformTests
     [Fact]
     public void PhysicsPlatformWithAConditionWaitsForItsKey()
     {
-        PickupTests.Level("blockislands", () =>
+        Host.Level("blockislands", () =>
         {
             foreach (string key in new[] { "", "lift1" })
             {
@@ -63,7 +63,7 @@ public class PlatformTests
     [Fact]
     public void SwingingPlatformSwingsToBothSidesOfItsStart()
     {
-        PickupTests.Level("blockislands", () => Program.Make("swing", new Vector3(0, 3, 10), typeof(BFRotate)).GetComponent<BFRotate>().deltarot = new Vector3(0, 0, 30));
+        Host.Level("blockislands", () => Program.Make("swing", new Vector3(0, 3, 10), typeof(BFRotate)).GetComponent<BFRotate>().deltarot = new Vector3(0, 0, 30));
         Transform swing = GameObject.Find("swing").transform;
         float max = 0, min = 0;
         for (int i = 0; i < 300; i++)

@@ -51,9 +51,7 @@ public class SaveTests
     [Fact]
     public void SavedPositionsPutSaveRestoreObjectsBackWhenTheLevelLoads()
     {
-        Host.Start();
-        Scene.Register("hub1", () => { Program.Build("hub1"); Program.Make("crate", new Vector3(5, 1, 5), typeof(SaveRestore)); });
-        Host.Load("hub1");
+        Host.Level("hub1", () => { Program.Make("crate", new Vector3(5, 1, 5), typeof(SaveRestore)); });
         Transform crate = GameObject.Find("crate").transform;
         crate.position = new Vector3(12, 3, -4);
         M.debug = 1;

@@ -14,8 +14,6 @@ public class TalkTests
         return t;
     }
 
-    static bool Drawn(string text) { return GUI.draws.Exists(d => d.text == text); }
-    static bool Icon() { return GUI.draws.Exists(d => d.texture != null && d.texture.name == "triggery"); }
 
     // The lines queued so far: "speaker name: text".
     static List<string> Lines()
@@ -32,14 +30,14 @@ public class TalkTests
         Host.Start("deb1");
         Transform elder = Hotspot("elder1", "elder1", new Vector3(0, 1, 1.5f)).transform;
         Host.Frames(2);
-        Assert.True(Drawn("Talk to elder1"));
-        Assert.True(Icon());
+        Assert.True(Host.Drawn("Talk to elder1"));
+        Assert.True(Host.Drawn("triggery"));
 
         Host.Tap("Fire2");
-        Assert.True(CutsceneTests.Until(() => M.dtext == "Hay elder! What'chu doing?", 300));
+        Assert.True(Host.Until(() => M.dtext == "Hay elder! What'chu doing?", 300));
         Assert.Same(M.player, M.speaker);
-        Assert.False(Icon());
-        Assert.True(CutsceneTests.Until(() => M.dtext == "Darkness is coming...", 400));
+        Assert.False(Host.Drawn("triggery"));
+        Assert.True(Host.Until(() => M.dtext == "Darkness is coming...", 400));
         Assert.Same(elder, M.speaker);
         Assert.Equal("Elder Kitty", M.speakername);
     }
@@ -51,15 +49,15 @@ public class TalkTests
         Trigger t = Hotspot("elder1", "elder1", new Vector3(0, 1, 1.5f));
         t.transform.rotation = Quaternion.Euler(0, 180, 0);
         Host.Frames(2);
-        Assert.False(Drawn("Talk to elder1"));
-        Assert.False(Icon());
+        Assert.False(Host.Drawn("Talk to elder1"));
+        Assert.False(Host.Drawn("triggery"));
         Host.Tap("Fire2");
         Assert.Equal(0, M.PendingNames.length);
 
         t.transform.rotation = Quaternion.identity;
         t.transform.position = new Vector3(0, 1, 3);
         Host.Frames(5);
-        Assert.False(Drawn("Talk to elder1"));
+        Assert.False(Host.Drawn("Talk to elder1"));
         Host.Tap("Fire2");
         Assert.Equal(0, M.PendingNames.length);
     }
@@ -71,16 +69,16 @@ public class TalkTests
         Hotspot("mailbox", "mail1", new Vector3(0, 1, 1.5f));
         Host.Frames(2);
         Host.Tap("Fire3");
-        Assert.True(CutsceneTests.Until(() => M.dtext == "It's empty! I'm not surprised.", 30));
+        Assert.True(Host.Until(() => M.dtext == "It's empty! I'm not surprised.", 30));
         Host.Tap("mouse 0");
-        Assert.True(CutsceneTests.Until(() => M.block <= 0 && M.block2 <= 0 && M.PendingNames.length == 0, 30));
+        Assert.True(Host.Until(() => M.block <= 0 && M.block2 <= 0 && M.PendingNames.length == 0, 30));
         M.dtext = "";
 
         Host.Frames(5);
         Input.mousePosition = new Vector3(720, 380, 0);
         Host.Tap("mouse 0");
         Assert.Equal(0, M.PendingNames.length);
-        Assert.True(CutsceneTests.Until(() => M.dtext == "It's empty! I'm not surprised.", 40));
+        Assert.True(Host.Until(() => M.dtext == "It's empty! I'm not surprised.", 40));
     }
 
     [Fact]
@@ -193,7 +191,7 @@ public class TalkTests
         Host.Tap("Fire2");
         Assert.Equal(1, PlayerPrefs.GetInt("didsave"));
         Assert.Equal(1, PlayerPrefs.GetInt("gotglide"));
-        Assert.True(Drawn("Game Saved!"));
+        Assert.True(Host.Drawn("Game Saved!"));
         Assert.Equal("fxget1", M.player.audio.played[M.player.audio.played.Count - 1].name);
     }
 }
