@@ -30,9 +30,7 @@ public class CharacterMotorMovingPlatform
 
 public class CharacterMotor : MonoBehaviour
 {
-    public bool canControl = true;
     public Vector3 inputMoveDirection;
-    public bool inputJump;
     public CharacterMotorMovement movement = new CharacterMotorMovement();
     public CharacterMotorJumping jumping = new CharacterMotorJumping();
     public CharacterMotorSliding sliding = new CharacterMotorSliding();

@@ -97,5 +97,4 @@ namespace UnityEngine
         public bool enabled = true;
         public Material material = new Material();
     }
-    public class MeshRenderer : Renderer { }
 }

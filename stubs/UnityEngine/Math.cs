@@ -197,7 +197,6 @@ namespace UnityEngine
         static System.Random rng = new System.Random(1);
         // The host seeds it.
         public static int seed { set { rng = new System.Random(value); } }
-        public static float value { get { return (float) rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float) rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
     }
@@ -244,7 +243,6 @@ namespace UnityEngine
         {
             Matrix4x4 m; m.translation = pos; m.rotation = q; m.scale = s; return m;
         }
-        public Vector3 MultiplyPoint(Vector3 p) { return translation + rotation * Vector3.Scale(scale, p); }
     }
 
     public struct Ray
@@ -253,6 +251,5 @@ namespace UnityEngine
         public Vector3 origin;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
         public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-        public Vector3 GetPoint(float d) { return origin + dir * d; }
     }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static void SetString(string key, string value) { Values[key] = value.Replace("\n", " ").Replace("\t", " "); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             var lines = new List<string>();

@@ -25,7 +25,6 @@ namespace UnityEngine
             Input.Clear(); GUI.Reset(); Camera.main = null;
         }
         public static GameObject Prefab(string name) { GameObject go = new GameObject(name, false); go.prefab = true; return go; }
-        public static IEnumerable<GameObject> All { get { return objects.ToArray(); } }
         public static void Load(string level) { Application.LoadLevel(level); LoadPending(); }
 
         public static void Frame()
