@@ -135,7 +135,7 @@ public class ViewHelperTests
             Screen.SetResolution(1200, 450, false);
             Host.Frames(1);
             Assert.Equal(1 / 6f, cam.rect.x, 4); Assert.Equal(0, cam.rect.y);
-            Assert.Equal(2 / 3f, cam.rect.width, 4);
+            Assert.Equal(2 / 3f, cam.rect.width, 4); Assert.Equal(1, cam.rect.height);
             Screen.SetResolution(800, 450, false);
             Host.Frames(1);
             Assert.Equal(new Rect(0, 0, 1, 1), cam.rect);

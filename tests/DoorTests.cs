@@ -88,13 +88,13 @@ public class DoorTests
         {
             Program.Build("blockislands");
             EnterLeave exit = Program.Make("exit", new Vector3(0, 0, 10), typeof(EnterLeave)).GetComponent<EnterLeave>();
-            exit.loadlvl = "volcano1"; exit.goalcube = "cube1";
+            exit.loadlvl = "volcano1"; exit.goalcube = "cubeWest";
         });
         Scene.Register("volcano1", () =>
         {
             Program.Build("volcano1");
-            Program.Make("cube1", new Vector3(30, 0, 30));
-            EnterLeave back = Program.Make("entry", new Vector3(30, 0, 30), typeof(EnterLeave)).GetComponent<EnterLeave>();
+            Program.Make("cubeNorth", new Vector3(-30, 0, 60), typeof(EnterLeave));
+            EnterLeave back = Program.Make("cubeWest", new Vector3(30, 0, 30), typeof(EnterLeave)).GetComponent<EnterLeave>();
             back.loadlvl = "blockislands"; back.goalcube = "exit";
         });
         Host.Load("blockislands");

@@ -32,6 +32,9 @@ public class HazardTests
         M.player.position = new Vector3(0, 0, 5);
         Assert.True(Host.Until(() => M.hpis == 0 && M.ouchtimer > 500, 5));
         Assert.True(Host.Until(() => Application.loadedLevelName == "title1", 200));
+        Host.Frames(60);
+        Assert.Equal(2, M.hpis);
+        Assert.Equal(0, M.ouchtimer);
     }
 
     static Canonny Cannon(Transform ball)

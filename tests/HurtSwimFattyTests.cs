@@ -54,6 +54,10 @@ public class HurtTests
         Host.Frames(60);
         Assert.Equal(0, M.hpis);
         Assert.True(M.ouchtimer > 900);
+        Assert.True(Host.Until(() => Application.loadedLevelName == "title1", 120));
+        Host.Frames(60);
+        Assert.Equal(2, M.hpis);
+        Assert.Equal(0, M.ouchtimer);
 
         Kit.Start();
         Kit.Player.ydie = -5;

@@ -79,6 +79,8 @@ public class LevelScriptTests
         Assert.True(Host.Until(() => M.speakername == "Angus", 200));
         Assert.True(PlayThrough());
         Assert.Equal("stopped", GameObject.Find("Angus").animation.playing);
+        Transform walked = GameObject.Find("Angus").transform;
+        Assert.True(Vector2.Distance(new Vector2(walked.position.x, walked.position.z), new Vector2(16, -43)) < 0.8f, walked.position.ToString());
 
         M.player.position = new Vector3(11, 1, 0);
         Host.Frames(2);

@@ -26,6 +26,7 @@ public class AspectCamera : MonoBehaviour
 		{
 			var requiredWidth = currentHeight * (targetAspectWidth / targetAspectHeight);
 			finalWidth = requiredWidth / currentWidth;
+			finalHeight = 1;
 			posOffset = (1 - finalWidth) / 2;
 			xOffset = posOffset;
 		}

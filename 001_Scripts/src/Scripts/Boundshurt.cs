@@ -16,7 +16,7 @@ public class Boundshurt : MonoBehaviour {
 				
 				M.ouch = 1;
 				
-				if (instakill == true && M.hpis>0) {
+				if (instakill == true && M.hpis>0 && M.ouchtimer<=500) {
 					M.hpis = 0;
 				}
 			}

@@ -129,6 +129,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Walk ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
+				TransitionTimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -149,6 +150,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Walk ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
+				TransitionTimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -164,6 +166,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Move ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
+				TransitionTimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -184,6 +187,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Move ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
+				TransitionTimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);

@@ -213,7 +213,6 @@ public class Player : MonoBehaviour
         {
             M.hpis = 2;
             M.HitPointsMax = 2;
-            M.ouchtimer = 0;
             M.blink = 0;
             Application.LoadLevel("title1");
         }

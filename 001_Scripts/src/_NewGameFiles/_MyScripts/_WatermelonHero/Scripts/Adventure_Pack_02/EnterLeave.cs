@@ -16,7 +16,7 @@ public class EnterLeave : MonoBehaviour
 		// spawn on base.transform
 		if (Time.timeSinceLevelLoad < 5 && M.block <= 0 && M.block2 <= 0)
 		{
-		if (M.goalcube.Length > 0)
+		if (M.goalcube == this.selfstring)
 		{
 			Transform transform1 = GameObject.Find(M.goalcube).transform;
 			if (transform1 != null)
