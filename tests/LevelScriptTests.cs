@@ -79,14 +79,13 @@ public class LevelScriptTests
         Assert.True(Host.Until(() => M.speakername == "Angus", 200));
         Assert.True(PlayThrough());
         Assert.Equal("stopped", GameObject.Find("Angus").animation.playing);
-        Transform walked = GameObject.Find("Angus").transform;
-        Assert.True(Vector2.Distance(new Vector2(walked.position.x, walked.position.z), new Vector2(16, -43)) < 0.8f, walked.position.ToString());
+        Transform angus = GameObject.Find("Angus").transform;
+        Assert.True(Vector2.Distance(new Vector2(angus.position.x, angus.position.z), new Vector2(16, -43)) < 0.8f, angus.position.ToString());
 
         M.player.position = new Vector3(11, 1, 0);
         Host.Frames(2);
         Assert.Equal(3, M.GetVal("intro1"));
         Assert.True(PlayThrough());
-        Transform angus = GameObject.Find("Angus").transform;
         Assert.True(Vector2.Distance(new Vector2(angus.position.x, angus.position.z), new Vector2(21.5f, -37.5f)) < 0.8f);
         Assert.True(Vector2.Distance(new Vector2(M.player.position.x, M.player.position.z), new Vector2(17.5f, -39)) < 0.8f);
         M.player.position = new Vector3(-11, 1, 0);
