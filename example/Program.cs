@@ -53,7 +53,7 @@ public static class Program
         GameObject camera = new GameObject("Camera");
         camera.tag = "MainCamera";
         camera.transform.position = new Vector3(0, 10, -30);
-        camera.AddComponent<Camera>(); camera.AddComponent<AudioSource>(); camera.AddComponent<MyCam>();
+        camera.AddComponent<Camera>(); camera.AddComponent<AudioSource>(); camera.AddComponent<MyCam>(); camera.AddComponent<ContrastEnhance>();
         Make("HCam", camera.transform.position, typeof(Camera), typeof(HCamy));
         Make("Pointy", Vector3.zero);
 
@@ -107,7 +107,7 @@ public static class Program
             }
         }
         GameObject mon = Scene.Prefab("kittymontrans");
-        Child(mon.transform, "prop");
+        Scene.Prefab("prop").transform.parent = mon.transform;
         mon.AddComponent<FollowMon>().prop = mon.transform.FindChild("prop");
         gc.kittymontrans = mon.transform;
     }

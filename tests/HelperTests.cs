@@ -96,7 +96,11 @@ public class HelperTests
         Host.Start("beach1");
         M.mod.rotation = Quaternion.Euler(0, 90, 0);
         Host.Frames(100);
-        Transform mon = M.kmon;
+        Transform mon = M.kmon, prop = mon.GetComponent<FollowMon>().prop;
+        Assert.Same(mon, prop.parent);
+        Quaternion turned = prop.rotation;
+        Host.Frames(1);
+        Assert.NotEqual(turned, prop.rotation);
         Assert.Equal(1, M.kittymon);
         Assert.Equal(Vector3.one, mon.localScale);
         Vector3 behind = M.player.position + M.mod.rotation * new Vector3(0, 1.7f, -1.5f);

@@ -146,5 +146,9 @@ public class PauseMenuTests
         Host.Tap("Fire1");
         Assert.Equal(30, M.fps);
         Assert.Equal(30, Application.targetFrameRate);
+        Host.Tap("right");
+        Host.Tap("Fire1");
+        Assert.Equal(1, M.res);
+        Assert.False(Camera.main.GetComponent<ContrastEnhance>().enabled);
     }
 }

@@ -6,7 +6,7 @@ public class SaveTests
     [Fact]
     public void SaveLoadAndNewGameKeepOrClearTheProgress()
     {
-        Host.Start("home1");
+        Host.Start("beach1");
         M.GetCoin(2);
         M.SetVal("intro1", 2);
         M.gotdash = 1;
@@ -22,6 +22,7 @@ public class SaveTests
         Assert.Equal(2, M.HitPointsMax);
         Assert.Equal(2, M.hpis);
         Assert.Equal(0, M.coinspent);
+        Assert.Equal(0, M.maxcoins[17] + M.maxdiams[17]);
 
         Host.System.LoadGame();
         Assert.Equal(1, M.loaded);
@@ -30,6 +31,8 @@ public class SaveTests
         Assert.Equal(1, M.gotdash);
         Assert.Equal(3, M.HitPointsMax);
         Assert.Equal(15, M.coinspent);
+        Assert.Equal(10, M.maxcoins[17]);
+        Assert.Equal(7, M.maxdiams[17]);
 
         M.gotdash = 0;
         Host.Frames(1);

@@ -15,6 +15,8 @@ public partial class GameController : MonoBehaviour {
 		for (i = 0; i < diams.Length; i++) d += diams[i];
 		PlayerPrefs.SetString("coins", c);
 		PlayerPrefs.SetString("diams", d);
+		for (i = 0; i < maxcoins.Length; i++) PlayerPrefs.SetInt("maxcoins" + i, maxcoins[i]);
+		for (i = 0; i < maxdiams.Length; i++) PlayerPrefs.SetInt("maxdiams" + i, maxdiams[i]);
 
 		PlayerPrefs.SetInt("gotbash", gotbash);
 		PlayerPrefs.SetInt("gotdash", gotdash);
@@ -38,6 +40,8 @@ public partial class GameController : MonoBehaviour {
 		string d = PlayerPrefs.GetString("diams");
 		for (i = 0; i < coins.Length && i < c.Length; i++) coins[i] = c[i] - '0';
 		for (i = 0; i < diams.Length && i < d.Length; i++) diams[i] = d[i] - '0';
+		for (i = 0; i < maxcoins.Length; i++) maxcoins[i] = PlayerPrefs.GetInt("maxcoins" + i);
+		for (i = 0; i < maxdiams.Length; i++) maxdiams[i] = PlayerPrefs.GetInt("maxdiams" + i);
 
 		gotbash = PlayerPrefs.GetInt("gotbash");
 		gotdash = PlayerPrefs.GetInt("gotdash");
@@ -54,6 +58,8 @@ public partial class GameController : MonoBehaviour {
 		getset = new UnityScript.Lang.Array();
 		coins = new int[coins.Length];
 		diams = new int[diams.Length];
+		maxcoins = new int[maxcoins.Length];
+		maxdiams = new int[maxdiams.Length];
 		gotbash = 0;
 		gotdash = 0;
 		gotglide = 0;
