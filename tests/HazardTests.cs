@@ -98,6 +98,18 @@ public class HazardTests
         Assert.True(Host.Until(() => M.hpis == 1, 3));
         Assert.Null(GameObject.Find("BombBall"));
         Assert.Null(GameObject.Find("E_Dino1"));
+
+        // a ball just behind her right shoulder while she walks off left is not kicked
+        Host.Level("lunar1", () => Bomb(Program.Make("BombBall", new Vector3(6, 0.5f, 6), typeof(Rigidbody), typeof(SphereCollider), typeof(AudioSource), typeof(BombyBall))));
+        b = GameObject.Find("BombBall").GetComponent<BombyBall>();
+        Host.Frames(20);
+        M.mod.rotation = Quaternion.Euler(0, 270, 0);
+        b.transform.position = M.player.position + new Vector3(0.6f, 0.5f, 1);
+        Input.Press("left");
+        Host.Frames(20);
+        Input.Release("left");
+        Assert.False(b.gobomb);
+        Assert.True(M.player.position.x < -1);
     }
 
     [Fact]

@@ -137,18 +137,18 @@ public class TalkTests
         M.RunTrigger("heart1");
         Assert.Equal(3, M.HitPointsMax);
         Assert.Equal(3, M.hpis);
-        Assert.Equal(15, M.coinspent);
+        Assert.Equal(20, M.coinspent);
 
-        M.coincount = 54;
+        M.coincount = 59;
         M.RunTrigger("heart1");
         Assert.Equal(3, M.HitPointsMax);
         Assert.Contains(Lines(), l => l.Contains("For 40 coins"));
 
-        M.coincount = 55;
+        M.coincount = 60;
         M.RunTrigger("heart1");
         Assert.Equal(4, M.HitPointsMax);
         Assert.Equal(4, M.hpis);
-        Assert.Equal(45, M.coinspent);
+        Assert.Equal(60, M.coinspent);
 
         M.hpis = 1;
         M.RunTrigger("heart1");

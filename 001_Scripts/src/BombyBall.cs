@@ -69,7 +69,7 @@ public class BombyBall : MonoBehaviour {
 	if (M.mot.movement.velocity.x!=0||M.mot.movement.velocity.y!=0||M.mot.movement.velocity.z!=0) if (Vector3.Distance(M.player.position,transform.position)<kickdist) if (M.kick<=0) if (M.player.position.y<transform.position.y) {
 	rotwas=M.mod.rotation;
 	M.mod.LookAt(transform);
-	float f=Mathf.DeltaAngle(M.mod.eulerAngles.y,rotwas.eulerAngles.y);
+	float f=Mathf.Abs(Mathf.DeltaAngle(M.mod.eulerAngles.y,rotwas.eulerAngles.y));
 	if (f<80) {
 	gobomb=true;
 	M.mod.rotation=rotwas;

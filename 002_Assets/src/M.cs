@@ -37,7 +37,7 @@ public partial class GameController : MonoBehaviour {
 		@fatty.position = b;
 		
 		for (i = 0; i < 5; i++)
-			Eff(new Vector3(focon.position.x + Random.Range(-1, 1), focon.position.y + 0.5f, focon.position.z + Random.Range(-1, 1)), "star1");
+			Eff(new Vector3(focon.position.x + Random.Range(-1f, 1f), focon.position.y + 0.5f, focon.position.z + Random.Range(-1f, 1f)), "star1");
 
 	 }
 	 
@@ -57,7 +57,7 @@ public partial class GameController : MonoBehaviour {
 		@fatty.position = hj;
 		
 		for (i = 0; i < 5; i++)
-			Eff(new Vector3(focon.position.x + Random.Range(-1, 1), focon.position.y, focon.position.z + Random.Range(-1, 1)), "star1");
+			Eff(new Vector3(focon.position.x + Random.Range(-1f, 1f), focon.position.y, focon.position.z + Random.Range(-1f, 1f)), "star1");
 	 }
 	 
 	 public static void PlaySound(Transform who, AudioClip saudio) {

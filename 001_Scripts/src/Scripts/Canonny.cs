@@ -173,11 +173,11 @@ public class Canonny : MonoBehaviour {
 			
 			can.position = transform.position + opos + new Vector3(Random.Range(-0.1f,0.1f),Random.Range(-0.1f,0.1f),Random.Range(-0.1f,0.1f));
 			
-			if (ai>12.6f) {
-				
-				can.position = transform.position + opos;
-				
-			}
+		}
+		
+		if (ai>12.6f) {
+			
+			can.position = transform.position + opos;
 			
 		}
 		

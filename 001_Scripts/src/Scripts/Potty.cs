@@ -59,7 +59,7 @@ public class Potty : MonoBehaviour {
 				M.insta=10000000000L;
 				}
 			for(a=0; a<5; a++)
-				M.Eff(new Vector3(M.focon.position.x+Random.Range(-1, 1), M.focon.position.y+1.5f, M.focon.position.z+Random.Range(-1, 1)), "star1");
+				M.Eff(new Vector3(M.focon.position.x+Random.Range(-1f, 1f), M.focon.position.y+1.5f, M.focon.position.z+Random.Range(-1f, 1f)), "star1");
 			}
 		
 		k=this.transform.position.y + 0.78f;

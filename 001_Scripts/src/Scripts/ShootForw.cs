@@ -42,7 +42,7 @@ public class ShootForw : MonoBehaviour {
 			
 			if (t1>2) {
 				t1=0; 
-				M.Eff(this.transform.position+new Vector3(Random.Range(-1, 1), Random.Range(-1, 1), Random.Range(-1, 1)), "star1");
+				M.Eff(this.transform.position+new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)), "star1");
 				}
 			
 			if (Vector3.Distance(M.player.position, new Vector3(this.transform.position.x, this.transform.position.y+0.6f, this.transform.position.z))<=hurtrad*1.5f) {

@@ -298,7 +298,8 @@ public class Player : MonoBehaviour
             // goal gates
             if (M.goalgate.Length > 1 && !(Time.timeSinceLevelLoad >= 0.5f))
             {
-                Transform n = GameObject.Find(M.goalgate).transform;
+                GameObject gate = GameObject.Find(M.goalgate);
+                Transform n = gate != null ? gate.transform : null;
                 M.entering = 3;
                 if (n != null)
                 {
@@ -1050,7 +1051,7 @@ public class Player : MonoBehaviour
                     transform.position = target;
                     transform.rotation = t;
                     mot.movement.velocity = size * 12f;
-                    M.mod.rotation = Quaternion.Slerp(M.mod.rotation, Quaternion.Euler(M.mod.rotation.x, buttangle, M.mod.rotation.z), 5f * Time.deltaTime);
+                    M.mod.rotation = Quaternion.Slerp(M.mod.rotation, Quaternion.Euler(M.mod.eulerAngles.x, buttangle, M.mod.eulerAngles.z), 5f * Time.deltaTime);
                     RaycastHit pord = default(RaycastHit);
                     target.y = target.y - 0.1f;
                     {

@@ -106,7 +106,7 @@ M.player.gameObject.layer=2;
 		if(ai1>30)ai1=Random.Range(-20,10);
 		if(dist1<70||dist3<70)xs=0.15f;
 		if(dist1>=70&&dist3>=70)xs=0;
-		if(ai1<25)turndir=Random.Range(-1,1);
+		if(ai1<25)turndir=Random.Range(-1,2);
 		if(ai1>25){
 		xs=0;
 		if(ai1<28.5f){
@@ -166,6 +166,7 @@ M.player.gameObject.layer=2;
 		M.Eff(new Vector3(transform.position.x,transform.position.y+0.8f,transform.position.z), "cloud1");
 		M.PlaySound(M.player, M.sfxouch2);
 		Destro();
+		return;
 		}
 		}//end of bat ai
 		if(M.exptimer>0&&Vector3.Distance(transform.position,M.exppos)<=M.exprange){

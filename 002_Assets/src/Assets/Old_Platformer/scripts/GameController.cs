@@ -874,7 +874,7 @@ public partial class GameController : MonoBehaviour
 							hpis=4;
 							}
 							SetVal("heartguy",2);
-							coinspent+=30;
+							coinspent+=40;
 							QAdd("cclookat",OtherObject.position.x,OtherObject.position.y+2,OtherObject.position.z);
 							QAdd("ccon");
 							QAdd("wait",2);
@@ -920,7 +920,7 @@ public partial class GameController : MonoBehaviour
 							hpis = 3;
 							} // really give
 							SetVal("heartguy",1);
-							coinspent+=15;
+							coinspent+=20;
 							QAdd("cclookat",OtherObject.position.x,OtherObject.position.y+2,OtherObject.position.z);
 							QAdd("ccon");
 							QAdd("wait",2);

@@ -562,7 +562,7 @@ public partial class GameController : MonoBehaviour
 		GUI.skin.label.fontSize = 16;
 		
 		GUI.Label(new Rect(6+XOffset,50,50,50), ""+orbcount);
-		GUI.Label(new Rect(56+XOffset,50,50,50), ""+coincount);
+		GUI.Label(new Rect(56+XOffset,50,50,50), ""+(coincount-coinspent));
 		
 		GUI.skin.label.fontSize = 14;
 		

@@ -120,6 +120,7 @@ public class ENJumpsy : MonoBehaviour
 						M.Eff(new Vector3(base.transform.position.x, base.transform.position.y + 0.8f, base.transform.position.z), "smack1");
 						M.Eff(new Vector3(base.transform.position.x, base.transform.position.y + 0.8f, base.transform.position.z), "cloud1");
 						this.Destro();
+						return;
 					}
 				}
 				// idle
@@ -203,6 +204,7 @@ public class ENJumpsy : MonoBehaviour
 							M.Eff(new Vector3(base.transform.position.x, base.transform.position.y + 0.8f, base.transform.position.z), "cloud1");
 							M.PlaySound(M.player, M.sfxouch2);
 							this.Destro();
+							return;
 						}
 					}
 				}
@@ -348,7 +350,7 @@ public class ENJumpsy : MonoBehaviour
 				// prep
 				if (this.goani == "prep")
 				{
-					base.animation["stopped"].speed = 0.2f;
+					base.animation["prep"].speed = 0.2f;
 					base.animation.CrossFade("prep", 0.3f);
 				}
 				// stopped
