@@ -179,10 +179,6 @@ public class Canonny : MonoBehaviour {
 			
 			can.position = transform.position + opos;
 			
-		}
-		
-		if (ai>12.6f) {
-			
 			if (ai>0) {
 				
 				M.PlaySound(transform,M.sfxbam2);
