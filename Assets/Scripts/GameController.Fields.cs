@@ -158,7 +158,7 @@ public partial class GameController : MonoBehaviour
     public static int ouch;
     public static int ouchtimer;
     public static int outrolvl;
-    public static Component ParticleComponent;
+    public static Component playercomp;
     public static int pause;
     public static UnityScript.Lang.Array PendingNames = new UnityScript.Lang.Array();
     public static Transform placedat;
