@@ -533,12 +533,12 @@ public partial class GameController : MonoBehaviour
 	public static int InWater (Vector3 pos)
 	{
 		inside = 0;
-		for (int z = 0; z < GameObjects.Length; z++) {
-			if (RuntimeServices.EqualityOperator (GameObjects[z].collider.GetType (), typeof(SphereCollider)))
-				if (Vector3.Distance (GameObjects[z].transform.position, pos) < GameObjects[z].collider.bounds.size.y / 2)
+		for (int z = 0; z < waters.Length; z++) {
+			if (RuntimeServices.EqualityOperator (waters[z].collider.GetType (), typeof(SphereCollider)))
+				if (Vector3.Distance (waters[z].transform.position, pos) < waters[z].collider.bounds.size.y / 2)
 					inside = 1;
-			if (RuntimeServices.EqualityOperator (GameObjects[z].collider.GetType (), typeof(BoxCollider)))
-				if (GameObjects[z].collider.bounds.Contains (pos))
+			if (RuntimeServices.EqualityOperator (waters[z].collider.GetType (), typeof(BoxCollider)))
+				if (waters[z].collider.bounds.Contains (pos))
 					inside = 1;
 		}
 		return inside;

@@ -5,7 +5,7 @@ public partial class GameController : MonoBehaviour
 {
     public static Transform act;
     public static string action = "";
-    public static int actionIndex;
+    public static int heart;
     public static Transform actmod;
     public static Transform alsofoc;
     public static int ani;
@@ -67,17 +67,17 @@ public partial class GameController : MonoBehaviour
     public static Rigidbody fattyrig;
     public static Transform focon;
     public static int fps = 60;
-    public static GameObject[] GameObjects = new GameObject[0];
+    public static GameObject[] waters = new GameObject[0];
     public static UnityScript.Lang.Array getset = new UnityScript.Lang.Array();
     public static string goalcube = "";
     public static string goalgate = "";
     public static string goallvl = "";
-    public static Transform GoalTransform1;
-    public static Transform GoalTransform2;
-    public static Transform GoalTransform3;
-    public static Transform GoalTransformAlt1;
-    public static Transform GoalTransformAlt2;
-    public static Transform GoalTransformAlt3;
+    public static Transform frozen1;
+    public static Transform frozen2;
+    public static Transform frozen3;
+    public static Transform friend1;
+    public static Transform friend2;
+    public static Transform friend3;
     public static AudioClip goplay;
     public static int gotbash;
     public static Transform gotbox;
@@ -215,7 +215,7 @@ public partial class GameController : MonoBehaviour
     public static float SwipeStartY;
     public static float swtimer;
     public static Transform TempObject1;
-    public static float TextTimer;
+    public static float startimer;
     public static float TransitionTimer;
     public static string trigger = "";
     public static float trigtap;

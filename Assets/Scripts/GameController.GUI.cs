@@ -305,11 +305,11 @@ public partial class GameController : MonoBehaviour
 		
 		
 		////////////////////HUD - HP/////////////////
-		actionIndex = 0;
-		for (actionIndex = 0; actionIndex < HitPointsMax; actionIndex++) GUI.DrawTexture(new Rect(20+actionIndex*30,10,30,30), HelloFrameB);	
+		heart = 0;
+		for (heart = 0; heart < HitPointsMax; heart++) GUI.DrawTexture(new Rect(20+heart*30,10,30,30), HelloFrameB);	
 		
-		actionIndex = 0;
-		for (actionIndex = 0; actionIndex < hpis; actionIndex++) GUI.DrawTexture(new Rect(10+actionIndex*30,0,50,50), HelloFrameA);	
+		heart = 0;
+		for (heart = 0; heart < hpis; heart++) GUI.DrawTexture(new Rect(10+heart*30,0,50,50), HelloFrameA);	
 		
 		if (moonbattle == 1)
 		{

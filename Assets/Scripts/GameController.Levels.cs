@@ -551,12 +551,12 @@ public partial class GameController:MonoBehaviour
 			if( (isNew==1) )
 			{
 				outrolvl = 0;
-				GoalTransform1 = GameObject.Find("gk_frozen").transform;
-				GoalTransformAlt1 = GoalTransform1.FindChild("gk1").transform;
-				GoalTransform2 = GameObject.Find("darling_frozen").transform;
-				GoalTransformAlt2 = GoalTransform2.FindChild("darling1").transform;
-				GoalTransform3 = GameObject.Find("elder_frozen").transform;
-				GoalTransformAlt3 = GoalTransform3.FindChild("elder1").transform;
+				frozen1 = GameObject.Find("gk_frozen").transform;
+				friend1 = frozen1.FindChild("gk1").transform;
+				frozen2 = GameObject.Find("darling_frozen").transform;
+				friend2 = frozen2.FindChild("darling1").transform;
+				frozen3 = GameObject.Find("elder_frozen").transform;
+				friend3 = frozen3.FindChild("elder1").transform;
 				//-----
 				QAdd("wait",5,0,0,0,0,0,0,0);
 				QAdd("walk",player,mod,1.8f,1.23f,49.9f,(-12.25f),0,1);
@@ -577,15 +577,15 @@ public partial class GameController:MonoBehaviour
 					QAdd("say",player,"Kittey","Manly Guard Kitty aka GK! BE FREE!",0,0,0,0,0);
 					QAdd("shake",20,0,0,0,0,0,0,0);
 					QAdd("wait",10,0,0,0,0,0,0,0);
-					QAdd("hide",GoalTransform1,0,0,0,0,0,0,0);
-					QAdd("effect",GoalTransform1.position.x,(GoalTransform1.position.y+2f),(GoalTransform1.position.z-1f),"smack1",0,0,0,0);
-					QAdd("effect",GoalTransform1.position.x,(GoalTransform1.position.y+2f),(GoalTransform1.position.z-1f),"cloud1",0,0,0,0);
+					QAdd("hide",frozen1,0,0,0,0,0,0,0);
+					QAdd("effect",frozen1.position.x,(frozen1.position.y+2f),(frozen1.position.z-1f),"smack1",0,0,0,0);
+					QAdd("effect",frozen1.position.x,(frozen1.position.y+2f),(frozen1.position.z-1f),"cloud1",0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("aniloop",GoalTransformAlt1,"ani2",0.2f,0.2f,0,0,0,0);
+					QAdd("aniloop",friend1,"ani2",0.2f,0.2f,0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("say",GoalTransform1,"Guard Kitty","GRUAH!! FREE AT LAST!!",0,0,0,0,0);
+					QAdd("say",frozen1,"Guard Kitty","GRUAH!! FREE AT LAST!!",0,0,0,0,0);
 					QAdd("wait",5,0,0,0,0,0,0,0);
-					QAdd("movetoxy",GoalTransform1,GoalTransform1,0.62f,GoalTransform1.position.x,(GoalTransform1.position.y+27f),GoalTransform1.position.z,0,1);
+					QAdd("movetoxy",frozen1,frozen1,0.62f,frozen1.position.x,(frozen1.position.y+27f),frozen1.position.z,0,1);
 					QAdd("wait",5,0,0,0,0,0,0,0);
 				};
 				//-----2
@@ -595,15 +595,15 @@ public partial class GameController:MonoBehaviour
 					QAdd("say",player,"Kittey","Darling Kitty, you vile little thing! GOOOO HOOOOMME!",0,0,0,0,0);
 					QAdd("shake",20,0,0,0,0,0,0,0);
 					QAdd("wait",10,0,0,0,0,0,0,0);
-					QAdd("hide",GoalTransform2,0,0,0,0,0,0,0);
-					QAdd("effect",GoalTransform2.position.x,(GoalTransform2.position.y+1.5f),(GoalTransform2.position.z-1f),"smack1",0,0,0,0);
-					QAdd("effect",GoalTransform2.position.x,(GoalTransform2.position.y+1.5f),(GoalTransform2.position.z-1f),"cloud1",0,0,0,0);
+					QAdd("hide",frozen2,0,0,0,0,0,0,0);
+					QAdd("effect",frozen2.position.x,(frozen2.position.y+1.5f),(frozen2.position.z-1f),"smack1",0,0,0,0);
+					QAdd("effect",frozen2.position.x,(frozen2.position.y+1.5f),(frozen2.position.z-1f),"cloud1",0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("aniloop",GoalTransformAlt2,"talk2",0.2f,0.2f,0,0,0,0);
+					QAdd("aniloop",friend2,"talk2",0.2f,0.2f,0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("say",GoalTransform2,"Darling Kitty","Kittey!! I'll postbone pulling your whiskers out for a few days!",0,0,0,0,0);
+					QAdd("say",frozen2,"Darling Kitty","Kittey!! I'll postbone pulling your whiskers out for a few days!",0,0,0,0,0);
 					QAdd("wait",5,0,0,0,0,0,0,0);
-					QAdd("movetoxy",GoalTransform2,GoalTransform2,0.62f,GoalTransform2.position.x,(GoalTransform2.position.y+27f),GoalTransform2.position.z,0,1);
+					QAdd("movetoxy",frozen2,frozen2,0.62f,frozen2.position.x,(frozen2.position.y+27f),frozen2.position.z,0,1);
 					QAdd("wait",5,0,0,0,0,0,0,0);
 				};
 				//-----3
@@ -613,15 +613,15 @@ public partial class GameController:MonoBehaviour
 					QAdd("say",player,"Kittey","Elder Kitty, old fart! You are SAAAAVEEEED!",0,0,0,0,0);
 					QAdd("shake",20,0,0,0,0,0,0,0);
 					QAdd("wait",10,0,0,0,0,0,0,0);
-					QAdd("hide",GoalTransform3,0,0,0,0,0,0,0);
-					QAdd("effect",GoalTransform3.position.x,(GoalTransform3.position.y+1.7f),(GoalTransform3.position.z-1f),"smack1",0,0,0,0);
-					QAdd("effect",GoalTransform3.position.x,(GoalTransform3.position.y+1.7f),(GoalTransform3.position.z-1f),"cloud1",0,0,0,0);
+					QAdd("hide",frozen3,0,0,0,0,0,0,0);
+					QAdd("effect",frozen3.position.x,(frozen3.position.y+1.7f),(frozen3.position.z-1f),"smack1",0,0,0,0);
+					QAdd("effect",frozen3.position.x,(frozen3.position.y+1.7f),(frozen3.position.z-1f),"cloud1",0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("aniloop",GoalTransformAlt3,"stopped",0.2f,0.2f,0,0,0,0);
+					QAdd("aniloop",friend3,"stopped",0.2f,0.2f,0,0,0,0);
 					QAdd("wait",20,0,0,0,0,0,0,0);
-					QAdd("say",GoalTransform3,"Elder Kitty","You took a very long time! Have you been slacking off again!!!",0,0,0,0,0);
+					QAdd("say",frozen3,"Elder Kitty","You took a very long time! Have you been slacking off again!!!",0,0,0,0,0);
 					QAdd("wait",5,0,0,0,0,0,0,0);
-					QAdd("movetoxy",GoalTransform3,GoalTransform3,0.62f,GoalTransform3.position.x,(GoalTransform3.position.y+27f),GoalTransform3.position.z,0,1);
+					QAdd("movetoxy",frozen3,frozen3,0.62f,frozen3.position.x,(frozen3.position.y+27f),frozen3.position.z,0,1);
 					QAdd("wait",5,0,0,0,0,0,0,0);
 				};
 				//-----0
@@ -650,20 +650,20 @@ public partial class GameController:MonoBehaviour
 				QAdd("goroom","outro2",0,0,0,0,0,0,0);
 			};
 			//-----
-			TextTimer += (15f*Time.deltaTime);
-			if( (TextTimer>1) )
+			startimer += (15f*Time.deltaTime);
+			if( (startimer>1) )
 			{
-				if( (GoalTransform1.position.y>50) ) { if( (GoalTransform1.position.y<70) ) { Eff(GoalTransform1.position,"star1"); } };
-				if( (GoalTransform2.position.y>50) ) { if( (GoalTransform2.position.y<70) ) { Eff(GoalTransform2.position,"star1"); } };
-				if( (GoalTransform3.position.y>50) ) { if( (GoalTransform3.position.y<70) ) { Eff(GoalTransform3.position,"star1"); } };
+				if( (frozen1.position.y>50) ) { if( (frozen1.position.y<70) ) { Eff(frozen1.position,"star1"); } };
+				if( (frozen2.position.y>50) ) { if( (frozen2.position.y<70) ) { Eff(frozen2.position,"star1"); } };
+				if( (frozen3.position.y>50) ) { if( (frozen3.position.y<70) ) { Eff(frozen3.position,"star1"); } };
 				//-----
-				TextTimer = 0;
+				startimer = 0;
 			};
 			if( (isNew>2) )
 			{
-				if( (GoalTransform1.position.y>50) ) { if( (GoalTransform1.position.y<70) ) { GoalTransform1.Rotate(0,(300*Time.deltaTime),0); }; };
-				if( (GoalTransform2.position.y>50) ) { if( (GoalTransform2.position.y<70) ) { GoalTransform2.Rotate(0,(300*Time.deltaTime),0); }; };
-				if( (GoalTransform3.position.y>50) ) { if( (GoalTransform3.position.y<70) ) { GoalTransform3.Rotate(0,(300*Time.deltaTime),0); }; };
+				if( (frozen1.position.y>50) ) { if( (frozen1.position.y<70) ) { frozen1.Rotate(0,(300*Time.deltaTime),0); }; };
+				if( (frozen2.position.y>50) ) { if( (frozen2.position.y<70) ) { frozen2.Rotate(0,(300*Time.deltaTime),0); }; };
+				if( (frozen3.position.y>50) ) { if( (frozen3.position.y<70) ) { frozen3.Rotate(0,(300*Time.deltaTime),0); }; };
 			};
 		};
 		//-----

@@ -165,7 +165,7 @@ public partial class GameController : UnityEngine.MonoBehaviour
             }
 
             GameController.moonbattle = 0;
-            GameController.GameObjects = UnityEngine.GameObject.FindGameObjectsWithTag("Water");
+            GameController.waters = UnityEngine.GameObject.FindGameObjectsWithTag("Water");
             GameController.LevelName = UnityEngine.Application.loadedLevelName;
             GameController.maincam = UnityEngine.Camera.main;
             if (UnityEngine.GameObject.Find("kittymon") == null)
