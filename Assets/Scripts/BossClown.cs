@@ -82,11 +82,9 @@ public class BossClown : MonoBehaviour {
 			GameObject.Find("cylborder2").transform.position=yx;
 			M.Eff(transform.position,"cloud1");
 			
-			Transform todost=null;
-			GetOrb plcs=null;
 			Vector3 tp;
-			todost=Instantiate(contains,transform.position,Quaternion.Euler(0,-180,90)) as Transform;
-			tp=todost.position;tp.y=tp.y+0.7f;todost.position=tp;plcs=todost.GetComponent<GetOrb>();plcs.flyto=new Vector3(60,39,30);plcs.id=orb1id;
+			Transform todost=Instantiate(contains,transform.position,Quaternion.Euler(0,-180,90)) as Transform;
+			tp=todost.position;tp.y=tp.y+0.7f;todost.position=tp;GetOrb plcs=todost.GetComponent<GetOrb>();plcs.flyto=new Vector3(60,39,30);plcs.id=orb1id;
 			todost=Instantiate(contains,transform.position,Quaternion.Euler(0,-180,90)) as Transform;
 			tp=todost.position;tp.y=tp.y+0.7f;todost.position=tp;plcs=todost.GetComponent<GetOrb>();plcs.flyto=new Vector3(69,39,30);plcs.id=orb2id;
 			heightis=38.39f;

@@ -54,7 +54,6 @@ public class Bossmoon : MonoBehaviour
 	void LateUpdate (){ 
 		if ( Time.timeSinceLevelLoad < 0.3f ) return;
 		// pause 
-		bool kj = true; 
 		if ( M.pause < 2 ) mod.animation.enabled = true;
 		if ( M.pause >= 2 ) {
 			mod.animation.enabled = false;
@@ -196,9 +195,7 @@ public class Bossmoon : MonoBehaviour
 			if ( ai2 > 5 && ai2 < 6 )
 			{
 				ai3 = UnityEngine.Random.Range(0,4);
-				GameObject[] ggg;
-				ggg = null;
-				ggg = GameObject.FindGameObjectsWithTag("Enemy"); 
+				GameObject[] ggg = GameObject.FindGameObjectsWithTag("Enemy"); 
 				int dinos = 0;
 				for ( a = 0; a < ggg.Length; a++ ) { if ( ggg[a].name.Contains("E_Dino1") ) { dinos += 1; } }
 				if ( dinos >= 2 ) ai3 = 3;
@@ -282,7 +279,7 @@ public class Bossmoon : MonoBehaviour
 			ai4 += 32*Time.deltaTime; 
 			
 			if ( ai2 > 2 && ai2 < 3 ) {
-				if ( rend.renderer.enabled == kj ) M.Eff(transform.position,"smack1");
+				if ( rend.renderer.enabled ) M.Eff(transform.position,"smack1");
 				 rend.renderer.enabled = false; 
 			}
 
@@ -296,13 +293,12 @@ public class Bossmoon : MonoBehaviour
 			{
 				transform.position = M.player.position;
 				
-				int periodick;
-				periodick = UnityEngine.Random.Range(0,360);
+				int ry = UnityEngine.Random.Range(0,360);
 				Quaternion tq; 
 				Vector3 tp; 
 				tq = transform.rotation; 
 				tp = tq.eulerAngles;
-				tp.y = periodick;
+				tp.y = ry;
 				tq.eulerAngles = tp; 
 				transform.rotation = tq; 
 				transform.Translate(0,0,-10);
@@ -570,9 +566,7 @@ public class Bossmoon : MonoBehaviour
 			if ( ai2 == 0 )
 			{
 				M.goplay = M.mnothing;
-				GameObject[] ggg;
-				ggg = null;
-				ggg = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
+				GameObject[] ggg = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
 				for ( a = 0; a < ggg.Length; a++ )
 				{
 					if ( ggg[a].name.Contains("Dino") ) { M.Eff(ggg[a].transform.position,"smack1"); Destroy(ggg[a]); }

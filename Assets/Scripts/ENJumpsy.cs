@@ -130,7 +130,7 @@ public class ENJumpsy : MonoBehaviour
 					// proper distance
 					if (this.dist1 < this.jumpdist || this.dist3 < this.jumpdist)
 					{
-						// if not far propagation
+						// player near: count up towards the jump
 						if (this.ai1 < 1) {this.ai1 = this.ai1 + 5f * Time.deltaTime * this.overallspeed;}
 					}
 
@@ -310,7 +310,7 @@ public class ENJumpsy : MonoBehaviour
 					M.point.position = new Vector3(-100000, M.point.position.y, M.point.position.z);
 					M.placedat = null;
 
-					// rotate to and
+					// player keeps its facing and slows down; the enemy is hurt
 					this.psc.jumptoangle = M.mod.transform.rotation.eulerAngles.y;
 					M.mdist = 0.4f;
 					this.psc.spd = 0.1f;
@@ -388,20 +388,20 @@ public class ENJumpsy : MonoBehaviour
 		{
 			if (this.contains.name.Contains("Coin"))
 			{
-				Transform transform1 = (Transform) Instantiate(this.contains);
-				transform1.position = base.transform.position;
-				transform1.position = new Vector3(transform1.position.x, transform1.position.y + 0.7f, transform1.position.z);
-				GetCoin getCoin1 = (GetCoin) transform1.GetComponent(typeof(GetCoin));
-				getCoin1.flyto = this.flyto;
-				getCoin1.id = this.id;
+				Transform spcoin = (Transform) Instantiate(this.contains);
+				spcoin.position = base.transform.position;
+				spcoin.position = new Vector3(spcoin.position.x, spcoin.position.y + 0.7f, spcoin.position.z);
+				GetCoin cset = (GetCoin) spcoin.GetComponent(typeof(GetCoin));
+				cset.flyto = this.flyto;
+				cset.id = this.id;
 			}
 			if (this.contains.name.Contains("Orb"))
 			{
-				Transform transform2 = (Transform) Instantiate(this.contains, base.transform.position, Quaternion.Euler(0f, -180f, 90f));
-				transform2.position = new Vector3(transform2.position.x, transform2.position.y + 0.7f, transform2.position.z);
-				GetOrb getOrb = (GetOrb) transform2.GetComponent(typeof(GetOrb));
-				getOrb.flyto = this.flyto;
-				getOrb.id = this.id;
+				Transform sporb = (Transform) Instantiate(this.contains, base.transform.position, Quaternion.Euler(0f, -180f, 90f));
+				sporb.position = new Vector3(sporb.position.x, sporb.position.y + 0.7f, sporb.position.z);
+				GetOrb oset = (GetOrb) sporb.GetComponent(typeof(GetOrb));
+				oset.flyto = this.flyto;
+				oset.id = this.id;
 			}
 		}
 		Destroy(base.gameObject);

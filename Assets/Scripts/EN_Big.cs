@@ -272,7 +272,6 @@ public class EN_Big : MonoBehaviour
 					psc.jumptoangle = M.mod.transform.rotation.eulerAngles.y;
 					M.mdist = 0.4f;
 					psc.spd = 0.1f;
-					M.mdist = 0.4f;
 					orig1 = 0.5f;
 					orig2 = 2;
 				}

@@ -51,7 +51,6 @@ public class FattyKitty : MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        bool cx = true;
         if (waspaused >= 1)
         {
             waspaused--;
@@ -157,10 +156,8 @@ public class FattyKitty : MonoBehaviour
             this.rigidbody.velocity = new Vector3(0, 0, 0);
         }
         
-        float h = 0;
-        float v = 0;
-        h = -Input.GetAxis("Horizontal");
-        v = -Input.GetAxis("Vertical");
+        float h = -Input.GetAxis("Horizontal");
+        float v = -Input.GetAxis("Vertical");
         
         if (Input.GetKey("left"))
         {
@@ -185,12 +182,12 @@ public class FattyKitty : MonoBehaviour
         float md = -1000;
         if (h > 0.1f || h < -0.1f || v > 0.1f || v < -0.1f)
         {
-            md = Mathf.Atan2(h, v) * 180 / 3.1415927f;
+            md = Mathf.Atan2(h, v) * 180 / Mathf.PI;
         }
         
         grnd = 0;
         
-        if (IsGrounded() == cx)
+        if (IsGrounded())
         {
             grnd = 1;
         }
@@ -231,7 +228,7 @@ public class FattyKitty : MonoBehaviour
                 goangle = md - 180 + UnityEngine.Camera.main.transform.eulerAngles.y;
             }
             
-            Quaternion r90 = this.transform.rotation;
+            Quaternion rotwas = this.transform.rotation;
             Quaternion rot = this.transform.rotation;
             Vector3 euler = rot.eulerAngles;
             euler.x = 0;
@@ -251,7 +248,7 @@ public class FattyKitty : MonoBehaviour
             this.transform.Translate(0, 0, 3);
             f1 = this.transform.position - f1;
             this.transform.Translate(0, 0, -3);
-            this.transform.rotation = r90;
+            this.transform.rotation = rotwas;
             
             if (!(this.rigidbody.velocity.x <= 8) && grnd == 0)
             {

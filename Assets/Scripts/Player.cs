@@ -69,10 +69,9 @@ public class Player : MonoBehaviour
         M.dir = 0;
         M.ouchtimer = 0;
         M.gravwas = 25;
-        float x = -1e8f;
         {
             Vector3 v = GameObject.Find("Pointy").transform.position;
-            v.x = x;
+            v.x = -1e8f;
             GameObject.Find("Pointy").transform.position = v;
         }
         M.ouch = 0;
@@ -130,10 +129,9 @@ public class Player : MonoBehaviour
             M.blink = 90;
             M.placedat = null;
             M.mdist = 0;
-            int x = -100000000;
             {
                 Vector3 v = M.point.position;
-                v.x = x;
+                v.x = -100000000;
                 M.point.position = v;
             }
         }
@@ -157,30 +155,26 @@ public class Player : MonoBehaviour
             M.ouchtimer = 0;
         if (!(M.ouchtimer <= 500))
         {
-            float y = mod.transform.rotation.eulerAngles.y + 10;
             {
                 Quaternion q = mod.transform.rotation;
                 Vector3 angles = q.eulerAngles;
-                angles.y = y;
+                angles.y = mod.transform.rotation.eulerAngles.y + 10;
                 q.eulerAngles = angles;
                 mod.transform.rotation = q;
             }
-            float x = transform.localScale.x - 0.01f;
             {
                 Vector3 v = transform.localScale;
-                v.x = x;
+                v.x = transform.localScale.x - 0.01f;
                 transform.localScale = v;
             }
-            float scaleY = transform.localScale.y - 0.01f;
             {
                 Vector3 v = transform.localScale;
-                v.y = scaleY;
+                v.y = transform.localScale.y - 0.01f;
                 transform.localScale = v;
             }
-            float scaleZ = transform.localScale.z - 0.01f;
             {
                 Vector3 v = transform.localScale;
-                v.z = scaleZ;
+                v.z = transform.localScale.z - 0.01f;
                 transform.localScale = v;
             }
             // effects
@@ -248,7 +242,6 @@ public class Player : MonoBehaviour
 
     public virtual void Update()
     {
-        bool yx = true;
         if (M.pause < 2 && !mod.animation.enabled)
             mod.animation.enabled = true;
         if (M.pause >= 2)
@@ -263,8 +256,7 @@ public class Player : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.F2) && M.debug == 1)
                 M.ouch = 1;
             // starry show dash spot
-            Transform mf = starry.transform;
-            mf.LookAt(new Vector3(transform.position.x, starry.position.y, transform.position.z));
+            starry.LookAt(new Vector3(transform.position.x, starry.position.y, transform.position.z));
             // follow player
             {
                 Vector3 v = starry.position;
@@ -278,22 +270,20 @@ public class Player : MonoBehaviour
             }
             starry.Translate(3f * Time.deltaTime, 0f, -0.9f);
             {
-                int value = 0;
                 Vector3 v = starry.eulerAngles;
-                v.z = value;
+                v.z = 0;
                 starry.eulerAngles = v;
             }
             {
-                int value = -90;
                 Vector3 v = starry.eulerAngles;
-                v.x = value;
+                v.x = -90;
                 starry.eulerAngles = v;
             }
             if (!(M.dashtimer > 0) && !starry.renderer.enabled && M.gotdash >= 1)
                 M.Eff(starry.position, "star1");
             if (!(M.dashtimer > 0) && M.gotdash > 0 && !starry.renderer.enabled)
                 starry.renderer.enabled = true;
-            if ((M.dashtimer > 0 || M.gotdash <= 0) && starry.renderer.enabled == yx)
+            if ((M.dashtimer > 0 || M.gotdash <= 0) && starry.renderer.enabled)
                 starry.renderer.enabled = false;
             // goal gates
             if (M.goalgate.Length > 1 && !(Time.timeSinceLevelLoad >= 0.5f))
@@ -327,7 +317,7 @@ public class Player : MonoBehaviour
             if (ydie != 0 && M.focon == M.fatty)
                 if (!(M.fatty.position.y >= ydie - 2))
                     M.GoPlayer();
-            if (ydie != 0 && (UnityEngine.Object)M.focon != (UnityEngine.Object)M.fatty)
+            if (ydie != 0 && M.focon != M.fatty)
                 if (!(M.player.position.y >= ydie) && M.hpis > 0 && !(Time.timeSinceLevelLoad <= 0.5f) && !(M.ouchtimer > 0))
                 {
                     M.hpis = 0;
@@ -358,55 +348,49 @@ public class Player : MonoBehaviour
             // push
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z), new Vector3(transform.position.x + push, transform.position.y + pushyoff, transform.position.z), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy"))
             {
-                float x = hit.point.x - push;
                 {
                     Vector3 v = transform.position;
-                    v.x = x;
+                    v.x = hit.point.x - push;
                     transform.position = v;
                 }
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z), new Vector3(transform.position.x - push, transform.position.y + pushyoff, transform.position.z), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy"))
             {
-                float x = hit.point.x + push;
                 {
                     Vector3 v = transform.position;
-                    v.x = x;
+                    v.x = hit.point.x + push;
                     transform.position = v;
                 }
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z), new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z + push), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy"))
             {
-                float z = hit.point.z - push;
                 {
                     Vector3 v = transform.position;
-                    v.z = z;
+                    v.z = hit.point.z - push;
                     transform.position = v;
                 }
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z), new Vector3(transform.position.x, transform.position.y + pushyoff, transform.position.z - push), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy"))
             {
-                float z = hit.point.z + push;
                 {
                     Vector3 v = transform.position;
-                    v.z = z;
+                    v.z = hit.point.z + push;
                     transform.position = v;
                 }
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), new Vector3(transform.position.x, transform.position.y - 0.02f, transform.position.z), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy"))
             {
-                float y = hit.point.y + 0.02f;
                 {
                     Vector3 v = transform.position;
-                    v.y = y;
+                    v.y = hit.point.y + 0.02f;
                     transform.position = v;
                 }
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), new Vector3(transform.position.x, transform.position.y + 1.5f, transform.position.z), out hit) && hit.collider != collider && hit.collider.gameObject.layer != 9 && !hit.transform.CompareTag("Enemy") && grnd == 0 && !mot.grounded)
             {
-                float y = hit.point.y - 1.5f;
                 {
                     Vector3 v = transform.position;
-                    v.y = y;
+                    v.y = hit.point.y - 1.5f;
                     transform.position = v;
                 }
             }
@@ -422,20 +406,18 @@ public class Player : MonoBehaviour
                 M.inputangle = M.mod.transform.rotation.eulerAngles.y;
                 jumptoangle = M.mod.transform.rotation.eulerAngles.y;
                 M.placedat = null;
-                int x = -100000000;
                 {
                     Vector3 v = M.point.position;
-                    v.x = x;
+                    v.x = -100000000;
                     M.point.position = v;
                 }
                 M.Eff(transform.position, "smack1");
                 M.PlaySound(M.player, M.sfxouch2);
             }
             // shadow
-            int hideY = -10000;
             {
                 Vector3 v = shadow.position;
-                v.y = hideY;
+                v.y = -10000;
                 shadow.position = v;
             }
             if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + 0.3f, transform.position.z), new Vector3(transform.position.x, transform.position.y - 20, transform.position.z), out hit) && !hit.transform.CompareTag("Enemy"))
@@ -447,7 +429,7 @@ public class Player : MonoBehaviour
                     shadow.position = v;
                 }
             }
-            if ((UnityEngine.Object)M.focon == (UnityEngine.Object)M.fatty)
+            if (M.focon == M.fatty)
             {
                 if (Physics.Linecast(new Vector3(M.focon.position.x, M.focon.position.y + 0.3f, M.focon.position.z), new Vector3(M.focon.position.x, M.focon.position.y - 20, M.focon.position.z), out hit) && !hit.transform.CompareTag("Enemy"))
                 {
@@ -461,16 +443,13 @@ public class Player : MonoBehaviour
             }
             if (!(M.ouchtimer <= 500))
             {
-                int x = -1000000;
                 {
                     Vector3 v = shadow.position;
-                    v.x = x;
+                    v.x = -1000000;
                     shadow.position = v;
                 }
             }
             // controllers
-            xx = 0f;
-            yy = 0f;
             xx = Input.GetAxis("Horizontal");
             yy = Input.GetAxis("Vertical");
             if (M.block2 > 0 || M.block > 0)
@@ -511,23 +490,21 @@ public class Player : MonoBehaviour
                     jumptoangle = -1000;
                 }
             }
-            if ((UnityEngine.Object)M.focon == (UnityEngine.Object)M.fatty)
+            if (M.focon == M.fatty)
                 return;
             if (xx > 0.1f || xx < -0.1f || yy > 0.1f || !(yy >= -0.1f))
-                angle = Mathf.Atan2(xx, yy) * 180f / 3.1415927f;
+                angle = Mathf.Atan2(xx, yy) * 180f / Mathf.PI;
             // move
             M.self.position = M.cam.transform.position;
             M.self.rotation = M.cam.transform.rotation;
             {
-                int value = 0;
                 Vector3 v = M.self.transform.eulerAngles;
-                v.x = value;
+                v.x = 0;
                 M.self.transform.eulerAngles = v;
             }
             {
-                int value = 0;
                 Vector3 v = M.self.transform.eulerAngles;
-                v.z = value;
+                v.z = 0;
                 M.self.transform.eulerAngles = v;
             }
             mov = M.self.position;
@@ -549,7 +526,7 @@ public class Player : MonoBehaviour
                     iswalking = 1;
                 }
             disty = 100;
-            if (mot.grounded == yx && grnd == 1 && !(mot.movement.velocity.y >= 0.3f))
+            if (mot.grounded && grnd == 1 && !(mot.movement.velocity.y >= 0.3f))
                 jumptoangle = -1000;
             if (!(jumptoangle <= -500) && M.mov == 0)
             {
@@ -580,7 +557,7 @@ public class Player : MonoBehaviour
             }
             if (!(slippy <= 0))
                 slippy -= 1;
-            if (mot.grounded == yx && grnd == 0 && M.mov == 0)
+            if (mot.grounded && grnd == 0 && M.mov == 0)
             {
                 slippy = 4;
                 spd = 1;
@@ -592,33 +569,30 @@ public class Player : MonoBehaviour
             // goangle
             if (!(goangle <= -500) && M.mov == 0)
             {
-                float y = goangle;
                 {
                     Quaternion q = M.self.rotation;
                     Vector3 angles = q.eulerAngles;
-                    angles.y = y;
+                    angles.y = goangle;
                     q.eulerAngles = angles;
                     M.self.rotation = q;
                 }
             }
             if (!(M.cangle <= -500))
             {
-                float y = M.cangle;
                 {
                     Quaternion q = M.self.rotation;
                     Vector3 angles = q.eulerAngles;
-                    angles.y = y;
+                    angles.y = M.cangle;
                     q.eulerAngles = angles;
                     M.self.rotation = q;
                 }
             }
             if (!(M.cangle >= -500) && M.mov != 0)
             {
-                float y = mod.transform.rotation.eulerAngles.y;
                 {
                     Quaternion q = M.self.rotation;
                     Vector3 angles = q.eulerAngles;
-                    angles.y = y;
+                    angles.y = mod.transform.rotation.eulerAngles.y;
                     q.eulerAngles = angles;
                     M.self.rotation = q;
                 }
@@ -639,19 +613,17 @@ public class Player : MonoBehaviour
                 M.cam.transform.rotation = rot;
                 ywas = mod.rotation.eulerAngles.y;
                 {
-                    float value = dir;
                     Quaternion q = mod.rotation;
                     Vector3 angles = q.eulerAngles;
-                    angles.y = value;
+                    angles.y = dir;
                     q.eulerAngles = angles;
                     mod.rotation = q;
                 }
                 rot = mod.rotation;
                 {
-                    float value = ywas;
                     Quaternion q = mod.rotation;
                     Vector3 angles = q.eulerAngles;
-                    angles.y = value;
+                    angles.y = ywas;
                     q.eulerAngles = angles;
                     mod.rotation = q;
                 }
@@ -668,7 +640,7 @@ public class Player : MonoBehaviour
             if (M.mov != 999 && M.mov != 500 && M.block2 <= 0 && M.mov != 510)
                 mot.inputMoveDirection = mov;
             // ground jump
-            if (Input.GetButtonDown("Fire1") && mot.grounded == yx && grnd == 1 && M.mov == 0 && M.block2 <= 0 && inwater == 0)
+            if (Input.GetButtonDown("Fire1") && mot.grounded && grnd == 1 && M.mov == 0 && M.block2 <= 0 && inwater == 0)
             {
                 M.PlaySound(transform, M.sfxjump);
                 mot.jumping.jumping = true;
@@ -720,16 +692,14 @@ public class Player : MonoBehaviour
             if (!(M.mtap <= 1) && !(M.mtap >= 6.4f) && M.block2 <= 0 && inwater == 0 && M.mov != 510)
             {
                 M.nogoal = 1;
-                int y = 1000000;
                 {
                     Vector3 v = M.point.position;
-                    v.y = y;
+                    v.y = 1000000;
                     M.point.position = v;
                 }
-                int x = -1000000;
                 {
                     Vector3 v = M.point.position;
-                    v.x = x;
+                    v.x = -1000000;
                     M.point.position = v;
                 }
                 gameObject.layer = 2;
@@ -739,7 +709,6 @@ public class Player : MonoBehaviour
                     transform.position = v;
                 }
                 // pick jump pos
-                hit = default(RaycastHit);
                 Ray ta = M.hcam.ScreenPointToRay(M.mousepos);
                 ta.origin = Camera.main.transform.position;
                 M.placedat = null;
@@ -791,44 +760,40 @@ public class Player : MonoBehaviour
             }
             if (M.block > 0)
             {
-                int y = -10000000;
                 {
                     Vector3 v = M.point.position;
-                    v.x = y;
+                    v.x = -10000000;
                     M.point.position = v;
                 }
-                int x = -10000000;
                 {
                     Vector3 v = M.point.position;
-                    v.y = x;
+                    v.y = -10000000;
                     M.point.position = v;
                 }
                 M.placedat = null;
             }
-            if ((UnityEngine.Object)M.placedat != (UnityEngine.Object)null)
+            if (M.placedat != null)
                 M.point.position = M.placedat.transform.position;
             if (!(M.point.position.x > -100000))
             {
                 M.nogoal = 1;
-                int y = -10000000;
                 {
                     Vector3 v = M.point.position;
-                    v.y = y;
+                    v.y = -10000000;
                     M.point.position = v;
                 }
             }
             if (M.mov == 510)
             {
                 M.placedat = null;
-                int y = -10000000;
                 {
                     Vector3 v = M.point.position;
-                    v.x = y;
+                    v.x = -10000000;
                     M.point.position = v;
                 }
                 M.nogoal = 1;
             }
-            if (!(M.mtap <= 0) && !(M.mtap >= 6.4f) && mot.grounded == yx && grnd == 1 && M.mov == 0 && inwater == 0)
+            if (!(M.mtap <= 0) && !(M.mtap >= 6.4f) && mot.grounded && grnd == 1 && M.mov == 0 && inwater == 0)
             {
                 M.mtap = 0;
                 mot.jumping.jumping = true;
@@ -846,7 +811,7 @@ public class Player : MonoBehaviour
             if (M.mdown > 2 || Input.GetButton("Fire1"))
                 if (!mot.grounded && grnd == 0 && glide == 1 && M.mov == 0 && !(M.mtap > 0) && !(mot.movement.velocity.y >= -2.8f) && inwater == 0 && M.gotglide >= 1)
                     glidet = 5;
-            if (grnd == 1 && mot.grounded == yx)
+            if (grnd == 1 && mot.grounded)
             {
                 glide = 0;
                 glidet = 0;
@@ -878,7 +843,7 @@ public class Player : MonoBehaviour
                         hatsize = 0;
                 }
             hat.transform.localScale = new Vector3(0.12f * hatsize, 0.1f * hatsize, 0.1f * hatsize);
-            if (mot.grounded == yx || grnd >= 1)
+            if (mot.grounded || grnd >= 1)
                 if (!(mot.movement.velocity.y > 0))
                     didbutt = 0;
             if (inwater == 1)
@@ -893,10 +858,9 @@ public class Player : MonoBehaviour
                     buttimer = 0;
                     glidet = 0;
                     glide = 0;
-                    int x = -10000000;
                     {
                         Vector3 v = M.point.position;
-                        v.x = x;
+                        v.x = -10000000;
                         M.point.position = v;
                     }
                     M.mtap = 0;
@@ -912,7 +876,7 @@ public class Player : MonoBehaviour
                 {
                     mot.movement.velocity.y = -15;
                     goani = "butt";
-                    if (grnd >= 1 || mot.grounded == yx)
+                    if (grnd >= 1 || mot.grounded)
                     {
                         if (!(buttimer >= 1000))
                         {
@@ -947,10 +911,9 @@ public class Player : MonoBehaviour
                     M.mtap = 0;
                     M.mdown = 0;
                     M.dtaptimer = 0;
-                    int x = -10000000;
                     {
                         Vector3 v = M.point.position;
-                        v.x = x;
+                        v.x = -10000000;
                         M.point.position = v;
                     }
                     M.mtap = 0;
@@ -966,18 +929,17 @@ public class Player : MonoBehaviour
                 if (!(angle <= -400) && Input.GetButton("Fire3"))
                 {
                     didfire3 = 1;
-                    Quaternion target = M.mod.transform.rotation;
+                    Quaternion rwas = M.mod.transform.rotation;
                     {
-                        float value = angle + Camera.main.transform.eulerAngles.y;
                         Quaternion q = M.mod.transform.rotation;
                         Vector3 angles = q.eulerAngles;
-                        angles.y = value;
+                        angles.y = angle + Camera.main.transform.eulerAngles.y;
                         q.eulerAngles = angles;
                         M.mod.transform.rotation = q;
                     }
                     Quaternion t = M.mod.transform.rotation;
-                    M.mod.transform.rotation = target;
-                    M.mod.transform.rotation = Quaternion.Slerp(target, t, 10f * Time.deltaTime);
+                    M.mod.transform.rotation = rwas;
+                    M.mod.transform.rotation = Quaternion.Slerp(rwas, t, 10f * Time.deltaTime);
                 }
                 if (!(buttimer > 8))
                     if (M.mtap > 0 || (!Input.GetButton("Fire3") && didfire3 == 1 && !(buttimer <= 0.8f)))
@@ -1002,13 +964,12 @@ public class Player : MonoBehaviour
                 {
                     M.dashtimer = 17;
                     goani = "shoot";
-                    Vector3 target = transform.position;
+                    Vector3 pos = transform.position;
                     Quaternion t = transform.rotation;
                     {
-                        float value = buttangle;
                         Quaternion q = transform.rotation;
                         Vector3 angles = q.eulerAngles;
-                        angles.y = value;
+                        angles.y = buttangle;
                         q.eulerAngles = angles;
                         transform.rotation = q;
                     }
@@ -1016,30 +977,27 @@ public class Player : MonoBehaviour
                     {
                         Quaternion sla = transform.rotation;
                         {
-                            float value = M.inputangle - 90 + Camera.main.transform.eulerAngles.y;
                             Quaternion q = transform.rotation;
                             Vector3 angles = q.eulerAngles;
-                            angles.y = value;
+                            angles.y = M.inputangle - 90 + Camera.main.transform.eulerAngles.y;
                             q.eulerAngles = angles;
                             transform.rotation = q;
                         }
                         if (!(angle <= -400) && didfire3 == 1)
                         {
                             {
-                                float value = angle + Camera.main.transform.eulerAngles.y;
                                 Quaternion q = transform.rotation;
                                 Vector3 angles = q.eulerAngles;
-                                angles.y = value;
+                                angles.y = angle + Camera.main.transform.eulerAngles.y;
                                 q.eulerAngles = angles;
                                 transform.rotation = q;
                             }
                         }
                         Quaternion slb = transform.rotation;
                         {
-                            float value = buttangle;
                             Quaternion q = transform.rotation;
                             Vector3 angles = q.eulerAngles;
-                            angles.y = value;
+                            angles.y = buttangle;
                             q.eulerAngles = angles;
                             transform.rotation = q;
                         }
@@ -1047,42 +1005,40 @@ public class Player : MonoBehaviour
                         buttangle = transform.rotation.eulerAngles.y;
                     }
                     transform.Translate(0f, 0f, 1f);
-                    Vector3 size = transform.position - target;
-                    transform.position = target;
+                    Vector3 step = transform.position - pos;
+                    transform.position = pos;
                     transform.rotation = t;
-                    mot.movement.velocity = size * 12f;
+                    mot.movement.velocity = step * 12f;
                     M.mod.rotation = Quaternion.Slerp(M.mod.rotation, Quaternion.Euler(M.mod.eulerAngles.x, buttangle, M.mod.eulerAngles.z), 5f * Time.deltaTime);
-                    RaycastHit pord = default(RaycastHit);
-                    target.y = target.y - 0.1f;
+                    RaycastHit pord;
+                    pos.y = pos.y - 0.1f;
                     {
-                        float value = buttangle;
                         Quaternion q = transform.rotation;
                         Vector3 angles = q.eulerAngles;
-                        angles.y = value;
+                        angles.y = buttangle;
                         q.eulerAngles = angles;
                         transform.rotation = q;
                     }
                     transform.Translate(0f, 0.2f, 1f);
                     M.onobj = null;
-                    if (Physics.Linecast(target, M.mod.transform.position, out pord))
+                    if (Physics.Linecast(pos, M.mod.transform.position, out pord))
                         M.onobj = pord.transform;
                     transform.Translate(0f, -0.2f, -1f);
                     transform.rotation = t;
-                    if ((UnityEngine.Object)M.onobj == (UnityEngine.Object)null)
+                    if (M.onobj == null)
                     {
-                        target = transform.position;
-                        target.y = target.y + 0.8f;
+                        pos = transform.position;
+                        pos.y = pos.y + 0.8f;
                         {
-                            float value = buttangle;
                             Quaternion q = transform.rotation;
                             Vector3 angles = q.eulerAngles;
-                            angles.y = value;
+                            angles.y = buttangle;
                             q.eulerAngles = angles;
                             transform.rotation = q;
                         }
                         transform.Translate(0f, 1f, 1f);
                         M.onobj = null;
-                        if (Physics.Linecast(target, M.mod.transform.position, out pord))
+                        if (Physics.Linecast(pos, M.mod.transform.position, out pord))
                             M.onobj = pord.transform;
                         transform.Translate(0f, -1f, -1f);
                         transform.rotation = t;
@@ -1093,10 +1049,9 @@ public class Player : MonoBehaviour
                     didfire3 = 0;
                     glide = 1;
                     M.placedat = null;
-                    int x = -10000000;
                     {
                         Vector3 v = M.point.position;
-                        v.x = x;
+                        v.x = -10000000;
                         M.point.position = v;
                     }
                     M.mdist = 0;
@@ -1122,15 +1077,15 @@ public class Player : MonoBehaviour
             {
                 if (M.ani == 0)
                 {
-                    if (mot.grounded == yx && iswalking == 1 && grnd == 1)
+                    if (mot.grounded && iswalking == 1 && grnd == 1)
                         goani = "walking";
-                    if (mot.grounded == yx && iswalking == 1 && grnd == 1 && !(M.mot.movement.maxForwardSpeed <= 3.3f))
+                    if (mot.grounded && iswalking == 1 && grnd == 1 && !(M.mot.movement.maxForwardSpeed <= 3.3f))
                         goani = "running";
-                    if (mot.grounded == yx && iswalking == 0 && grnd == 1)
+                    if (mot.grounded && iswalking == 0 && grnd == 1)
                         goani = "stopped";
                     if (!(M.kick <= 0))
                         goani = "kick";
-                    if (!(spd > 0) && mot.grounded == yx)
+                    if (!(spd > 0) && mot.grounded)
                         if (mot.movement.velocity.x < -0.2f || mot.movement.velocity.x > 0.2f || mot.movement.velocity.z < -0.2f || !(mot.movement.velocity.z <= 0.2f))
                             if (grnd == 1)
                             {
@@ -1144,9 +1099,9 @@ public class Player : MonoBehaviour
                                     w2spd += mot.movement.velocity.z;
                                 w2spd *= 0.3f;
                             }
-                    if (M.mov != 0 && mot.grounded == yx && M.cspd == 0 && grnd == 1)
+                    if (M.mov != 0 && mot.grounded && M.cspd == 0 && grnd == 1)
                         goani = "stopped";
-                    if (M.mov != 0 && mot.grounded == yx && M.cspd != 0 && grnd == 1)
+                    if (M.mov != 0 && mot.grounded && M.cspd != 0 && grnd == 1)
                         goani = "walking";
                     if (!mot.grounded && !(mot.movement.velocity.y >= 3))
                         goani = "falling";

@@ -22,7 +22,7 @@ public class Shooty : MonoBehaviour {
 	jforw=1;
 	physstr=6;
 	physheight=6;
-	physmov=new Vector3((float)0, (float)0, (float)0);
+	physmov=new Vector3(0, 0, 0);
 	}
 	
 	public void Start () {
@@ -31,9 +31,9 @@ public class Shooty : MonoBehaviour {
 	
 	public void FixedUpdate () {
 	    Transform newobject;
-		if (physmov!=new Vector3((float)0, (float)0, (float)0)) {
+		if (physmov!=new Vector3(0, 0, 0)) {
 			M.fatty.rigidbody.velocity=physmov;
-			physmov=new Vector3((float)0, (float)0, (float)0);
+			physmov=new Vector3(0, 0, 0);
 			}
 		
 		if (Time.timeSinceLevelLoad<0.2f) return;
@@ -53,22 +53,14 @@ public class Shooty : MonoBehaviour {
 	
 	
 	public void Update() {
-	    bool cv=true;
-	    float e;
 	    Vector3 f;
-	    int h;
 	    Vector3 i;
-	    int k;
 	    Vector3 l;
-	    float n;
 	    Vector3 o;
-	    float q;
 	    Vector3 r;
 	    Vector3 a;
 	    Vector3 b;
-	    float c;
 	    Vector3 d;
-	    float x;
 	    Vector3 y;
 	    Vector3 ab;
 	    Vector3 ac;
@@ -86,36 +78,31 @@ public class Shooty : MonoBehaviour {
 		if (this.transform.localScale!=new Vector3(1, 1, 1)) this.transform.localScale=new Vector3(1, 1, 1);
 
 		if (dist<catchdist*1.6f && M.mov>=0 && ignore<=0 && M.focon==M.fatty) {
-			if (M.focon==M.fatty && turnnormal==cv) {
+			if (M.focon==M.fatty && turnnormal) {
 				M.GoPlayer();
 				M.focon.position=this.transform.position;
 				}
 			
 			if (this.transform.localScale!=new Vector3(1.4f, 1.4f, 1.4f)) this.transform.localScale=new Vector3(1.4f, 1.4f, 1.4f);
 				
-			e=0.1f;
 			f=M.fatty.rigidbody.velocity;
-			f.y=e;
+			f.y=0.1f;
 			M.fatty.rigidbody.velocity=f;
 			
-			h=0;
 			i=M.fatty.rigidbody.velocity;
-			i.z=h;
+			i.z=0;
 			M.fatty.rigidbody.velocity=i;
 			
-			k=0;
 			l=M.fatty.rigidbody.velocity;
-			l.x=k;
+			l.x=0;
 			M.fatty.rigidbody.velocity=l;
 			
-			n=this.transform.position.y - 0.1f;
 			o=this.transform.position;
-			o.y=n;
+			o.y=this.transform.position.y - 0.1f;
 			this.transform.position=o;
 			M.fatty.position = Vector3.Slerp(M.fatty.position, this.transform.position, 15*Time.deltaTime);
-			q=this.transform.position.y + 0.1f;
 			r=this.transform.position;
-			r.y=q;
+			r.y=this.transform.position.y + 0.1f;
 			this.transform.position=r;
 		
 			if (M.mtap>0 || Input.GetButtonDown("Fire1")) {
@@ -135,7 +122,7 @@ public class Shooty : MonoBehaviour {
 		if (ignore>0) ignore-=10*Time.deltaTime;
 
 		if (dist<catchdist && M.mov>=0 && ignore<=0 && M.focon==M.player) {
-			if (M.focon==M.player && turnfatty==cv) {
+			if (M.focon==M.player && turnfatty) {
 				M.GoFatty();
 				M.focon.position=this.transform.position;
 				}
@@ -149,14 +136,12 @@ public class Shooty : MonoBehaviour {
 			M.mot.grounded=false;
 			M.mot.jumping.jumping=true;
 				
-			c=this.transform.position.y - 0.5f;
 			d=this.transform.position;
-			d.y=c;
+			d.y=this.transform.position.y - 0.5f;
 			this.transform.position=d;
 			M.player.position = Vector3.Slerp(M.player.position, this.transform.position, 15*Time.deltaTime);
-			x=this.transform.position.y + 0.5f;
 			y=this.transform.position;
-			y.y=x;
+			y.y=this.transform.position.y + 0.5f;
 			this.transform.position=y;
 			
 
