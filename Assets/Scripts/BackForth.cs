@@ -19,17 +19,16 @@ public class BackForth : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var truth = true;
 		if(M.pause>=2) return;
 		if(setted==0)
 		{
 			setted = 1;
-			if(p1objpos==truth)
+			if(p1objpos)
 			{
 				p1 = transform.position;
 				moveto = 2;
 			}
-			if(p2isoffset==truth)
+			if(p2isoffset)
 				p2 = p1 + p2;
 		}
 		if(gspd<spd)

@@ -16,13 +16,12 @@ public class Boxes : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var truth = true;
 		if(M.pause>=2) return;
 		if(M.mov==5&&dest<=0&&!bombonly)
 		{
 			if(psc==null)
 				psc = (Player)M.player.GetComponent(typeof(Player));
-			if(M.onobj==transform&&M.mot.grounded==truth)
+			if(M.onobj==transform&&M.mot.grounded)
 				if(psc.buttimer>=1000)
 				{
 					M.mov = 0;

@@ -6,29 +6,29 @@ public class EnterLeave : MonoBehaviour
 {
 	public void Start()
 	{
-		this.selfstring = base.gameObject.name;
+		this.selfstring = gameObject.name;
 	}
 
 	public void Update()
 	{
-		this.distis = Vector3.Distance(base.transform.position, M.player.position);
-		if (this.dist2d == true) {this.distis = Vector2.Distance(new Vector2(base.transform.position.x, base.transform.position.z), new Vector2(M.player.position.x, M.player.position.z));}
+		this.distis = Vector3.Distance(transform.position, M.player.position);
+		if (this.dist2d == true) {this.distis = Vector2.Distance(new Vector2(transform.position.x, transform.position.z), new Vector2(M.player.position.x, M.player.position.z));}
 		// spawn on base.transform
 		if (Time.timeSinceLevelLoad < 5 && M.block <= 0 && M.block2 <= 0)
 		{
 		if (M.goalcube == this.selfstring)
 		{
-			Transform transform1 = GameObject.Find(M.goalcube).transform;
-			if (transform1 != null)
+			Transform cube = GameObject.Find(M.goalcube).transform;
+			if (cube != null)
 			{
 				if (this.didset <= 0)
 				{
-					M.player.position = transform1.position;
+					M.player.position = cube.position;
 					M.goalcube = string.Empty;
 
-					base.transform.Translate(0f, 0f, 4f);
-					M.QAdd("walk", M.player, M.mod, 1.5f, base.transform.position.x, base.transform.position.y, base.transform.position.z, 0, 1);
-					base.transform.Translate(0f, 0f, -4f);
+					transform.Translate(0f, 0f, 4f);
+					M.QAdd("walk", M.player, M.mod, 1.5f, transform.position.x, transform.position.y, transform.position.z, 0, 1);
+					transform.Translate(0f, 0f, -4f);
 				}
 				this.didset += 10f * Time.deltaTime;
 			}

@@ -11,8 +11,8 @@ public class FaceCam : MonoBehaviour
 
 	public void Update()
 	{
-		base.transform.LookAt(this.maincam.transform);
-		base.transform.Rotate(90f, 0f, 0f);
+		transform.LookAt(this.maincam.transform);
+		transform.Rotate(90f, 0f, 0f);
 	}
 
 

@@ -27,7 +27,6 @@ public class FallBall : MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        bool k = true;
         t1++;
         if (t1 > 3)
         {
@@ -79,12 +78,12 @@ public class FallBall : MonoBehaviour
             ai = 1;
         }
         
-        if (ai < 50 && this.rigidbody.useGravity == k)
+        if (ai < 50 && this.rigidbody.useGravity)
         {
             this.rigidbody.useGravity = false;
         }
         
-        if (ai >= 1 && ai < 47 && fallimmediate == k)
+        if (ai >= 1 && ai < 47 && fallimmediate)
         {
             ai = 49;
         }
@@ -111,9 +110,9 @@ public class FallBall : MonoBehaviour
             }
         }
         
-        if (ai > 50 && bounce == k)
+        if (ai > 50 && bounce)
         {
-            if (IsGrounded() == k)
+            if (IsGrounded())
             {
                 btimer++;
             }
@@ -130,13 +129,13 @@ public class FallBall : MonoBehaviour
         
         if (!(followspeed <= 0) && !(ai <= 50))
         {
-            Quaternion b = this.transform.rotation;
+            Quaternion rotwas = this.transform.rotation;
             M.TurnToXYFixed(this.transform, M.focon.position, 10000f);
             Vector3 f1 = this.transform.position;
             this.transform.Translate(0, 0, 1 * followspeed);
             f1 = this.transform.position - f1;
             this.transform.Translate(0, 0, -1 * followspeed);
-            this.transform.rotation = b;
+            this.transform.rotation = rotwas;
             this.rigidbody.AddForce(f1, ForceMode.VelocityChange);
             this.rigidbody.AddTorque(f1 * 0.1f, ForceMode.VelocityChange);
         }
@@ -164,11 +163,11 @@ public class FallBall : MonoBehaviour
     public virtual bool IsGrounded()
     {
         bool r = false;
-        RaycastHit p1;
-        if (Physics.Raycast(this.transform.position, -Vector3.up, out p1, distToGround + 0.1f))
+        RaycastHit hit;
+        if (Physics.Raycast(this.transform.position, -Vector3.up, out hit, distToGround + 0.1f))
         {
             r = true;
-            if (p1.transform.gameObject.layer == 9)
+            if (hit.transform.gameObject.layer == 9)
             {
                 r = false;
             }

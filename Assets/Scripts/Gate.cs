@@ -24,7 +24,6 @@ public class Gate : MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        bool Z = true;
         t1++;
         checktimer++;
         
@@ -41,12 +40,12 @@ public class Gate : MonoBehaviour
                 }
             }
             
-            if (gateon == Z && !(weird.renderer.enabled))
+            if (gateon && !(weird.renderer.enabled))
             {
                 weird.renderer.enabled = true;
             }
             
-            if (!(gateon) && weird.renderer.enabled == Z)
+            if (!(gateon) && weird.renderer.enabled)
             {
                 weird.renderer.enabled = false;
             }
@@ -65,8 +64,6 @@ public class Gate : MonoBehaviour
     
     public virtual void Update()
     {
-        bool bo = true;
-        
         if (Time.timeSinceLevelLoad < 0.5f)
         {
             entering = 0;
@@ -78,7 +75,7 @@ public class Gate : MonoBehaviour
             return;
         }
         
-        if ((M.entering > 0 || gateon != bo || M.block > 0 || M.block2 > 0))
+        if ((M.entering > 0 || !gateon || M.block > 0 || M.block2 > 0))
         {
             return;
         }
@@ -88,7 +85,7 @@ public class Gate : MonoBehaviour
             M.PlaySound(M.focon, M.sfxget2);
         }
         
-        if (entering == 0 && M.mot.grounded == bo)
+        if (entering == 0 && M.mot.grounded)
         {
             Vector3 pp = M.player.position;
             pp.y = M.player.position.y + 0.3f;

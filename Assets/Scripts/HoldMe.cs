@@ -37,10 +37,10 @@ public class HoldMe : MonoBehaviour
 				psc = (Player)M.player.GetComponent(typeof(Player));
 				transform.Translate(0, -0.5f, -0.5f);
 				M.player.position = transform.position;
-				var rotation = transform.rotation.eulerAngles.y;
+				var faceangle = transform.rotation.eulerAngles.y;
 				var quaternion = M.mod.rotation;
 				Vector3 eulerAngles = quaternion.eulerAngles;
-				eulerAngles.y = rotation;
+				eulerAngles.y = faceangle;
 				quaternion.eulerAngles = eulerAngles;
 				M.mod.rotation = quaternion;
 				transform.Translate(0, 0.5f, 0.5f);
@@ -60,10 +60,10 @@ public class HoldMe : MonoBehaviour
 					}
 					transform.Translate(0, -0.5f, -0.9f);
 					M.player.position = transform.position;
-					rotation = transform.rotation.eulerAngles.y;
+					faceangle = transform.rotation.eulerAngles.y;
 					quaternion = M.mod.rotation;
 					eulerAngles = quaternion.eulerAngles;
-					eulerAngles.y = rotation;
+					eulerAngles.y = faceangle;
 					quaternion.eulerAngles = eulerAngles;
 					M.mod.rotation = quaternion;
 					transform.Translate(0, 0.5f, 0.9f);
@@ -74,13 +74,11 @@ public class HoldMe : MonoBehaviour
 						M.inputangle = -1000;
 						M.nogoal = 1;
 						M.mdist = 0;
-						var num = 1000000;
 						Vector3 position2 = M.point.position;
-						position2.y = num;
+						position2.y = 1000000;
 						M.point.position = position2;
-						num = -1000000;
 						position2 = M.point.position;
-						position2.x = num;
+						position2.x = -1000000;
 						M.point.position = position2;
 					}
 					M.PlaySound(M.player, M.sfxjump);

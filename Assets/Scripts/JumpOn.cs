@@ -55,8 +55,6 @@ public class JumpOn : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		bool flag;
-		flag = true;
 		if (M.pause >= 2) {
 			return;
 		}
@@ -66,7 +64,7 @@ public class JumpOn : MonoBehaviour
 					psc = (Player)M.player.GetComponent(typeof(Player));
 				}
 				if (!(M.mot.movement.velocity.y > 5)) {
-					if (M.mot.grounded == flag || psc.grnd >= 1) {
+					if (M.mot.grounded || psc.grnd >= 1) {
 						var position = M.player.position;
 						position.y += 0.2f;
 						M.player.position = position;
@@ -77,7 +75,7 @@ public class JumpOn : MonoBehaviour
 						M.mot.movement.velocity.y = jheight;
 						M.mot.grounded = false;
 						M.mot.jumping.jumping = true;
-						if (makesound == flag) {
+						if (makesound) {
 							M.PlaySound(M.player, M.sfxboing2);
 						}
 						psc.glidet = 0;

@@ -42,9 +42,8 @@ public class Jumpaloon : MonoBehaviour
 			if (!(Vector3.Distance(M.focon.position, transform.position) >= catchdist)) {
 				if (!(wait > 0)) {
 					gameObject.animation.CrossFade("bounce", 0.1f);
-					var num = jheight * 0.8f;
 					var velocity = M.fattyrig.velocity;
-					velocity.y = num;
+					velocity.y = jheight * 0.8f;
 					M.fattyrig.velocity = velocity;
 					M.PlaySound(M.fatty, M.sfxboing2);
 					wait = 8;

@@ -25,7 +25,6 @@ public class LVLinfo : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		var truth = true;
 		if(Vector3.Distance(transform.position,M.player.position)<6)
 		{
 			if(docalc==0)
@@ -73,13 +72,13 @@ public class LVLinfo : MonoBehaviour
 			M.LevelShowTime = 5;
 			addme = "";
 			if(M.gotglide<=0)
-				if(glideinside==truth)
+				if(glideinside)
 					addme = " !New move to find!";
 			if(M.gotdash<=0)
-				if(dashinside==truth)
+				if(dashinside)
 					addme = " !New move to find!";
 			if(M.gotbash<=0)
-				if(bashinside==truth)
+				if(bashinside)
 					addme = " !New move to find!";
 			M.infotimer = 5;
 			if(missingdoor==0)

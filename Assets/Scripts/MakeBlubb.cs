@@ -41,8 +41,6 @@ public class MakeBlubb : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag;
-		flag = true;
 		if (M.pause >= 2) {
 			return;
 		}
@@ -52,10 +50,10 @@ public class MakeBlubb : MonoBehaviour
 			cr = (Transform)Instantiate(blubb, transform.position, transform.rotation);
 			blubbsc = (Blubberer)cr.GetComponent(typeof(Blubberer));
 			blubbsc.velo = new Vector3(xx, yy, zz);
-			if (randxz == flag) {
+			if (randxz) {
 				blubbsc.velo.x = blubbsc.velo.x + UnityEngine.Random.Range(-0.2f * randfact, 0.2f * randfact);
 			}
-			if (randxz == flag) {
+			if (randxz) {
 				blubbsc.velo.z = blubbsc.velo.z + UnityEngine.Random.Range(-0.2f * randfact, 0.2f * randfact);
 			}
 			blubbsc.btimer = btimer;

@@ -30,29 +30,25 @@ public class MakeShadow : MonoBehaviour
 
 	public virtual void Update()
 	{
-		var num = -10000;
 		var position = shad.position;
-		position.y = num;
+		position.y = -10000;
 		shad.position = position;
 		if (Physics.Linecast(new Vector3(transform.position.x, transform.position.y + starty, transform.position.z), new Vector3(transform.position.x, transform.position.y - 40, transform.position.z), out hit)) {
 			if (!(hit.transform.CompareTag("Enemy"))) {
 				shad.position = hit.point;
-				num = 0;
 				var rotation = shad.transform.rotation;
 				Vector3 eulerAngles = rotation.eulerAngles;
-				eulerAngles.x = num;
+				eulerAngles.x = 0;
 				rotation.eulerAngles = eulerAngles;
 				shad.transform.rotation = rotation;
-				num = 0;
 				rotation = shad.transform.rotation;
 				eulerAngles = rotation.eulerAngles;
-				eulerAngles.y = num;
+				eulerAngles.y = 0;
 				rotation.eulerAngles = eulerAngles;
 				shad.transform.rotation = rotation;
-				num = 0;
 				rotation = shad.transform.rotation;
 				eulerAngles = rotation.eulerAngles;
-				eulerAngles.z = num;
+				eulerAngles.z = 0;
 				rotation.eulerAngles = eulerAngles;
 				shad.transform.rotation = rotation;
 				position = shad.position;

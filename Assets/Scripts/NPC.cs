@@ -44,7 +44,7 @@ public class NPC : MonoBehaviour {
 	        Vector3 pos = transform.position;
 	        pos.y = transform.position.y - grav*Time.deltaTime*20;
 	        transform.position = pos;
-		  RaycastHit hit = new RaycastHit();
+		  RaycastHit hit;
 
 	        if(Physics.Linecast(new Vector3(transform.position.x, transform.position.y + grndystart,transform.position.z),new Vector3(transform.position.x, transform.position.y - grndy,transform.position.z),out hit)){
 	           grnd = 1;

@@ -16,17 +16,12 @@ public class Potty : MonoBehaviour {
 	}
 	
 	public void LateUpdate () {
-	    bool at=true;
 	    int a;
-	    float k;
 	    Vector3 l;
-	    int af;
 	    Vector3 ag;
-	    float ai;
 	    Vector3 aj;
-		k=this.transform.position.y - 0.78f;
 		l=this.transform.position;
-		l.y=k;
+		l.y-=0.78f;
 		this.transform.position=l;
 
 		if (Vector3.Distance(M.player.position, this.transform.position) < tdist && M.vasetimer<=0 && this.goal!=null && M.mov>=0) {
@@ -35,9 +30,8 @@ public class Potty : MonoBehaviour {
 			M.mov=0; M.ani=0; M.dir=0;
 			M.player.position=goal.position;
 			M.vasetimer=30;
-			ai=M.player.position.y + 1;
 			aj=M.player.position;
-			aj.y=ai;
+			aj.y+=1;
 			M.player.position=aj;
 			M.mot.grounded=false;
 			M.mot.jumping.jumping=true;
@@ -47,14 +41,13 @@ public class Potty : MonoBehaviour {
 			M.inputangle=goangle;
 			psc.jumptoangle=goangle;
 			M.placedat=null;
-			af=-100000000;
 			ag=M.point.position;
-			ag.x=af;
+			ag.x=-100000000;
 			M.point.position=ag;
 			M.mdist=0.4f;
 			M.fadex=1.1f;
 			M.PlaySound(M.player, M.sfxget2);
-			if (instcam == at) {
+			if (instcam) {
 				M.camchanged=-6;
 				M.insta=10000000000L;
 				}
@@ -62,9 +55,8 @@ public class Potty : MonoBehaviour {
 				M.Eff(new Vector3(M.focon.position.x+Random.Range(-1f, 1f), M.focon.position.y+1.5f, M.focon.position.z+Random.Range(-1f, 1f)), "star1");
 			}
 		
-		k=this.transform.position.y + 0.78f;
 				l=this.transform.position;
-				l.y=k;
+				l.y+=0.78f;
 				this.transform.position=l;
 		}
 	

@@ -9,9 +9,8 @@ public class RingAppear : MonoBehaviour
 	public virtual void Start()
 	{
 		gpos = transform.position;
-		float raisedy = transform.position.y + 70;
 		Vector3 raisedpos = transform.position;
-		raisedpos.y = raisedy;
+		raisedpos.y += 70;
 		transform.position = raisedpos;
 	}
 	

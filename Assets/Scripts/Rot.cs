@@ -18,8 +18,7 @@ public class Rot : MonoBehaviour {
 		}
 	
 	public void Update() {
-		bool a=true;
-		if (M.pause>=2 || usefixed==a) return;
+		if (M.pause>=2 || usefixed) return;
 		this.transform.Rotate(rot.x*30*Time.deltaTime, rot.y*30*Time.deltaTime, rot.z*30*Time.deltaTime);
 		}
 	

@@ -16,10 +16,8 @@ public class ShootForw : MonoBehaviour {
 		}
 	
 	public void Start () {
-	    Vector3 a;
 		hurtrad=this.transform.collider.bounds.size.y/2;
-		a=this.transform.localScale;
-		goscale=a;
+		goscale=this.transform.localScale;
 		}
 	
 	public void LateUpdate () {

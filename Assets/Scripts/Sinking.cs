@@ -12,11 +12,8 @@ public class Sinking : MonoBehaviour {
 	}
 	
 	public void Update () {
-		float a;
 		Vector3 b;
-		float c;
 		Vector3 d;
-		float e;
 		Vector3 f;
 		
 		if (M.pause>=2) return;
@@ -30,20 +27,17 @@ public class Sinking : MonoBehaviour {
 			
 		if (t1>=45) {
 			if (this.transform.position.y>-149) {
-				a=this.transform.position.y - 1.5f*Time.deltaTime;
 				b=this.transform.position;
-				b.y=a;
+				b.y-=1.5f*Time.deltaTime;
 				this.transform.position=b;
 				if (M.player.position.y>45) {
-					c=this.transform.position.y - 0.5f*Time.deltaTime;
 					d=this.transform.position;
-					d.y=c;
+					d.y-=0.5f*Time.deltaTime;
 					this.transform.position=d;
 					}
 				if (psc.grnd<=0 && psc.glidet>0) {
-					e=M.player.position.y - 0.7f*Time.deltaTime;
 					f=M.player.position;
-					f.y=e;
+					f.y-=0.7f*Time.deltaTime;
 					M.player.position=f;
 					}
 				}

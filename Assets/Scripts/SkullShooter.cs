@@ -29,7 +29,6 @@ public class SkullShooter : MonoBehaviour {
 		st+=5*Time.deltaTime*overallspd;
 		
 		if (st>20) {
-			newobject=null;
 			newobject=(Transform)Instantiate(shootme, starter.position, this.transform.rotation);
 			
 			sc=(ShootForw)newobject.GetComponent(typeof(ShootForw));

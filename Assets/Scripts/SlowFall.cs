@@ -13,7 +13,7 @@ public class SlowFall : MonoBehaviour {
 	float fallspd;
 	public SlowFall() {
 		fallstart=20;
-		fallrot=new Vector3((float)0, (float)0, (float)1);
+		fallrot=new Vector3(0, 0, 1);
 		}
 	
 	public void Start () {
@@ -22,8 +22,6 @@ public class SlowFall : MonoBehaviour {
 	}
 	
 	public void Update () {
-	    bool k=true;
-	    float oa;
 	    Vector3 ob;
 	
 		if (Time.timeSinceLevelLoad<0.1f || M.pause>=2) return;
@@ -52,12 +50,11 @@ public class SlowFall : MonoBehaviour {
 			fallspd+=2.5f*Time.deltaTime;
 			if (fallspd>5) fallspd=5;
 			
-			oa=this.transform.position.y - fallspd*Time.deltaTime;
 			ob=this.transform.position;
-			ob.y=oa;
+			ob.y-=fallspd*Time.deltaTime;
 			this.transform.position=ob;
 			
-			if (fallrotation==k)
+			if (fallrotation)
 				this.transform.Rotate(fallrot*Time.deltaTime*20);
 			}
 		}

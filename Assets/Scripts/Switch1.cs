@@ -20,10 +20,7 @@ public class Switch1 : MonoBehaviour {
 	}
 	
 	public void LateUpdate () {
-	    bool w=true;
-	    float r;
 	    Vector3 s;
-	    int u;
 	    Vector3 v;
 		if (Time.timeSinceLevelLoad<0.1f) return;
 
@@ -33,11 +30,10 @@ public class Switch1 : MonoBehaviour {
 			}
 
 		if (M.onobj==this.sw && M.mov==5 && times>0) {
-			if (shake==w) M.shake=20;
+			if (shake) M.shake=20;
 			psc=(Player)M.player.GetComponent(typeof(Player));
-			r=M.player.position.y + 0.6f;
 			s=M.player.position;
-			s.y=r;
+			s.y+=0.6f;
 			M.player.position=s;
 			M.mov=0; M.ani=0; M.dir=0;
 			psc.buttimer=0;
@@ -45,9 +41,8 @@ public class Switch1 : MonoBehaviour {
 			M.mot.grounded=false;
 			M.mdist=0;
 			M.inputangle=-10000;
-			u=-100000;
 			v=M.point.position;
-			v.x=u;
+			v.x=-100000;
 			M.point.position=v;
 			M.placedat=null;
 			psc.jumptoangle=M.mod.transform.rotation.eulerAngles.y;

@@ -12,19 +12,15 @@ public class Weird : MonoBehaviour {
 	}
 	
 	public void Update () {
-	    float a;
 	    Vector2 b;
-	    float c;
 	    Vector2 d;
 		pls+=0.03f*Time.deltaTime;
 		if (pls > 1) pls=0;
-		a=(cmain.transform.position.x+cmain.transform.position.z)*0.05f + pls;
 		b=this.gameObject.renderer.material.mainTextureOffset;
-		b.x=a;
+		b.x=(cmain.transform.position.x+cmain.transform.position.z)*0.05f + pls;
 		this.gameObject.renderer.material.mainTextureOffset=b;
-		c=cmain.transform.position.y*0.1f + pls;
 		d=this.gameObject.renderer.material.mainTextureOffset;
-		d.y=c;
+		d.y=cmain.transform.position.y*0.1f + pls;
 		this.gameObject.renderer.material.mainTextureOffset=d;
 		}
 	

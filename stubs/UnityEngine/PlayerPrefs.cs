@@ -1,4 +1,4 @@
-// Stand-in for Unity 4: PlayerPrefs, kept in a plain text file (one "key<TAB>i|s<TAB>value" a line) whose path the host sets.
+// Stand-in for Unity 4: PlayerPrefs, kept in a plain text file (one "key<TAB>value" a line) whose path the host sets.
 using System.Collections.Generic;
 using System.IO;
 
