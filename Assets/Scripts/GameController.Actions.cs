@@ -19,11 +19,11 @@ public partial class GameController : MonoBehaviour
 			QAdd ("walk", player, mod, 1.5f, - 8, 0, - 27, 0, 1);
 			QAdd ("saybg", player.transform, "Kittey", "Sheesh... let's go.", 0, 0, 0, 0, 0);
 		}
-		if (action == "nothing" || action == String.Empty) TransitionTimer = 0;
+		if (action == "nothing" || action == String.Empty) walktimer = 0;
 		if (action == "walk" && act != null && actmod != null) {
-			if (TransitionTimer == 0)
-				DistanceLimit = Vector2.Distance (new Vector2 (act.position.x, act.position.z), new Vector2 (apos.x, apos.z));
-			TransitionTimer += Time.deltaTime * 5;
+			if (walktimer == 0)
+				lastdist = Vector2.Distance (new Vector2 (act.position.x, act.position.z), new Vector2 (apos.x, apos.z));
+			walktimer += Time.deltaTime * 5;
 			Quaternion be = act.transform.rotation;
 			Vector3 de = act.transform.position;
 			TurnToXY (actmod, apos, 8);
@@ -50,9 +50,9 @@ public partial class GameController : MonoBehaviour
 				block = 0;
 				if (f != null) f.inputMoveDirection = new Vector3 (0, 0, 0);
 			}
-			if (TransitionTimer >= 5 && act != null) {
-				TransitionTimer = 0;
-				if (DistanceLimit <= Vector2.Distance (new Vector2 (act.position.x, act.position.z), new Vector2 (apos.x, apos.z)) + 10 * Time.deltaTime) {
+			if (walktimer >= 5 && act != null) {
+				walktimer = 0;
+				if (lastdist <= Vector2.Distance (new Vector2 (act.position.x, act.position.z), new Vector2 (apos.x, apos.z)) + 10 * Time.deltaTime) {
 					action = "nothing";
 					act = null;
 					actmod = null;
@@ -129,7 +129,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Walk ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
-				TransitionTimer = 0;
+				walktimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -150,7 +150,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Walk ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
-				TransitionTimer = 0;
+				walktimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -166,7 +166,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Move ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
-				TransitionTimer = 0;
+				walktimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);
@@ -187,7 +187,7 @@ public partial class GameController : MonoBehaviour
 				Debug.Log (RuntimeServices.op_Addition ("Run Move ", (Queue1[0] as Transform)));
 				l = 1;
 				action = "walk";
-				TransitionTimer = 0;
+				walktimer = 0;
 				act = Queue1[0] as Transform;
 				actmod = Queue2[0] as Transform;
 				aspd = RuntimeServices.UnboxSingle (Queue3[0]);

@@ -50,7 +50,7 @@ public partial class GameController : MonoBehaviour
     public static int didd;
     public static int didit;
     public static int dir;
-    public static float DistanceLimit;
+    public static float lastdist;
     public static int doload;
     public static float dtap;
     public static float dtaptimer;
@@ -216,7 +216,7 @@ public partial class GameController : MonoBehaviour
     public static float swtimer;
     public static Transform TempObject1;
     public static float startimer;
-    public static float TransitionTimer;
+    public static float walktimer;
     public static string trigger = "";
     public static float trigtap;
     public static float trigtapped;
