@@ -305,10 +305,8 @@ public partial class GameController : MonoBehaviour
 		
 		
 		////////////////////HUD - HP/////////////////
-		heart = 0;
 		for (heart = 0; heart < HitPointsMax; heart++) GUI.DrawTexture(new Rect(20+heart*30,10,30,30), HelloFrameB);	
 		
-		heart = 0;
 		for (heart = 0; heart < hpis; heart++) GUI.DrawTexture(new Rect(10+heart*30,0,50,50), HelloFrameA);	
 		
 		if (moonbattle == 1)
@@ -498,9 +496,9 @@ public partial class GameController : MonoBehaviour
 		//////RESOLUTION
 		if (platform == "mobile" || debug == 1)
 		{
-		if (didit == 0 && fps == 60 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 30; Application.targetFrameRate = 30;}
-		if (didit == 0 && fps == 30 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 20; Application.targetFrameRate = 20;}
-		if (didit == 0 && fps == 20 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 60; Application.targetFrameRate = 60;}
+		if (didit == 0 && fps == 60 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 30; Application.targetFrameRate = fps;}
+		if (didit == 0 && fps == 30 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 20; Application.targetFrameRate = fps;}
+		if (didit == 0 && fps == 20 && pause == 2 && inputangle >= 0 && MouseX > 200 && MouseX < 350 && MouseYFlipped > 200 && MouseYFlipped < 350) {didit = 1; fps = 60; Application.targetFrameRate = fps;}
 		
 		
 		if (didit == 0 && res == 2 && pause == 2 && inputangle >= 0 && MouseX > 450 && MouseX < 600 && MouseYFlipped > 200 && MouseYFlipped < 350) 
@@ -596,7 +594,6 @@ public partial class GameController : MonoBehaviour
 		
 		
 		///////////////HUD - OFFSCREEN ESC/////////
-		pointpos = new Vector2(0,0);
 		pointpos = maincam.WorldToScreenPoint(point.position);
 		pressGoX = pointpos.x /horizRatio;
 		pressGoY = 450 - pointpos.y /vertRatio;

@@ -83,15 +83,14 @@ public partial class GameController : MonoBehaviour
 
     public static void getobj(float xx, float yy)
     {
-        Transform selfTransform = self.transform;
-        int num = player.gameObject.layer;
+        int oldlayer = player.gameObject.layer;
         nogoal = 1;
         player.gameObject.layer = 2;
         Vector3 movedAway = player.transform.position;
         movedAway.x = player.transform.position.x + 1000;
         player.transform.position = movedAway;
-        RaycastHit hitInfo = (default(RaycastHit));
-        Ray ray = maincam.ScreenPointToRay((Vector3) (mousepos));
+        RaycastHit hitInfo;
+        Ray ray = maincam.ScreenPointToRay(mousepos);
         (ray).origin = (maincam.transform.position);
         placedat = null;
         clicked = null;
@@ -103,11 +102,10 @@ public partial class GameController : MonoBehaviour
                 clicked = (hitInfo.transform);
             }
         }
-        float num1 = player.transform.position.x - 1000;
         Vector3 position = player.transform.position;
-        position.x = num1;
+        position.x = player.transform.position.x - 1000;
         player.transform.position = position;
-        player.gameObject.layer = num;
+        player.gameObject.layer = oldlayer;
     }
 
     public static void PlayAni(Transform modd, string ani, float cross, float spd)

@@ -193,7 +193,7 @@ public partial class GameController:MonoBehaviour
 						OtherObject = GameObject.Find("kittymon").transform;
 						//-----
 						SetVal("cakemoon1",1);
-						QAdd("walk",player,mod,1.2f,(float)(player.position.x+5),player.position.y,player.position.z,0,1);
+						QAdd("walk",player,mod,1.2f,player.position.x+5,player.position.y,player.position.z,0,1);
 						QAdd("wait",90,0,0,0,0,0,0,0);
 						QAdd("monfront",1,0,0,0,0,0,0,0);
 						QAdd("stopplayer",0,0,0,0,0,0,0,0);
@@ -209,39 +209,22 @@ public partial class GameController:MonoBehaviour
 			};
 		};
 		//-----
-		var iva_3 = 0;
 		Vector3 va_3 = default(Vector3);
-		var iva_4 = 0;
 		Vector3 va_4 = default(Vector3);
-		var iva_5 = 0;
 		Vector3 va_5 = default(Vector3);
-		var iva_6 = 0;
 		Vector3 va_6 = default(Vector3);
-		var iva_7 = 0;
 		Vector3 va_7 = default(Vector3);
-		var iva_8 = 0;
 		Vector3 va_8 = default(Vector3);
-		var iva_9 = 0;
 		Vector3 va_9 = default(Vector3);
-		var iva_10 = 0;
 		Vector3 va_10 = default(Vector3);
-		var iva_11 = 0;
 		Vector3 va_11 = default(Vector3);
-		var iva_12 = 0;
 		Vector3 va_12 = default(Vector3);
-		var iva_13 = 0;
 		Vector3 va_13 = default(Vector3);
-		var iva_14 = 0;
 		Vector3 va_14 = default(Vector3);
-		var iva_15 = 0;
 		Vector3 va_15 = default(Vector3);
-		var iva_16 = 0;
 		Vector3 va_16 = default(Vector3);
-		var iva_17 = 0;
 		Vector3 va_17 = default(Vector3);
-		var iva_18 = 0;
 		Vector3 va_18 = default(Vector3);
-		var iva_19 = 0;
 		Vector3 va_19 = default(Vector3);
 		if( (LevelName=="moonworld1") )
 		{
@@ -251,16 +234,14 @@ public partial class GameController:MonoBehaviour
 				goplay = mmus3;
 				if( (GetVal("metmoon")>=1) )
 				{
-					iva_3 = (-10000000);
 					va_3 = GameObject.Find("moonman").transform.position;
-					va_3.z = (iva_3);
+					va_3.z = (-10000000);
 					GameObject.Find("moonman").transform.position = va_3;
 				};
 				if( (GetVal("metmoon")<=0) )
 				{
-					iva_4 = (-10000000);
 					va_4 = GameObject.Find("Gate2").transform.position;
-					va_4.z = (iva_4);
+					va_4.z = (-10000000);
 					GameObject.Find("Gate2").transform.position = va_4;
 				};
 				scamyrot = 45f;
@@ -686,66 +667,53 @@ public partial class GameController:MonoBehaviour
 			{
 				if( (outrolvl<=0) )
 				{
-					iva_5 = (-1000000);
 					va_5 = GameObject.Find("elder1").transform.position;
-					va_5.y = (iva_5);
+					va_5.y = (-1000000);
 					GameObject.Find("elder1").transform.position = va_5;
-					iva_6 = (-1000000);
 					va_6 = GameObject.Find("gk1").transform.position;
-					va_6.y = (iva_6);
+					va_6.y = (-1000000);
 					GameObject.Find("gk1").transform.position = va_6;
-					iva_7 = (-1000000);
 					va_7 = GameObject.Find("Darling").transform.position;
-					va_7.y = (iva_7);
+					va_7.y = (-1000000);
 					GameObject.Find("Darling").transform.position = va_7;
-					iva_8 = (-1000000);
 					va_8 = GameObject.Find("starguy1").transform.position;
-					va_8.y = (iva_8);
+					va_8.y = (-1000000);
 					GameObject.Find("starguy1").transform.position = va_8;
-					iva_9 = (-1000000);
 					va_9 = GameObject.Find("starguy2").transform.position;
-					va_9.y = (iva_9);
+					va_9.y = (-1000000);
 					GameObject.Find("starguy2").transform.position = va_9;
-					iva_10 = (-1000000);
 					va_10 = GameObject.Find("magiclady").transform.position;
-					va_10.y = (iva_10);
+					va_10.y = (-1000000);
 					GameObject.Find("magiclady").transform.position = va_10;
 				};
 				if( (outrolvl==1) )
 				{
-					iva_11 = (-1000000);
 					va_11 = GameObject.Find("elder1").transform.position;
-					va_11.y = (iva_11);
+					va_11.y = (-1000000);
 					GameObject.Find("elder1").transform.position = va_11;
-					iva_12 = (-1000000);
 					va_12 = GameObject.Find("Darling").transform.position;
-					va_12.y = (iva_12);
+					va_12.y = (-1000000);
 					GameObject.Find("Darling").transform.position = va_12;
-					iva_13 = (-1000000);
 					va_13 = GameObject.Find("starguy1").transform.position;
-					va_13.y = (iva_13);
+					va_13.y = (-1000000);
 					GameObject.Find("starguy1").transform.position = va_13;
-					iva_14 = (-1000000);
 					va_14 = GameObject.Find("starguy2").transform.position;
-					va_14.y = (iva_14);
+					va_14.y = (-1000000);
 					GameObject.Find("starguy2").transform.position = va_14;
 				};
 				if( (outrolvl==2) )
 				{
-					iva_15 = (-1000000);
 					va_15 = GameObject.Find("elder1").transform.position;
-					va_15.y = (iva_15);
+					va_15.y = (-1000000);
 					GameObject.Find("elder1").transform.position = va_15;
-					iva_16 = (-1000000);
 					va_16 = GameObject.Find("starguy2").transform.position;
-					va_16.y = (iva_16);
+					va_16.y = (-1000000);
 					GameObject.Find("starguy2").transform.position = va_16;
 				};
 				if( (outrolvl<=2) )
 				{
-					iva_17 = (-1000000);
 					va_17 = GameObject.Find("moonman").transform.position;
-					va_17.y = (iva_17);
+					va_17.y = (-1000000);
 					GameObject.Find("moonman").transform.position = va_17;
 				};
 				if( (GetVal("outro")<=0) )
@@ -787,16 +755,14 @@ public partial class GameController:MonoBehaviour
 			{
 				if( (outrolvl<=2) )
 				{
-					iva_18 = (-1000000);
 					va_18 = GameObject.Find("glasses1").transform.position;
-					va_18.y = (iva_18);
+					va_18.y = (-1000000);
 					GameObject.Find("glasses1").transform.position = va_18;
 				};
 				if( (outrolvl<=0) )
 				{
-					iva_19 = (-1000000);
 					va_19 = GameObject.Find("heartguy1").transform.position;
-					va_19.y = (iva_19);
+					va_19.y = (-1000000);
 					GameObject.Find("heartguy1").transform.position = va_19;
 				};
 			};

@@ -670,10 +670,8 @@ public partial class GameController : MonoBehaviour
 
 
 						// count how many stuffs there are!
-						float howmuchper = 0.0f;
 						int wehave=0;
-						wehave=0;
-						howmuchper = ( ((orbcount*2f)+coincount) / (64*2+106) *100 );
+						float howmuchper = ( ((orbcount*2f)+coincount) / (64*2+106) *100 );
 						howmuchper = Mathf.Round(howmuchper);
 						if (gotbash>=1) wehave++;
 						if (gotdash>=1) wehave++;
@@ -871,7 +869,7 @@ public partial class GameController : MonoBehaviour
 						if (GetVal("heartguy")==1 && coincount-coinspent>=40){ // if already got first offer and now have the coins
 							if (HitPointsMax<4){
 							HitPointsMax=4;
-							hpis=4;
+							hpis=HitPointsMax;
 							}
 							SetVal("heartguy",2);
 							coinspent+=40;
@@ -917,7 +915,7 @@ public partial class GameController : MonoBehaviour
 						if (GetVal("heartguy")<=0 && coincount-coinspent>=20){ // if not talked, and 20 or more coins
 							if (HitPointsMax<3){
 							HitPointsMax=3;
-							hpis = 3;
+							hpis = HitPointsMax;
 							} // really give
 							SetVal("heartguy",1);
 							coinspent+=20;

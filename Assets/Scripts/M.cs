@@ -4,37 +4,33 @@ public partial class GameController : MonoBehaviour {
 
 	 public static void GoPlayer() {
 		int i;
-		int v = -1000000000;
-		Vector3 g = @point.position;
-		g.x = v;
+		Vector3 g = point.position;
+		g.x = -1000000000;
 		
-		@point.position = g;
+		point.position = g;
 		placedat = null;
 	
 		mdist = 0;
 	
 		jangle = -1000;
 		inputangle = -1000;
-		focon = @player;
-		@player.position = @fatty.position;
+		focon = player;
+		player.position = fatty.position;
 		
-		float hv = @player.position.y - 0.4f;
-		Vector3 gg = @player.position;
-		gg.y = hv;
+		Vector3 gg = player.position;
+		gg.y = player.position.y - 0.4f;
 		
-		@player.position = gg;
+		player.position = gg;
 		
-		int x = -1000000000;
-		Vector3 a = @fatty.position;
-		a.y = x;
+		Vector3 a = fatty.position;
+		a.y = -1000000000;
 		
-		@fatty.position = a;
+		fatty.position = a;
 		
-		int y = -1000000000;
-		Vector3 b = @fatty.position;
-		b.x = y;
+		Vector3 b = fatty.position;
+		b.x = -1000000000;
 		
-		@fatty.position = b;
+		fatty.position = b;
 		
 		for (i = 0; i < 5; i++)
 			Eff(new Vector3(focon.position.x + Random.Range(-1f, 1f), focon.position.y + 0.5f, focon.position.z + Random.Range(-1f, 1f)), "star1");
@@ -42,19 +38,18 @@ public partial class GameController : MonoBehaviour {
 	 }
 	 
 	 public static void GoFatty() {
-		focon = @fatty;
+		focon = fatty;
 		
-		@fattyrig.velocity = new Vector3(0, 0, 0);
-		@fattyrig.angularVelocity = new Vector3(0, 0, 0);
+		fattyrig.velocity = new Vector3(0, 0, 0);
+		fattyrig.angularVelocity = new Vector3(0, 0, 0);
 		
-		@fatty.position = @player.position;
+		fatty.position = player.position;
 		
 		int i;
-		float gh = @fatty.position.y + 1.4f;
-		Vector3 hj = @fatty.position;
-		hj.y = gh;
+		Vector3 hj = fatty.position;
+		hj.y = fatty.position.y + 1.4f;
 		
-		@fatty.position = hj;
+		fatty.position = hj;
 		
 		for (i = 0; i < 5; i++)
 			Eff(new Vector3(focon.position.x + Random.Range(-1f, 1f), focon.position.y, focon.position.z + Random.Range(-1f, 1f)), "star1");
