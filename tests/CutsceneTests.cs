@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Job 6: the cutscene queue (QAdd, ProcessActions) in a level built by the example host.
+// The cutscene queue (QAdd, ProcessActions) in a level built by the example host.
 public class CutsceneTests
 {
     static float Angle(Vector3 a, Vector3 b) { return (float) (Math.Acos(Mathf.Clamp(Vector3.Dot(a.normalized, b.normalized), -1, 1)) * 180 / Math.PI); }

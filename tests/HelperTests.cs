@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 47-51 and 60-63, 65: objects that turn, sink, fall, follow, pause, shadow, scroll, aim dots and NPCs.
+// Objects that turn, sink, fall, follow, pause, shadow, scroll, aim dots and NPCs.
 public class HelperTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 52-59 and 64: bounce pads, balloons, launch and warp vases, updrafts, ladders, handles, bubbles and the bullet ride.
+// Bounce pads, balloons, launch and warp vases, updrafts, ladders, handles, bubbles and the bullet ride.
 public class LauncherTests
 {
     static BoxCollider Block(string name, Vector3 pos, Vector3 size)

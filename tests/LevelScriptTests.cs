@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 8: the level scripts (RunLVLs) in levels built by the example host.
+// The level scripts (RunLVLs) in levels built by the example host.
 public class LevelScriptTests
 {
     // Plays the queued scene to its end, tapping through its lines.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 7: hotspots (Trigger) and the talks RunTrigger queues.
+// Hotspots (Trigger) and the talks RunTrigger queues.
 public class TalkTests
 {
     // An NPC with a Trigger whose looker is itself, as a hotspot's inspector sets it up.
