@@ -53,7 +53,7 @@ static class Host
         Frames(30);
     }
 
-    // A fresh game in the level, its builder adding the job's objects after the example's own.
+    // A fresh game in the level, its builder adding the test's objects after the example's own.
     public static void Level(string level, Action add)
     {
         Start();
